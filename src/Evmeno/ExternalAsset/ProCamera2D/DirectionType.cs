@@ -1,0 +1,19 @@
+namespace Evmeno.ExternalAsset.ProCamera2D
+{
+    /// <summary>
+    /// 방향 타입 입니다.
+    /// </summary>
+    public enum DirectionType
+    {
+        /// <summary> 좌 </summary>
+        Left = -2,
+        /// <summary> 하 </summary>
+        Bottom = -1,
+        /// <summary> 무(방향없음) </summary>
+        None = 0,
+        /// <summary> 상 </summary>
+        Top = 1,
+        /// <summary> 우 </summary>
+        Right = 2,
+    }
+}

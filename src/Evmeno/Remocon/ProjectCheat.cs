@@ -1,0 +1,7 @@
+namespace Evmeno.Remocon {
+    /// <summary>
+    /// Class with no members.
+    /// </summary>
+    public class ProjectCheat {
+    }
+}

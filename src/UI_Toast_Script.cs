@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UI_Toast_Script : Evmeno.UI.UI_BaseToast_Script
+{
+}
