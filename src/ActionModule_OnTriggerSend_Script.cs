@@ -38,7 +38,7 @@ public class ActionModule_OnTriggerSend_Script : ActionModule_Script
 
         // Falls back to this module's own host when none is assigned.
         var _iModuleHost = this.iModuleHost == null
-            ? this.ic
+            ? this.propClass
             : this.iModuleHost;
 
         _compareIModuleHost.OnTriggerEnter_Func(_iModuleHost, _hostKey);

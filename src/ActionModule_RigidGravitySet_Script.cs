@@ -19,7 +19,7 @@ public class ActionModule_RigidGravitySet_Script : ActionModule_Script
 
     [SerializeField] private bool isOnlyOne;
 
-    public override PropComponentType GetComponentType => PropComponentType.RigidGravityToggle;
+    public override PropComponentType GetComponentType => PropComponentType.RigidGravitySet;
 
     public override string GetCatchName => Str;
 

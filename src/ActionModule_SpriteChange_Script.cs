@@ -56,7 +56,7 @@ public class ActionModule_SpriteChange_Script : ActionModule_Script
         targetSpriteRenderer.sprite = _changeSprite;
         RedBallPropPhysicsTrace.RecordStage008TissueSpriteChange_Func(
             this,
-            ic,
+            propClass,
             _actionType,
             targetSpriteRenderer,
             _previousSprite,

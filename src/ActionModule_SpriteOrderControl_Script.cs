@@ -37,19 +37,19 @@ public class ActionModule_SpriteOrderControl_Script : ActionModule_Script
     #region 전역 변수 모음
     public override PropComponentType GetComponentType => PropComponentType.SpriteOrderControl;
     /// <summary>
-    /// Prefers the provider count when providers exist, whereas Foreach_Func prefers
-    /// spriteRendererArr. With both filled, the two can disagree in length.
+    /// Counts the array Foreach_Func walks: spriteRendererArr when it has entries, otherwise the
+    /// providers.
     /// </summary>
     public int GetSrdrNum
     {
         get
         {
-            if (Evmeno_Library.IsHave_Func(iGetSrdrArr))
+            if (Evmeno_Library.IsHave_Func(spriteRendererArr))
             {
-                return iGetSrdrArr.Length;
+                return spriteRendererArr.Length;
             }
 
-            return this.spriteRendererArr.Length;
+            return this.iGetSrdrArr.Length;
         }
     } 
     #endregion

@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 using Evmeno.EventSystem;
-using Evmeno.SobjDropdown;
+using static Evmeno.SobjDropdown;
 
+namespace Evmeno.EventSystem {
 [Serializable]
 public struct ActionType : IEventKey, ISobjDropdownAbstract
 {
@@ -28,4 +29,5 @@ public struct ActionType : IEventKey, ISobjDropdownAbstract
     {
         return new ActionType { ID = value };
     }
+}
 }

@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 using Evmeno.EventSystem;
-using Evmeno.SobjDropdown;
+using EventType = Evmeno.EventSystem.EventType;
+using static Evmeno.SobjDropdown;
 
 [Serializable]
 public struct BeginType : IEventKey, ISobjDropdownAbstract

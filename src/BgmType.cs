@@ -40,6 +40,8 @@ public struct BgmType : SobjDropdown.ISobjDropdown {
     public const int Title = 1;
     public const int MainStage = 2;
     public const int HiddenStage = 3;
+    public const int Ingame_1 = MainStage;
+    public const int Ingame_2 = HiddenStage;
 
     /// <summary>
     /// Sentinel meaning no BGM; the valid constants start at 1.

@@ -4,6 +4,7 @@ using Evmeno;
 using Evmeno.DB.TableImporter;
 using DG.Tweening;
 using UnityEngine;
+using VirtuosoChallenge;
 
 [Serializable]
 public class DB_DefineDataGroup : Evmeno.DB.TableImporter.DataGroup_C<DefineData> {

@@ -183,7 +183,7 @@ public class DialogueData : Data_C, IDialogueData
 
     public float contentGroupPosY;
 
-    public DialogueButtonData[] dialogueButtonDataArr;
+    public VirtuosoChallenge.DialogueButtonData[] dialogueButtonDataArr;
 
     /// <summary>
     /// Set at library init from the row's position in its group; any table value is overwritten.

@@ -7,6 +7,7 @@ using Sirenix.OdinInspector;
 using Evmeno;
 using Evmeno.DB;
 using Evmeno.DB.TableImporter;
+using VirtuosoChallenge;
 
 [Serializable]
 public class DB_StageDataGroup : DataGroup_C<StageData>

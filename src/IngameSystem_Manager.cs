@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using VirtuosoChallenge;
 
 /// <summary>
 /// Owns the stage lifecycle: one prepared stage waiting to start, one current stage, and the old

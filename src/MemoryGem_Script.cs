@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using VirtuosoChallenge;
 
 public class MemoryGem_Script : Prop_Script, Evmeno.CurveSystem.ICurveElem
 {
@@ -93,7 +94,7 @@ public class MemoryGem_Script : Prop_Script, Evmeno.CurveSystem.ICurveElem
         // memory, so tapping the gem again in a replayed stage adds nothing.
         if (!UserSystem_Manager.Instance.stage.IsMemoryHave_Func(collectStageId))
         {
-            UserSystem_Manager.Instance.wealth.OnEarn_Func(WealthType.Piece, 1, true, true);
+            UserSystem_Manager.Instance.GetWealth.OnEarn_Func(WealthType.Piece, 1, true, true);
             UserSystem_Manager.Instance.stage.SetMemoryHave_Func(collectStageId);
 
             // Re-checks ownership after the set, so the event is logged only when the memory was

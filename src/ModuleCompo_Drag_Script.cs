@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 
 using Evmeno.DynamicData;
+using VirtuosoChallenge;
 
 [AddComponentMenu("빨간공/액션모듈/드래그")]
 public class ModuleCompo_Drag_Script : ActionModule_Script
@@ -209,7 +210,7 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
             // Stores the begin position as the first safe position for rollbacks.
             TryRefreshDragCollisionClampLastSafePosition_Func(resolvedCollisionClamp);
             Vector2 beginPos = rigid != null ? rigid.position : (Vector2)transform.position;
-            RedBallPropPhysicsTrace.RecordDrag_Func("Begin", ic, rigid, cursorWorldPos, beginPos, Vector2.zero, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, false);
+            RedBallPropPhysicsTrace.RecordDrag_Func("Begin", propClass, rigid, cursorWorldPos, beginPos, Vector2.zero, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, false);
             return;
         }
 
@@ -234,7 +235,7 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
                 mouseReleaseVelocity.x = Mathf.Clamp(mouseReleaseVelocity.x, -resolvedMaxPower, resolvedMaxPower);
                 mouseReleaseVelocity.y = Mathf.Clamp(mouseReleaseVelocity.y, -resolvedMaxPower, resolvedMaxPower);
                 SetDragReleaseVelocityCandidate_Func(mouseReleaseVelocity);
-                RedBallPropPhysicsTrace.RecordDrag_Func("DraggingMouseOffset", ic, rigid, cursorWorldPos, appliedPos, appliedMoveDir, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, true);
+                RedBallPropPhysicsTrace.RecordDrag_Func("DraggingMouseOffset", propClass, rigid, cursorWorldPos, appliedPos, appliedMoveDir, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, true);
                 return;
             }
 
@@ -246,7 +247,7 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
             TryClampDragVelocityByCollision_Func(ref moveDir, resolvedCollisionClamp, resolvedCollisionClampSkin);
             rigid.linearVelocity = moveDir;
             SetDragReleaseVelocityCandidate_Func(moveDir);
-            RedBallPropPhysicsTrace.RecordDrag_Func("DraggingMouseOffset", ic, rigid, cursorWorldPos, desiredDragPos, moveDir, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, true);
+            RedBallPropPhysicsTrace.RecordDrag_Func("DraggingMouseOffset", propClass, rigid, cursorWorldPos, desiredDragPos, moveDir, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, true);
         }
         else
         {
@@ -259,7 +260,7 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
             TryClampDragVelocityByCollision_Func(ref moveDir, resolvedCollisionClamp, resolvedCollisionClampSkin);
             if (rigid != null) rigid.linearVelocity = moveDir;
             SetDragReleaseVelocityCandidate_Func(moveDir);
-            RedBallPropPhysicsTrace.RecordDrag_Func("DraggingGripFollow", ic, rigid, cursorWorldPos, rigid != null ? rigid.position : cursorWorldPos, moveDir, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, true);
+            RedBallPropPhysicsTrace.RecordDrag_Func("DraggingGripFollow", propClass, rigid, cursorWorldPos, rigid != null ? rigid.position : cursorWorldPos, moveDir, resolvedUseMouseOffset, resolvedMaxPower, resolvedMultiplePower, true);
         }
     }
 
@@ -295,9 +296,9 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
     {
         if (!_isCollisionClamp) return false;
         if (rigid == null) return false;
-        if (ic == null) return false;
+        if (propClass == null) return false;
 
-        Collider2D selfCollider = ic.GetCollision2D;
+        Collider2D selfCollider = propClass.GetCollision2D;
         if (selfCollider == null) return false;
 
         Vector2 originalDir = _moveDir;
@@ -341,7 +342,7 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
         }
 
         _moveDir = clampedDir;
-        RedBallPropPhysicsTrace.RecordDragCollisionClamp_Func(ic, rigid, selfCollider, hit.collider, originalDir, clampedDir, hit.distance, _collisionClampSkin);
+        RedBallPropPhysicsTrace.RecordDragCollisionClamp_Func(propClass, rigid, selfCollider, hit.collider, originalDir, clampedDir, hit.distance, _collisionClampSkin);
         return true;
     }
 
@@ -362,9 +363,9 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
 
         if (!_isCollisionClamp) return false;
         if (rigid == null) return false;
-        if (ic == null) return false;
+        if (propClass == null) return false;
 
-        Collider2D selfCollider = ic.GetCollision2D;
+        Collider2D selfCollider = propClass.GetCollision2D;
         if (selfCollider == null) return false;
 
         // Same order as the velocity path: record safe position, push out, then roll back if still
@@ -442,7 +443,7 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
         _appliedMoveDir = deltaTime <= 0f ? Vector2.zero : (_appliedPos - beforePos) / deltaTime;
         if (hasClampHit)
         {
-            RedBallPropPhysicsTrace.RecordDragCollisionClamp_Func(ic, rigid, selfCollider, hit.collider, desiredMoveDir, clampedMoveDir, hit.distance, _collisionClampSkin);
+            RedBallPropPhysicsTrace.RecordDragCollisionClamp_Func(propClass, rigid, selfCollider, hit.collider, desiredMoveDir, clampedMoveDir, hit.distance, _collisionClampSkin);
         }
         return true;
     }
@@ -697,9 +698,9 @@ public class ModuleCompo_Drag_Script : ActionModule_Script
     {
         if (!_isCollisionClamp) return false;
         if (rigid == null) return false;
-        if (ic == null) return false;
+        if (propClass == null) return false;
 
-        Collider2D selfCollider = ic.GetCollision2D;
+        Collider2D selfCollider = propClass.GetCollision2D;
         if (selfCollider == null) return false;
         // The safe position is only taken while no real blocker overlap exists, so a rollback
         // never lands inside a blocker.

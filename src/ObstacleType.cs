@@ -5,4 +5,5 @@ public enum ObstacleType : int {
     None = 0,
     Obstacle = 10,
     ManualControl = 20,
+    DragProp = 30,
 }

@@ -19,6 +19,14 @@ public struct PropColorType : Evmeno.SobjDropdown.ISobjDropdown
     public const int 하늘 = 7;
     public const int 연노랑 = 8;
     public const int 검정 = 9;
+    public const int 보라 = 10;
+
+    public const int none = None;
+    public const int basic = None;
+    public const int Red = 빨강;
+    public const int White = 흰색;
+    public const int black = 검정;
+    public const int Violet = 보라;
     #endregion
 
     [SerializeField] public int ID;

@@ -75,4 +75,7 @@ public enum PropComponentType : int {
 
     SetPhysicMaterial = 500,
 
+    RigidGravitySet = 510,
+    AniChange = 520,
+
 }

@@ -1,10 +1,7 @@
 using Evmeno;
-using Evmeno.Audio;
-using Evmeno.Camera;
 using Evmeno.CatchInterface;
 using Evmeno.DynamicData;
 using Evmeno.InputSystem;
-using Evmeno.Log;
 using Evmeno.Observer;
 using EventDriven;
 using Sirenix.OdinInspector;
@@ -12,7 +9,7 @@ using System.Collections;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering;
-using UnityEngine.U2D;
+using VirtuosoChallenge;
 
 /// <summary>
 /// 프로젝트 물리와 인풋을 담당하는 프로퍼티

@@ -179,7 +179,7 @@ public static class RedBallPropPhysicsTrace
 	}
 
 	/// <summary>记录碰撞进入、停留或离开。</summary>
-	public static void RecordCollision_Func(string _phase, Component _source, IModuleHost _moduleHost, Collision2D _collision, bool _isIgnored)
+	public static void RecordCollision_Func(string _phase, Component _source, IModuleHost _moduleHost, Collision2D _collision, bool isBlocked)
 	{
 		// The host may be something other than a Prop_Script. In that case the prop, rigid and
 		// base fields are logged as missing rather than throwing.
@@ -192,7 +192,7 @@ public static class RedBallPropPhysicsTrace
 		Vector2 relativeVelocity = _collision != null ? _collision.relativeVelocity : Vector2.zero;
 		List<RuntimeTraceFieldData> fieldList = BuildBaseFieldList_Func(propScript, rigid, "collisionPhase", _phase,
 			Field_Func("sourcePath", GetTracePath_Func(_source)),
-			Field_Func("isIgnored", _isIgnored),
+			Field_Func("isIgnored", isBlocked),
 			Field_Func("selfColliderPath", GetTracePath_Func(selfCollider)),
 			Field_Func("otherColliderPath", GetTracePath_Func(otherCollider)),
 			Field_Func("relativeVelocity.x", relativeVelocity.x),
@@ -218,7 +218,7 @@ public static class RedBallPropPhysicsTrace
 	/// <summary>记录自动站立接触暂停。</summary>
 	public static void RecordAutoStandUpContact_Func(string _phase, Prop_Script _propClass, Rigidbody2D _rigid, Collision2D _collision,
 		int _autoStandUpContactCount, float _resumeBlockedUntil, bool _isSuspended, bool _isClampApplied,
-		float _beforeAngularVelocity, float _afterAngularVelocity, float _maxAngularSpeedDeg)
+		float _beforeAngularVelocity, float _afterAngularVelocity, float _maxAngularSpeedDeg = 0f)
 	{
 		Collider2D otherCollider = _collision != null ? _collision.collider : null;
 		Vector2 relativeVelocity = _collision != null ? _collision.relativeVelocity : Vector2.zero;

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using DG.Tweening.Core;
 using UnityEngine;
+using VirtuosoChallenge;
 
 [AddComponentMenu("빨간공/10스테이지 피냐타 게이지")]
 public class S10_PinataGauge_Script : MonoBehaviour

@@ -1,6 +1,7 @@
 using Evmeno;
 using System.Collections;
 using UnityEngine;
+using VirtuosoChallenge;
 
 [AddComponentMenu("빨간공/10스테이지 시스템")]
 public class S10_StageSystem_Script : StageSystem_Script

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Evmeno.CatchInterface;
 using Evmeno;
+using DynamicData = Evmeno.DynamicData;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Evmeno;
+using DynamicData = Evmeno.DynamicData;
 using Evmeno.CatchInterface;
 using EventDriven;
 using UnityEngine;
@@ -46,7 +47,7 @@ public class S12_PainterProp_Script : Prop_Script, IPropColorProvider, ICatch_C
     /// Prop 활성화
     /// 팔레트에서 생성되는 것으로 기대
     /// </summary>
-    public override void Activate_Func(DynamicData.DynamicData _dyData = null, PropColorType _colorType = PropColorType.basic)
+    public override void Activate_Func(DynamicData.DynamicData _dyData = null, PropColorType _colorType = default)
     {
         // Cleared before base activation so a reused prop can play contact feedback again.
         isPaletteContactFeedbackPlayed = false;

@@ -8,7 +8,6 @@ using DG.Tweening;
 using TMPro;
 using Evmeno.DynamicData;
 using Evmeno.CatchInterface;
-using Spine.Unity.AttachmentTools;
 using UnityEngine.Events;
 using EventDriven;
 
@@ -456,7 +455,7 @@ public class S12_Painter_Script : Character_Script, IReceiveDyData, ICatch_C, IC
         return true;
     }
 
-    private void RecordPaintRejected_Func(S12_Prop_Script _propClass, string _rejectReason, string _sourceReason, int _targetCount = -1, int _nonTargetCount = -1, string _debugText = "", PropColorType _currentColorType = PropColorType.none)
+    private void RecordPaintRejected_Func(S12_Prop_Script _propClass, string _rejectReason, string _sourceReason, int _targetCount = -1, int _nonTargetCount = -1, string _debugText = "", PropColorType _currentColorType = default)
     {
         // When no colour is passed in, the prop's current colour is read for the log. That means a
         // real none colour is indistinguishable from "not supplied".

@@ -50,7 +50,7 @@ public class S12_Prop_Script : Prop_Script, IPropColorProvider, ICatch_C
         return dyData;
     }
 
-    public override void Activate_Func(DynamicData _dyData = null, PropColorType _colorType = PropColorType.None)
+    public override void Activate_Func(DynamicData _dyData = null, PropColorType _colorType = default)
     {
         // Colour is chosen before base activation so anything base.Activate_Func triggers already
         // sees the stage colour; None falls back to the inspector default.

@@ -3,6 +3,7 @@ using Evmeno;
 using Evmeno.CatchInterface;
 using Evmeno.DynamicData;
 using UnityEngine;
+using VirtuosoChallenge;
 
 public class S12_Sculptor_Script : MonoBehaviour, IConditionComponent, ILogic_C, ICatch_C, IReceiveDyData
 {

@@ -1,4 +1,3 @@
-using Evmeno.Evmeno_C;
 using DG.Tweening;
 using EventDriven;
 using UnityEngine;

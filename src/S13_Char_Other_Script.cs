@@ -1,4 +1,4 @@
-using Evmeno.Evmeno_C;
+using Evmeno;
 using Evmeno.DynamicData;
 using Evmeno.ExternalAsset.Spine_C;
 using Evmeno.InputSystem;

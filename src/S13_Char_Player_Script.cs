@@ -1,4 +1,3 @@
-using Evmeno.Evmeno_C;
 using Evmeno.DynamicData;
 using DG.Tweening;
 using EventDriven;

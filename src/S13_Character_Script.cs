@@ -1,4 +1,4 @@
-using Evmeno.Evmeno_C;
+using Evmeno;
 using Evmeno.InputSystem;
 using DG.Tweening;
 using EventDriven;

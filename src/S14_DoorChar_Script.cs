@@ -1,4 +1,4 @@
-using Evmeno.Evmeno_C;
+using Evmeno;
 using Evmeno.CatchInterface;
 using Evmeno.InputSystem;
 using EventDriven;

@@ -1,9 +1,9 @@
-using Evmeno.Evmeno_C;
 using Evmeno.CatchInterface;
 using Evmeno.InputSystem;
 using System.Collections.Generic;
 using UnityEngine;
 using static Evmeno.InputSystem.InputSystem_Manager;
+using VirtuosoChallenge;
 
 /// <summary>
 /// 14스테이지 전용 입구 포커스 연출과 출입문 상태 분기를 담당합니다.

@@ -3,7 +3,6 @@ using EventDriven;
 using Evmeno.DynamicData;
 using System.Collections.Generic;
 using System.Linq;
-using Evmeno.Serialization;
 using Sirenix.OdinInspector;
 using Evmeno;
 using Evmeno.InputSystem;

@@ -65,7 +65,7 @@ public class S15_PaintingMachineProp_Script : S15_MachineProp_Script<PropColorTy
 
     private void SetColor_Func(PropColorType _value)
     {
-        PropColorTypeData _clrTypeData = DataBase_Manager.Instance.GetDefine.GetPropColorData_Func(_value);
+        DB_DefineDataGroup.PropColorData _clrTypeData = DataBase_Manager.Instance.GetDefine.GetPropColorData_Func(_value);
         Color _clr = _clrTypeData.color;
 
         currentSrdr.color = _clr;

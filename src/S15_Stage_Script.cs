@@ -4,6 +4,7 @@ using Evmeno.CatchInterface;
 using Evmeno.DynamicData;
 using UnityEngine;
 using UnityEngine.Rendering;
+using VirtuosoChallenge;
 
 /// <summary>
 /// Stage controller that moves pieces along a conveyor rail, lets the first bake result of each
@@ -583,6 +584,6 @@ public class S15_Stage_Script : StageSystem_Script, IReceiveDyData, ICatch_C, IM
             {
                 Coroutine_C.Invoke_Func(IngameSystem_Manager.Instance.OnShowClearUI_Func, _dbData.endingDelay);
             }, true);
-        }, Space.World, ease: _dbData.clearCameraEase);
+        }, Space.World, moveEase: _dbData.clearCameraEase);
     }
 }

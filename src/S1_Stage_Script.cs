@@ -1,6 +1,7 @@
 using Evmeno;
-using Evmeno.InputSystem.InputSystem_Manager;
+using static Evmeno.InputSystem.InputSystem_Manager;
 using UnityEngine;
+using VirtuosoChallenge;
 
 public class S1_Stage_Script : StageSystem_Script, IInputBlock
 {

@@ -1,5 +1,6 @@
-using Evmeno.InputSystem.InputSystem_Manager;
+using static Evmeno.InputSystem.InputSystem_Manager;
 using UnityEngine;
+using VirtuosoChallenge;
 
 public class S4_Stage_Script : StageSystem_Script, IInputBlock
 {

@@ -1,7 +1,7 @@
 using Evmeno;
 using Evmeno.CatchInterface;
 using Evmeno.InputSystem;
-using Evmeno.InputSystem.InputController_Script;
+using static Evmeno.InputSystem.InputController_Script;
 using UnityEngine;
 
 [AddComponentMenu("빨간공/스테이지/Stage008/서랍 입력 프록시")]

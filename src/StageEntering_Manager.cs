@@ -42,11 +42,11 @@ public class StageEntering_Manager : MonoBehaviour
         anim.Play_Func(_activeDoneDel);
     }
 
-    public void SetData_Func(Vector3 _pos, int _stageID, bool _isHidden)
+    public void SetData_Func(Vector3 _pos, int _stageID, bool _isHidden = false)
     {
         this.transform.position = _pos;
 
-        SystemLanguage langType = UserSystem_Manager.Instance.common.GetLanguageType_Func();
+        SystemLanguage langType = UserSystem_Manager.Instance.GetCommon.GetCurrentLangType_Func();
 
         // Hidden stages show the raw number with no ending cutoff, plus the localized hidden
         // label.

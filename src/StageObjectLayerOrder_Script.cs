@@ -1,6 +1,7 @@
 using Evmeno;
 using Evmeno.Validatable;
 using UnityEngine;
+using VirtuosoChallenge;
 
 
 

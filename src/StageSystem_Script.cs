@@ -152,7 +152,7 @@ public class StageSystem_Script : MonoBehaviour
                     continue;
 
                 runtimeStageCharacterList[i].Init_Func();
-                runtimeStageCharacterList[i].Activate_Func();
+                runtimeStageCharacterList[i].Activate_Func(true);
             }
         }
 

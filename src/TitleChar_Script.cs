@@ -47,7 +47,7 @@ public class TitleChar_Script : MonoBehaviour
 
     IEnumerator OnMove_Cor()
     {
-        bool _isDirLeft = Random_C.IsRandom_Func();
+        bool _isDirLeft = Random_C.IsRandom_Func(0.5f);
         var _targetTrf = arriveTrfArr[_isDirLeft ? 0 : 1];
         // Translate uses local space, so turning 180 degrees about Y makes Vector3.left walk to
         // the right.

@@ -3,7 +3,6 @@ using UnityEngine;
 using Evmeno.UI;
 using Evmeno.Example;
 using LibraryRemocon.UtilityClassData;
-using Evmeno.FrameWork.Reference;
 
 public class ToastKey
 {

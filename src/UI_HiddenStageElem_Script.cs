@@ -125,10 +125,10 @@ public class UI_HiddenStageElem_Script : MonoBehaviour
             return;
         }
 
-        UI_StageSelect_Manager.Instance?.OnStageSelectActionEventLog_Func("HiddenUnlockTry", stageID, true);
+        UI_StageSelect_Manager.Instance?.OnStageSelectActionEventLog_Func("HiddenUnlockTry", stageID, true, string.Empty);
 
         // Spends the pieces in one call; a false result means nothing was unlocked.
-        if (UserSystem_Manager.Instance.wealth.TryOnSpend_Func(WealthType.Piece, unlockCostPiece, false, true, true) == false)
+        if (UserSystem_Manager.Instance.GetWealth.TryOnSpend_Func(WealthType.Piece, unlockCostPiece, false, true, true) == false)
         {
             UI_StageSelect_Manager.Instance?.OnStageSelectActionEventLog_Func("HiddenUnlockFail", stageID, true, "NotEnoughPiece");
 

@@ -1,6 +1,7 @@
 using Evmeno.BackKeySystem;
 using Evmeno.UI;
 using Evmeno;
+using VirtuosoChallenge;
 
 /// <summary>
 /// Pause popup. While its open animation plays it holds a halt on back-key handling, and once fully

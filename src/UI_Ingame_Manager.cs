@@ -4,6 +4,7 @@ using Evmeno.Sound;
 using Evmeno.SDK;
 using Evmeno.UI;
 using UnityEngine;
+using VirtuosoChallenge;
 
 /// <summary>
 /// 인게임 하단 공용 버튼 UI 관리자

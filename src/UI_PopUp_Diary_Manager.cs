@@ -4,6 +4,7 @@ using Evmeno;
 using Evmeno.BackKeySystem;
 using Evmeno.SDK;
 using UnityEngine;
+using VirtuosoChallenge;
 
 /// <summary>
 /// Popup diary that pages through the player's acquired diary entries, ordered by the index of each

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using Evmeno;
 using Evmeno.UI;
-using Evmeno.FrameWork.UI_Addressables;
 
 public abstract class UI_Singleton_Manager<T> : UI_Script
     where T : UI_Singleton_Manager<T>

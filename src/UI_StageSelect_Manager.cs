@@ -6,6 +6,7 @@ using Evmeno;
 using Evmeno.BackKeySystem;
 using Evmeno.InputSystem;
 using Evmeno.UI;
+using VirtuosoChallenge;
 
 public class UI_StageSelect_Manager : UI_Script, UI_MainCanvas_Manager.ICanvasRaycastController, BackKey_Manager.IBackKey, BackKey_Manager.IHalt, InputSystem_Manager.IInputBlock
 {

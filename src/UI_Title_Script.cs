@@ -1,4 +1,3 @@
-using Evmeno.Localize;
 using DG.Tweening;
 using Evmeno;
 using Evmeno.Sound;
@@ -6,6 +5,7 @@ using Evmeno.SDK;
 using Evmeno.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using VirtuosoChallenge;
 
 /// <summary>
 /// 타이틀 화면 UI 관련 스크립트
@@ -124,7 +124,7 @@ public class UI_Title_Script : UI_Script
         // having watched its unlock animation.
         UI_Toast_Manager.Instance.Activate_WithContent_Func("!치트 활성화~~");
 
-        UserSystem_Manager.Instance.wealth.SetQuantity_Func(WealthType.Piece, 999);
+        UserSystem_Manager.Instance.GetWealth.SetQuantity_Func(WealthType.Piece, 999);
 
         //모든 스테이지 IsUnlockAnimationWatched true
         UserStageData _userStageData;
@@ -148,7 +148,7 @@ public class UI_Title_Script : UI_Script
         UI_Toast_Manager.Instance.Activate_WithContent_Func("!초기화~~");
 
         //재화는 피스만
-        UserSystem_Manager.Instance.wealth.SetQuantity_Func(WealthType.Piece, 0);
+        UserSystem_Manager.Instance.GetWealth.SetQuantity_Func(WealthType.Piece, 0);
 
         //기존 진행을 이어일 데이터 이외 데이터 삭제
         UserStageData _userStageData = (UserSystem_Manager.Instance.GetUserData as UserData).userStageData;

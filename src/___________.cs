@@ -1,6 +1,6 @@
 using Evmeno.FrameWork;
 using Evmeno.SDK.Purchase;
-using Evmeno.Debug_C;
+using static Evmeno.Debug_C;
 using Evmeno.Dialogue;
 
 public class 데이터베이스_카라리용 : DataBase_Manager

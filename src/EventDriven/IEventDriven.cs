@@ -1,6 +1,6 @@
 using Evmeno.CatchInterface;
 using Evmeno.DynamicData;
-using Evmeno.InputSystem.InputController_Script;
+using static Evmeno.InputSystem.InputController_Script;
 using UnityEngine;
 
 namespace EventDriven

@@ -99,7 +99,7 @@ namespace Evmeno
         public bool IsDayPassed_Func(int _days, bool _isMidnight = false, DateTime _targetTime = default(DateTime))
         {
             DateTime _calcTime = DateTime_C.GetAfterDay_Func(GetTime, _days, _isMidnight);
-            if (_targetTime == default(DateTime)) { _targetTime = TimeSystemC.Now; }
+            if (_targetTime == default(DateTime)) { _targetTime = TimeSystem_Manager.Instance.Now; }
             return _calcTime <= _targetTime;
         }
 

@@ -1,9 +1,7 @@
 using Evmeno;
-using Evmeno.DataOperate;
 using Evmeno.FrameWork;
 using DG.Tweening;
 using Sirenix.OdinInspector;
-using Sirenix.Utilities;
 using UnityEngine;
 using VirtuosoChallenge;
 

@@ -1,7 +1,6 @@
 using Evmeno;
 using Evmeno.Sound;
 using Evmeno.FrameWork;
-using Evmeno.FrameWork.UI_C;
 using Evmeno.SDK;
 using DG.Tweening;
 using Sirenix.OdinInspector;
@@ -11,7 +10,6 @@ using UnityEngine.SceneManagement;
 using TMPro;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using Evmeno.DataOperate;
 using Newtonsoft.Json.Linq;
 
 

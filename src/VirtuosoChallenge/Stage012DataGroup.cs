@@ -1,6 +1,5 @@
 using Evmeno;
 using Evmeno.FrameWork;
-using Evmeno.FrameWork.UI_C;
 using Evmeno.SDK;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
-using SobjDropdown;
 using UnityEngine;
 using UnityEngine.UI;
 

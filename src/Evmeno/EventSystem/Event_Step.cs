@@ -1,5 +1,4 @@
 using System;
-using Evmeno.Architecture;
 using UnityEngine;
 
 namespace Evmeno.EventSystem

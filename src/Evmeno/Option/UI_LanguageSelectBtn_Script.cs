@@ -38,7 +38,7 @@ namespace Evmeno.Option
 			}
 			// 구독
 			{
-				UserSystem_Manager.Instance.common.Subscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func, false);
+				UserSystem_Manager.Instance.GetCommon.Subscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func, false);
 			}
 		}
 		/// <summary>
@@ -60,7 +60,7 @@ namespace Evmeno.Option
 			// 구독 해제
 			if (!_isInit)
 			{
-				UserSystem_Manager.Instance.common.Unsubscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func);
+				UserSystem_Manager.Instance.GetCommon.Unsubscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func);
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace Evmeno.Option
 		public void CallBtn_Select_Func()
 		{
 			// The highlight is not set here; it changes only through CallDel_LangTypeChanged_Func.
-			UserSystem_Manager.Instance.common.SetLanguage_Func(this.langType, true, true);
+			UserSystem_Manager.Instance.GetCommon.SetLanguage_Func(this.langType, true, true);
 		}
 	}
 }

@@ -70,11 +70,11 @@ namespace Evmeno.Option
 				slider.onValueChanged.RemoveListener(CallDel_OnChanged_Func);
 				if (this.soundType == UI_SoundToggle_Script.SoundType.Bgm)
 				{
-					UserSystem_Manager.Instance.GetCommon.Unscribe_Bgm_Func(CallDel_OnBgmChanged_Func);
+					UserSystem_Manager.Instance.GetCommon.Unsubscribe_Bgm_Func(CallDel_OnBgmChanged_Func);
 				}
 				else
 				{
-					UserSystem_Manager.Instance.GetCommon.Unscribe_Sfx_Func(CallDel_OnSfxChanged_Func);
+					UserSystem_Manager.Instance.GetCommon.Unsubscribe_Sfx_Func(CallDel_OnSfxChanged_Func);
 				}
 			}
 

@@ -1,11 +1,8 @@
-using Evmeno.FrameWork.Reference;
 using Evmeno.FrameWork;
-using Evmeno.FrameWork.Pattern;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
 namespace Evmeno.UI
@@ -27,12 +24,12 @@ namespace Evmeno.UI
         [SerializeField]
         protected GraphicRaycaster graphicRaycaster;
         [SerializeField]
-        protected EventSystem eventSystem;
+        protected UnityEngine.EventSystems.EventSystem eventSystem;
         [SerializeField]
         protected StandaloneInputModule standaloneInputModule;
         private List<ICanvasRaycastController> iCanvasRaycastControllerList;
         public OrientationType GetOrientationType => orientationType;
-        public EventSystem GetEventSystem => eventSystem;
+        public UnityEngine.EventSystems.EventSystem GetEventSystem => eventSystem;
         public Canvas GetMainCanvas => mainCanvas;
 
         /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evmeno.Client;
-using Evmeno.SDK.Log;
 using DG.Tweening;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,0 +1,29 @@
+// Stand-in for Spine's track entry: one animation playing on a track, its time, speed, loop flag and Complete event.
+namespace Spine
+{
+    public class TrackEntry
+    {
+        public int TrackIndex { get; }
+
+        public Animation Animation { get; }
+
+        public bool Loop { get; set; }
+
+        public float TimeScale { get; set; } = 1f;
+
+        public float TrackTime { get; set; }
+
+        public event AnimationState.TrackEntryDelegate Complete;
+
+        internal bool isCompleteSent;
+
+        internal TrackEntry(int _trackIndex, Animation _animation, bool _loop)
+        {
+            TrackIndex = _trackIndex;
+            Animation = _animation;
+            Loop = _loop;
+        }
+
+        internal void OnComplete() => Complete?.Invoke(this);
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's IPointerClickHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+}

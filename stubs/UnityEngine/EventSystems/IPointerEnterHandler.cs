@@ -1,0 +1,8 @@
+// Stand-in for Unity's IPointerEnterHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerEnterHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+}

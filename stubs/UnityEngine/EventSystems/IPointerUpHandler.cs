@@ -1,0 +1,8 @@
+// Stand-in for Unity's IPointerUpHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Unity's UnityWebRequestAsyncOperation (done when the HTTP request has finished).
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        internal Task m_Task;
+
+        public UnityWebRequest webRequest { get; }
+
+        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
+
+        internal override bool PollDone() => m_Task != null && m_Task.IsCompleted;
+    }
+}

@@ -1,0 +1,109 @@
+// Stand-in for Unity's Object: name, instance id, destroyed-equals-null, Destroy/Instantiate/Find*.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int s_NextInstanceID;
+
+        readonly int m_InstanceID;
+        internal string m_Name;
+        internal bool m_Destroyed;
+        internal bool m_Destroying;
+
+        public Object()
+        {
+            m_InstanceID = ++s_NextInstanceID;
+        }
+
+        public string name
+        {
+            get
+            {
+                if (this is Component c && c.m_GameObject != null) return c.m_GameObject.m_Name;
+                return m_Name ?? "";
+            }
+            set
+            {
+                if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value;
+                else m_Name = value;
+            }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() => m_InstanceID;
+
+        public override int GetHashCode() => m_InstanceID;
+        public override bool Equals(object other)
+        {
+            if (other != null && !(other is Object)) return false;
+            return CompareBaseObjects(this, (Object)other);
+        }
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        static bool IsNativeNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
+
+        static bool CompareBaseObjects(Object a, Object b)
+        {
+            bool aNull = IsNativeNull(a), bNull = IsNativeNull(b);
+            if (aNull && bNull) return true;
+            if (aNull || bNull) return false;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator ==(Object x, Object y) => CompareBaseObjects(x, y);
+        public static bool operator !=(Object x, Object y) => !CompareBaseObjects(x, y);
+        public static implicit operator bool(Object exists) => !IsNativeNull(exists);
+
+        // --- destruction ---
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNativeNull(obj)) return;
+            EngineLoop.QueueDestroy(obj, t);
+        }
+        public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => EngineLoop.DestroyNow(obj);
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+        }
+
+        // --- instantiation ---
+        public static Object Instantiate(Object original) => ObjectCloner.Clone(original, null, false, null, null);
+        public static Object Instantiate(Object original, Transform parent) => ObjectCloner.Clone(original, parent, false, null, null);
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => ObjectCloner.Clone(original, parent, instantiateInWorldSpace, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => ObjectCloner.Clone(original, null, true, position, rotation);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => ObjectCloner.Clone(original, parent, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
+
+        // --- finding ---
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
+        public static Object FindObjectOfType(Type type) => FindObjectOfType(type, false);
+        public static Object FindObjectOfType(Type type, bool includeInactive)
+        {
+            foreach (Object o in EngineLoop.FindObjects(type, includeInactive)) return o;
+            return null;
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
+            var list = new List<T>();
+            foreach (Object o in EngineLoop.FindObjects(typeof(T), includeInactive)) list.Add((T)o);
+            return list.ToArray();
+        }
+        public static Object[] FindObjectsOfType(Type type) => new List<Object>(EngineLoop.FindObjects(type, false)).ToArray();
+        public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
+        public static T FindFirstObjectByType<T>() where T : Object => FindObjectOfType<T>();
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's ForceMode2D.
+namespace UnityEngine
+{
+    public enum ForceMode2D { Force = 0, Impulse = 1 }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's RigidbodyType2D.
+namespace UnityEngine
+{
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+}
