@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Evmeno.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -170,6 +170,7 @@ namespace UnityEngine
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
+            if (v is Delegate d) return d.Target is Object dt && map.TryGetValue(dt, out Object dm) ? Delegate.CreateDelegate(d.GetType(), dm, d.Method) : d;
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || v is decimal) return v;
             if (depth > 10) return Skip;

@@ -57,6 +57,8 @@ namespace Evmeno.UI
 
         public virtual void Deactivate_Func()
         {
+            if (isActivate == false && isActivating == false) return;
+
             isDeactivating = true;
             isActivating = false;
 
