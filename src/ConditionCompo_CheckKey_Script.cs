@@ -4,7 +4,6 @@ using Evmeno.DynamicData;
 using Evmeno.CatchInterface;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// 키값을 일치 시키는지 확인하는 컨디션

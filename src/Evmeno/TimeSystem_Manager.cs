@@ -10,22 +10,20 @@ namespace Evmeno
     {
         public static TimeSystem_Manager Instance;
 
-        private DateTime playStartTime;
-
         public virtual DateTime Now => DateTime.Now;
 
         /// <summary>
-        /// Time since Init_Func by the clock; negative if the clock was set back since.
+        /// Time since the game started, by the real-time clock of the frame loop, not the date clock
+        /// (a subclass's Now is ready only after its Init_Func has run).
         /// </summary>
-        public TimeSpan GetPlayTime => Now - playStartTime;
+        public TimeSpan GetPlayTime => TimeSpan.FromSeconds(Time.realtimeSinceStartup);
 
         /// <summary>
-        /// Publishes the given manager as Instance and starts the play time from now.
+        /// Publishes the given manager as Instance.
         /// </summary>
         public virtual void Init_Func(TimeSystem_Manager _timeSystemManager)
         {
             Instance = _timeSystemManager;
-            playStartTime = Now;
         }
     }
 }

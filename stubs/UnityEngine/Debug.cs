@@ -1,11 +1,12 @@
-// Stand-in for Unity's Debug: messages go to the console (stdout; warnings and errors to stderr); drawing is a no-op.
+// Stand-in for Unity's Debug: messages go to the console (stdout; warnings and errors to stderr); drawing is a no-op;
+// the host is the shipped player, not a development build, so isDebugBuild is false.
 using System;
 
 namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild => true;
+        public static bool isDebugBuild => false;
 
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);

@@ -81,6 +81,8 @@ namespace UnityEngine
         internal static void ResetResources()
         {
             s_Registered.Clear();
+            // a new session loads its assets anew: what the old one loaded is gone, so caches of it read null
+            foreach (Object obj in s_Loaded.Values) obj.m_Destroyed = true;
             s_Loaded.Clear();
         }
 

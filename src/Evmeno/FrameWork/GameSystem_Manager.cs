@@ -30,13 +30,16 @@ namespace Evmeno.FrameWork
             public IInitializer GetInitializer => initializer;
         }
 
+        [SerializeField] private TimeSystem_Manager timeSystemManager;
         [SerializeField] private InitializeData[] initializeDataArr = new InitializeData[0];
 
         /// <summary>
-        /// Every initializer finishes one layer before any of them starts the next.
+        /// The clock starts first, then every initializer finishes one layer before any of them starts the next.
         /// </summary>
         protected virtual void Awake()
         {
+            timeSystemManager.Init_Func(timeSystemManager);
+
             for (int layer = 0; layer < InitLayerNum; layer++)
             {
                 Initialize_Func(initializeDataArr, layer);

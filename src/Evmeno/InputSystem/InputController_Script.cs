@@ -2,7 +2,6 @@ using Evmeno.CatchInterface;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Serialization;
 
 namespace Evmeno.InputSystem
 {

@@ -1,7 +1,6 @@
 using Evmeno.Infinite;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Evmeno.UI
 {

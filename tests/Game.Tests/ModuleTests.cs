@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using EventDriven;
+using Evmeno;
+using Evmeno.CatchInterface;
+using Evmeno.InputSystem;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Props and characters built as a stage prefab holds them: module containers set in the
+    /// inspector, events arriving through input, triggers and collisions.
+    /// </summary>
+    [Collection("Engine")]
+    public class ModuleTests
+    {
+        [Fact]
+        public void PointerDragMovesPropThroughDragModule()
+        {
+            EngineLoop.Reset();
+            var cameraObj = new GameObject("Main Camera") { tag = "MainCamera" };
+            var cameraSystem = cameraObj.AddComponent<CameraSystem_Manager>();
+            TestScene.SetField_Func(cameraSystem, "mainCamera", cameraObj.AddComponent<Camera>());
+            cameraSystem.Init_Func(0);
+            cameraSystem.Activate_Func();
+            var inputManager = new GameObject("Input").AddComponent<InputSystem_Manager>();
+            inputManager.Init_Func(0);
+            inputManager.Activate_Func();
+
+            Prop_Script prop = CreateProp_Func(new GameObject("Box"), Vector2.zero);
+            prop.gameObject.layer = 12;
+            var drag = prop.gameObject.AddComponent<ModuleCompo_Drag_Script>();
+            TestScene.SetField_Func(drag, "rigid", prop.GetRigid);
+            TestScene.SetField_Func(drag, "dragControlMode", ModuleCompo_Drag_Script.DragControlMode.Override);
+            TestScene.SetField_Func(drag, "dragCollisionClamp", false);
+            TestScene.SetField_Func(prop, "mouseDragComponentContainer", CreateContainer_Func(prop.gameObject, ActionType.Dargging, new IConditionComponent[0], drag));
+            var controller = prop.gameObject.AddComponent<InputController_Script>();
+            TestScene.SetField_Func(controller, "catchedInputModelArr", new[] { new CatchInterface<InputController_Script.IInputModel>(prop) });
+            TestScene.SetField_Func(prop, "inputControllerClass", controller);
+            prop.Init_Func();
+            prop.Activate_Func();
+
+            Vector2 pressScreenPos = Camera.main.WorldToScreenPoint(Vector3.zero);
+            EventSystem.PointerDown(prop.gameObject, pressScreenPos);
+            Vector2 dragScreenPos = Camera.main.WorldToScreenPoint(new Vector3(2f, 0f, 0f));
+            EventSystem.PointerMove(prop.gameObject, dragScreenPos);
+            EngineLoop.RunSeconds(1f);
+
+            Assert.InRange(prop.transform.position.x, 1.5f, 2.5f);
+        }
+
+        [Theory]
+        [InlineData("Water", true)]
+        [InlineData("Fire", false)]
+        public void TriggerKeyRunsColourChangeOnlyWhenAccepted(string _triggerKey, bool _isColoured)
+        {
+            EngineLoop.Reset();
+            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
+            TestScene.SetField_Func(DataBase_Manager.Instance.GetDefine, "propColorDataDic", new Dictionary<PropColorType, DB_DefineDataGroup.PropColorData>
+            {
+                { PropColorType.빨강, new DB_DefineDataGroup.PropColorData { color = Color.red } },
+            });
+            Prop_Script bath = CreateProp_Func(new GameObject("Bath"), new Vector2(10f, 0f));
+            var srdr = bath.gameObject.AddComponent<SpriteRenderer>();
+            var receive = bath.gameObject.AddComponent<ActionModule_ColorChangeReceive_Script>();
+            TestScene.SetField_Func(receive, "targetSrdr", srdr);
+            var colorChange = bath.gameObject.AddComponent<ActionModule_ColorChange_Script>();
+            TestScene.SetField_Func(colorChange, "propColorType", (PropColorType)PropColorType.빨강);
+            TestScene.SetField_Func(colorChange, "colorChangeReceiveClass", receive);
+            var checkKey = bath.gameObject.AddComponent<ConditionCompo_CheckTriggerKey_Script>();
+            TestScene.SetField_Func(checkKey, "checkTriggerKey", "Water");
+            TestScene.SetField_Func(bath, "triggerEnterCompoContainer", CreateContainer_Func(bath.gameObject, ActionType.TriggerEnter, new IConditionComponent[] { checkKey }, colorChange));
+            bath.Init_Func();
+            bath.Activate_Func();
+
+            var triggerObj = new GameObject("BathTrigger");
+            triggerObj.AddComponent<BoxCollider2D>().isTrigger = true;
+            var trigger = triggerObj.AddComponent<PropTrigger_Script>();
+            TestScene.SetField_Func(trigger, "iModuleHost", bath);
+            TestScene.SetField_Func(trigger, "triggerKey", _triggerKey);
+            TestScene.SetField_Func(trigger, "catchedColList", new List<Collider2D>());
+            Prop_Script ball = CreateProp_Func(new GameObject("Ball"), new Vector2(0f, 3f));
+            TestScene.SetField_Func(ball, "propKey", "Ball");
+            ball.Init_Func();
+            ball.Activate_Func();
+            ball.GetRigid.linearVelocity = new Vector2(0f, -6f);
+            EngineLoop.RunSeconds(1f);
+
+            Assert.Equal(_isColoured ? PropColorType.빨강 : PropColorType.None, (int)receive.GetPropColor_Func());
+            Assert.Equal(_isColoured, srdr.color == Color.red);
+        }
+
+        [Theory]
+        [InlineData(10f, 1)]
+        [InlineData(1f, 0)]
+        public void CollisionPowerThresholdGatesModules(float _speed, int _expectedCount)
+        {
+            EngineLoop.Reset();
+            Prop_Script glass = CreateProp_Func(new GameObject("Glass"), new Vector2(0f, 0f));
+            var power = glass.gameObject.AddComponent<ConditionModule_CollisionPower_Script>();
+            TestScene.SetField_Func(power, "comparePower", new CompareDataFloat(5f, CompareType.More));
+            TestScene.SetField_Func(power, "additionalComparePower", new CompareDataFloat(0f, CompareType.None));
+            var count = glass.gameObject.AddComponent<ModuleCompoCountScript>();
+            TestScene.SetField_Func(glass, "collusionEnterCompoContainer", CreateContainer_Func(glass.gameObject, ActionType.CollusionEnter, new IConditionComponent[] { power }, count));
+            var collusion = glass.gameObject.AddComponent<PropCollusion_Script>();
+            TestScene.SetField_Func(collusion, "iCatchInterface", new CatchInterface<IModuleHost>(glass));
+            glass.Init_Func();
+            glass.Activate_Func();
+
+            Prop_Script ball = CreateProp_Func(new GameObject("Ball"), new Vector2(-3f, 0f));
+            ball.Init_Func();
+            ball.Activate_Func();
+            ball.GetRigid.linearVelocity = new Vector2(_speed, 0f);
+            EngineLoop.RunSeconds(3.5f / _speed);
+
+            Assert.Equal(_expectedCount, count.GetCurrentCount_Func());
+        }
+
+        /// <summary>
+        /// On the stage the scene builder makes, the character takes its target prop as a clear,
+        /// and any other prop as a fail.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void CharacterClearsOnTargetPropElseRunsFailContainer(bool _isTargetProp)
+        {
+            EngineLoop.Reset();
+            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
+            Application.SetPersistentDataPath(System.IO.Directory.CreateTempSubdirectory().FullName);
+            GameObject sceneRoot = Host.SceneBuilder.Build_Func();
+            Transform charPrefabTrf = Resources.Load<StageSystem_Script>(string.Format(Host.SceneBuilder.StagePrefabPathFormat, 1)).transform.Find("Character");
+            var failCount = charPrefabTrf.gameObject.AddComponent<ModuleCompoCountScript>();
+            TestScene.SetField_Func(charPrefabTrf.GetComponent<Character_Script>(), "failModuleComponent", CreateContainer_Func(charPrefabTrf.gameObject, ActionType.CharEnterFailProp, new IConditionComponent[0], failCount));
+            sceneRoot.SetActive(true);
+            EngineLoop.RunSeconds(1f);
+            IngameSystem_Manager.Instance.OnStage_Func(0);
+            EngineLoop.RunSeconds(1f);
+
+            StageSystem_Script stage = IngameSystem_Manager.Instance.GetCurrentStageClass;
+            Transform charTrf = stage.transform.Find("Character");
+            Prop_Script prop = _isTargetProp
+                ? stage.transform.Find("Prop").GetComponent<Prop_Script>()
+                : IngameSystem_Manager.Instance.OnCreateProp_Func(CreateProp_Func(EngineLoop.CreatePrefab("Wrong"), Vector2.zero).gameObject, new Vector3(0f, 2f, 0f));
+            prop.transform.position = charTrf.position;
+            EngineLoop.RunFrames(3);
+
+            Assert.Equal(_isTargetProp, IngameSystem_Manager.Instance.GetIsCurrentStageEndLogged);
+            Assert.Equal(_isTargetProp ? 0 : 1, charTrf.GetComponent<ModuleCompoCountScript>().GetCurrentCount_Func());
+        }
+
+        private static Prop_Script CreateProp_Func(GameObject _propObj, Vector2 _pos)
+        {
+            _propObj.transform.position = _pos;
+            var rigid = _propObj.AddComponent<Rigidbody2D>();
+            rigid.gravityScale = 0f;
+            var col = _propObj.AddComponent<BoxCollider2D>();
+            var prop = _propObj.AddComponent<Prop_Script>();
+            TestScene.SetField_Func(prop, "rigid", rigid);
+            TestScene.SetField_Func(prop, "collision2D", col);
+            return prop;
+        }
+
+        private static ModuleComponentContainer CreateContainer_Func(GameObject _obj, ActionType _actionType, IConditionComponent[] _conditionArr, params IModuleComponent[] _moduleArr)
+        {
+            var container = _obj.AddComponent<ModuleComponentContainer>();
+            container.actionType = _actionType;
+            TestScene.SetField_Func(container, "conditionArr", _conditionArr);
+            TestScene.SetField_Func(container, "moduleArr", _moduleArr);
+            return container;
+        }
+    }
+}
