@@ -43,6 +43,8 @@ namespace UnityEngine
             {
                 JsonContract c = base.CreateContract(objectType);
                 if (objectType == typeof(LayerMask)) c.Converter = new LayerMaskConverter();
+                if (c is JsonDictionaryContract dc && dc.DictionaryKeyType.IsValueType && !dc.DictionaryKeyType.IsPrimitive && !dc.DictionaryKeyType.IsEnum)
+                    c.Converter = new PairListDictionaryConverter();
                 if (c is JsonObjectContract oc && typeof(Object).IsAssignableFrom(objectType) && oc.DefaultCreator == null)
                     oc.DefaultCreator = () => Activator.CreateInstance(objectType, true);
                 return c;
@@ -68,6 +70,26 @@ namespace UnityEngine
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => writer.WriteValue(((LayerMask)value).value);
+        }
+
+        // a dictionary keyed by a serialized struct (Odin serializes those) is a list of { "Key": ..., "Value": ... } pairs
+        sealed class PairListDictionaryConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) => typeof(System.Collections.IDictionary).IsAssignableFrom(objectType);
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                if (reader.TokenType == JsonToken.Null) return null;
+                Type[] argArr = objectType.GetGenericArguments();
+                var dic = (System.Collections.IDictionary)Activator.CreateInstance(objectType);
+                foreach (Newtonsoft.Json.Linq.JToken pair in Newtonsoft.Json.Linq.JArray.Load(reader))
+                    dic[pair["Key"].ToObject(argArr[0], serializer)] = pair["Value"].ToObject(argArr[1], serializer);
+                return dic;
+            }
+
+            public override bool CanWrite => false;
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => throw new NotSupportedException();
         }
 
         sealed class ObjectPathConverter : JsonConverter

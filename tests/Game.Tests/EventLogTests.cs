@@ -1,9 +1,6 @@
-using System.IO;
 using System.Linq;
-using Host;
 using Unity.Services.Analytics;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -17,24 +14,10 @@ namespace Game.Tests
         [Fact]
         public void PlayingStageOneIntoClearRecordsStartAndEndEventsWithStageID()
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "EventLogTests_" + System.Guid.NewGuid().ToString("N")));
-            GameObject root = SceneBuilder.Build_Func();
-            root.SetActive(true);
-            EngineLoop.Step();
+            Transform root = SceneRun.Start_Func();
             int recordedNum = AnalyticsService.Instance.RecordedEvents.Count;
 
-            EventSystem.Click(root.transform.Find("UI_MainCanvs_Manager/UI_Title/Btn_Continue").gameObject);
-            EngineLoop.RunSeconds(5f);
-            Transform stageTrf = IngameSystem_Manager.Instance.GetCurrentStageClass.transform;
-            GameObject propObj = stageTrf.Find("Prop").gameObject;
-            Vector3 characterPos = stageTrf.Find("Character").position;
-            EventSystem.PointerDown(propObj, Camera.main.WorldToScreenPoint(propObj.transform.position));
-            EventSystem.PointerMove(propObj, Camera.main.WorldToScreenPoint(characterPos));
-            EngineLoop.RunSeconds(2f);
-            EventSystem.PointerUp(propObj, Camera.main.WorldToScreenPoint(characterPos));
-            EngineLoop.RunSeconds(1f);
+            SceneRun.PlayStageOneToClear_Func(root);
 
             Event[] eventArr = AnalyticsService.Instance.RecordedEvents.Skip(recordedNum).ToArray();
             Event startEvent = Assert.Single(eventArr, _event => _event.Name == "EventLog_Stage_Start");

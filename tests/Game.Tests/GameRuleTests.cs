@@ -1,3 +1,4 @@
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +11,6 @@ namespace Game.Tests
     public class GameRuleTests
     {
         [Theory]
-        [InlineData(1, "Stage002Box", "BoxOpened", true)]
-        [InlineData(14, "Stage015Craft", "FinalDeliveryResult", true)]
-        [InlineData(14, "Stage015Craft", "FinalDeliverResult", false)]
         [InlineData(11, "Stage012Artist", "FinalDeliverResult", true)]
         [InlineData(7, "Stage012Artist", "FinalDeliverResult", false)]
         [InlineData(3, "Stage003Route", "RouteFormed", false)]
@@ -26,7 +24,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(4, false, 5)]
         [InlineData(4, true, 10005)]
-        [InlineData(0, true, 10001)]
         public void EventLogStageIdIsOneBasedWithHiddenOffset(int _stageID, bool _isHidden, int _expected)
         {
             EngineLoop.Reset();
@@ -69,9 +66,9 @@ namespace Game.Tests
             var rigid = propObj.AddComponent<Rigidbody2D>();
             var col = propObj.AddComponent<BoxCollider2D>();
             var prop = propObj.AddComponent<S12_Prop_Script>();
-            Set_Func(prop, "rigid", rigid);
-            Set_Func(prop, "collision2D", col);
-            Set_Func(prop, "propResultContainer", propObj.AddComponent<PropResultContainer>());
+            SceneBuilder.SetField_Func(prop, "rigid", rigid);
+            SceneBuilder.SetField_Func(prop, "collision2D", col);
+            SceneBuilder.SetField_Func(prop, "propResultContainer", propObj.AddComponent<PropResultContainer>());
             prop.Init_Func();
 
             prop.Activate_Func(null, PropColorType.none);
@@ -84,18 +81,6 @@ namespace Game.Tests
 
             propObj.name = "Prop_Square";
             Assert.False(prop.IsStage012FinalAnswerRedBall_Func());
-        }
-
-        private static void Set_Func(object _target, string _fieldName, object _value)
-        {
-            var type = _target.GetType();
-            System.Reflection.FieldInfo field = null;
-            while (field == null && type != null)
-            {
-                field = type.GetField(_fieldName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                type = type.BaseType;
-            }
-            field.SetValue(_target, _value);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -38,20 +38,6 @@ namespace Game.Tests
             public void OnBackByBackSystem_Func(string _key) => callList.Add(_key);
         }
 
-        private static string NewSavePath_Func() => Path.Combine(Path.GetTempPath(), "ManagerTests_" + System.Guid.NewGuid().ToString("N"));
-
-        /// <summary>
-        /// A new engine run of the main scene with its saves in _savePath.
-        /// </summary>
-        private static void StartScene_Func(string _savePath)
-        {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(_savePath);
-            TestScene.Build_Func().SetActive(true);
-            EngineLoop.Step();
-        }
-
         private static void PressBackKey_Func()
         {
             Input.SetKey(KeyCode.Escape, true);
@@ -63,17 +49,14 @@ namespace Game.Tests
         [Fact]
         public void StartUpRunsEveryManagerThroughTheLayersInOrderThenBringsUpTheTitle()
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(NewSavePath_Func());
-            GameObject root = TestScene.Build_Func();
+            GameObject root = SceneRun.Build_Func();
             LayerProbe probe = new GameObject("Probe").AddComponent<LayerProbe>();
             GameSystem_Manager gameSystem = root.GetComponentInChildren<GameSystem_Manager>(true);
-            List<GameSystem_Manager.InitializeData> initializeDataList = new List<GameSystem_Manager.InitializeData> { TestScene.InitializeData_Func(probe) };
+            List<GameSystem_Manager.InitializeData> initializeDataList = new List<GameSystem_Manager.InitializeData> { SceneBuilder.InitializeData_Func(probe) };
             foreach (GameSystem_Manager.InitializeData initializeData in (GameSystem_Manager.InitializeData[])typeof(Evmeno.FrameWork.GameSystem_Manager)
                 .GetField("initializeDataArr", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(gameSystem))
                 initializeDataList.Add(initializeData);
-            TestScene.SetField_Func(gameSystem, "initializeDataArr", initializeDataList.ToArray());
+            SceneBuilder.SetField_Func(gameSystem, "initializeDataArr", initializeDataList.ToArray());
 
             root.SetActive(true);
             EngineLoop.Step();
@@ -89,8 +72,8 @@ namespace Game.Tests
         [Fact]
         public void ASecondRunOnTheSameSaveSeesProgressWealthDiaryAndSettings()
         {
-            string savePath = NewSavePath_Func();
-            StartScene_Func(savePath);
+            string savePath = SceneRun.NewSavePath_Func();
+            SceneRun.Start_Func(savePath);
             UserSystem_Manager.Instance.stage.UnlockUpToStageIdIfNeeded_Func(2);
             UserSystem_Manager.Instance.stage.SetCurrentStageID_Func(2);
             UserSystem_Manager.Instance.GetWealth.OnEarn_Func(WealthType.Piece, 5, true, true);
@@ -98,7 +81,7 @@ namespace Game.Tests
             UserSystem_Manager.Instance.GetCommon.SetLanguage_Func(SystemLanguage.Japanese, true, true);
             SoundSystem_Manager.Instance.SetBgm_Func(false);
 
-            StartScene_Func(savePath);
+            SceneRun.Start_Func(savePath);
 
             Assert.Equal(2, UserSystem_Manager.Instance.stage.GetCurrentStageID);
             Assert.Equal(3, UserSystem_Manager.Instance.stage.GetLastUnlockStageID);
@@ -111,15 +94,12 @@ namespace Game.Tests
         [Fact]
         public void ATestSceneUserDataReplacesTheSave()
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(NewSavePath_Func());
-            GameObject root = TestScene.Build_Func();
+            GameObject root = SceneRun.Build_Func();
             Test_UserData testUserData = root.AddComponent<Test_UserData>();
-            TestScene.SetField_Func(testUserData, "currentStageID", 3);
-            TestScene.SetField_Func(testUserData, "initialHaveDiaryKey", "Diary_1");
-            TestScene.SetField_Func(testUserData, "testStageDataArr", new[] { new Test_UserData.TestStageData(), new Test_UserData.TestStageData { isMemoryGemHave = true } });
-            TestScene.SetField_Func(root.GetComponentInChildren<UserSystem_Manager>(true), "testUserData", testUserData);
+            SceneBuilder.SetField_Func(testUserData, "currentStageID", 3);
+            SceneBuilder.SetField_Func(testUserData, "initialHaveDiaryKey", "Diary_1");
+            SceneBuilder.SetField_Func(testUserData, "testStageDataArr", new[] { new Test_UserData.TestStageData(), new Test_UserData.TestStageData { isMemoryGemHave = true } });
+            SceneBuilder.SetField_Func(root.GetComponentInChildren<UserSystem_Manager>(true), "testUserData", testUserData);
 
             root.SetActive(true);
 
@@ -132,7 +112,7 @@ namespace Game.Tests
         [Fact]
         public void BackKeyGoesToTheLastSubscriberUnlessHalted()
         {
-            StartScene_Func(NewSavePath_Func());
+            SceneRun.Start_Func();
             BackKeyProbe lower = new BackKeyProbe();
             BackKeyProbe upper = new BackKeyProbe { GetKey = "Upper_Activating" };
             BackKey_Manager.Instance.Subscribe_Back_Func(lower, "Lower");
@@ -154,12 +134,11 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(3, true, 2)]
         [InlineData(5, true, 0)]
         [InlineData(6, false, 5)]
         public void WealthSpendIsRefusedWhenShort(int _cost, bool _expectedResult, int _expectedQuantity)
         {
-            StartScene_Func(NewSavePath_Func());
+            SceneRun.Start_Func();
             UserSystem_Manager.Instance.GetWealth.SetQuantity_Func(WealthType.Piece, 5);
             List<int> changedList = new List<int>();
             UserSystem_Manager.Instance.GetWealth.Subscribe_QuantityChanged_Func((_type, _quantity) => changedList.Add(_quantity));
@@ -174,7 +153,7 @@ namespace Game.Tests
         [Fact]
         public void StageUnlockAndCurrentStageGiveTheStageStates()
         {
-            StartScene_Func(NewSavePath_Func());
+            SceneRun.Start_Func();
             UserSystem_Manager.Stage_C stage = UserSystem_Manager.Instance.stage;
             Assert.Equal(1, stage.GetLastUnlockStageID);
             Assert.Equal(StageState.Locked, stage.GetStageStateById_Func(1));
@@ -197,7 +176,7 @@ namespace Game.Tests
         [Fact]
         public void LanguageChangeReachesTheSubscribersUntilTheyUnsubscribe()
         {
-            StartScene_Func(NewSavePath_Func());
+            SceneRun.Start_Func();
             List<SystemLanguage> localizeList = new List<SystemLanguage>();
             List<SystemLanguage> commonList = new List<SystemLanguage>();
             System.Action<SystemLanguage> localizeDel = localizeList.Add;

@@ -3,6 +3,7 @@ using EventDriven;
 using Evmeno;
 using Evmeno.CatchInterface;
 using Evmeno.InputSystem;
+using Host;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -19,26 +20,17 @@ namespace Game.Tests
         [Fact]
         public void PointerDragMovesPropThroughDragModule()
         {
-            EngineLoop.Reset();
-            var cameraObj = new GameObject("Main Camera") { tag = "MainCamera" };
-            var cameraSystem = cameraObj.AddComponent<CameraSystem_Manager>();
-            TestScene.SetField_Func(cameraSystem, "mainCamera", cameraObj.AddComponent<Camera>());
-            cameraSystem.Init_Func(0);
-            cameraSystem.Activate_Func();
-            var inputManager = new GameObject("Input").AddComponent<InputSystem_Manager>();
-            inputManager.Init_Func(0);
-            inputManager.Activate_Func();
-
+            SceneRun.Start_Func();
             Prop_Script prop = CreateProp_Func(new GameObject("Box"), Vector2.zero);
             prop.gameObject.layer = 12;
             var drag = prop.gameObject.AddComponent<ModuleCompo_Drag_Script>();
-            TestScene.SetField_Func(drag, "rigid", prop.GetRigid);
-            TestScene.SetField_Func(drag, "dragControlMode", ModuleCompo_Drag_Script.DragControlMode.Override);
-            TestScene.SetField_Func(drag, "dragCollisionClamp", false);
-            TestScene.SetField_Func(prop, "mouseDragComponentContainer", CreateContainer_Func(prop.gameObject, ActionType.Dargging, new IConditionComponent[0], drag));
+            SceneBuilder.SetField_Func(drag, "rigid", prop.GetRigid);
+            SceneBuilder.SetField_Func(drag, "dragControlMode", ModuleCompo_Drag_Script.DragControlMode.Override);
+            SceneBuilder.SetField_Func(drag, "dragCollisionClamp", false);
+            SceneBuilder.SetField_Func(prop, "mouseDragComponentContainer", CreateContainer_Func(prop.gameObject, ActionType.Dargging, new IConditionComponent[0], drag));
             var controller = prop.gameObject.AddComponent<InputController_Script>();
-            TestScene.SetField_Func(controller, "catchedInputModelArr", new[] { new CatchInterface<InputController_Script.IInputModel>(prop) });
-            TestScene.SetField_Func(prop, "inputControllerClass", controller);
+            SceneBuilder.SetField_Func(controller, "catchedInputModelArr", new[] { new CatchInterface<InputController_Script.IInputModel>(prop) });
+            SceneBuilder.SetField_Func(prop, "inputControllerClass", controller);
             prop.Init_Func();
             prop.Activate_Func();
 
@@ -56,33 +48,28 @@ namespace Game.Tests
         [InlineData("Fire", false)]
         public void TriggerKeyRunsColourChangeOnlyWhenAccepted(string _triggerKey, bool _isColoured)
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            TestScene.SetField_Func(DataBase_Manager.Instance.GetDefine, "propColorDataDic", new Dictionary<PropColorType, DB_DefineDataGroup.PropColorData>
-            {
-                { PropColorType.빨강, new DB_DefineDataGroup.PropColorData { color = Color.red } },
-            });
+            SceneRun.Reset_Func();
             Prop_Script bath = CreateProp_Func(new GameObject("Bath"), new Vector2(10f, 0f));
             var srdr = bath.gameObject.AddComponent<SpriteRenderer>();
             var receive = bath.gameObject.AddComponent<ActionModule_ColorChangeReceive_Script>();
-            TestScene.SetField_Func(receive, "targetSrdr", srdr);
+            SceneBuilder.SetField_Func(receive, "targetSrdr", srdr);
             var colorChange = bath.gameObject.AddComponent<ActionModule_ColorChange_Script>();
-            TestScene.SetField_Func(colorChange, "propColorType", (PropColorType)PropColorType.빨강);
-            TestScene.SetField_Func(colorChange, "colorChangeReceiveClass", receive);
+            SceneBuilder.SetField_Func(colorChange, "propColorType", (PropColorType)PropColorType.빨강);
+            SceneBuilder.SetField_Func(colorChange, "colorChangeReceiveClass", receive);
             var checkKey = bath.gameObject.AddComponent<ConditionCompo_CheckTriggerKey_Script>();
-            TestScene.SetField_Func(checkKey, "checkTriggerKey", "Water");
-            TestScene.SetField_Func(bath, "triggerEnterCompoContainer", CreateContainer_Func(bath.gameObject, ActionType.TriggerEnter, new IConditionComponent[] { checkKey }, colorChange));
+            SceneBuilder.SetField_Func(checkKey, "checkTriggerKey", "Water");
+            SceneBuilder.SetField_Func(bath, "triggerEnterCompoContainer", CreateContainer_Func(bath.gameObject, ActionType.TriggerEnter, new IConditionComponent[] { checkKey }, colorChange));
             bath.Init_Func();
             bath.Activate_Func();
 
             var triggerObj = new GameObject("BathTrigger");
             triggerObj.AddComponent<BoxCollider2D>().isTrigger = true;
             var trigger = triggerObj.AddComponent<PropTrigger_Script>();
-            TestScene.SetField_Func(trigger, "iModuleHost", bath);
-            TestScene.SetField_Func(trigger, "triggerKey", _triggerKey);
-            TestScene.SetField_Func(trigger, "catchedColList", new List<Collider2D>());
+            SceneBuilder.SetField_Func(trigger, "iModuleHost", bath);
+            SceneBuilder.SetField_Func(trigger, "triggerKey", _triggerKey);
+            SceneBuilder.SetField_Func(trigger, "catchedColList", new List<Collider2D>());
             Prop_Script ball = CreateProp_Func(new GameObject("Ball"), new Vector2(0f, 3f));
-            TestScene.SetField_Func(ball, "propKey", "Ball");
+            SceneBuilder.SetField_Func(ball, "propKey", "Ball");
             ball.Init_Func();
             ball.Activate_Func();
             ball.GetRigid.linearVelocity = new Vector2(0f, -6f);
@@ -100,12 +87,12 @@ namespace Game.Tests
             EngineLoop.Reset();
             Prop_Script glass = CreateProp_Func(new GameObject("Glass"), new Vector2(0f, 0f));
             var power = glass.gameObject.AddComponent<ConditionModule_CollisionPower_Script>();
-            TestScene.SetField_Func(power, "comparePower", new CompareDataFloat(5f, CompareType.More));
-            TestScene.SetField_Func(power, "additionalComparePower", new CompareDataFloat(0f, CompareType.None));
+            SceneBuilder.SetField_Func(power, "comparePower", new CompareDataFloat(5f, CompareType.More));
+            SceneBuilder.SetField_Func(power, "additionalComparePower", new CompareDataFloat(0f, CompareType.None));
             var count = glass.gameObject.AddComponent<ModuleCompoCountScript>();
-            TestScene.SetField_Func(glass, "collusionEnterCompoContainer", CreateContainer_Func(glass.gameObject, ActionType.CollusionEnter, new IConditionComponent[] { power }, count));
+            SceneBuilder.SetField_Func(glass, "collusionEnterCompoContainer", CreateContainer_Func(glass.gameObject, ActionType.CollusionEnter, new IConditionComponent[] { power }, count));
             var collusion = glass.gameObject.AddComponent<PropCollusion_Script>();
-            TestScene.SetField_Func(collusion, "iCatchInterface", new CatchInterface<IModuleHost>(glass));
+            SceneBuilder.SetField_Func(collusion, "iCatchInterface", new CatchInterface<IModuleHost>(glass));
             glass.Init_Func();
             glass.Activate_Func();
 
@@ -127,13 +114,10 @@ namespace Game.Tests
         [InlineData(false)]
         public void CharacterClearsOnTargetPropElseRunsFailContainer(bool _isTargetProp)
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(System.IO.Directory.CreateTempSubdirectory().FullName);
-            GameObject sceneRoot = Host.SceneBuilder.Build_Func();
-            Transform charPrefabTrf = Resources.Load<StageSystem_Script>(string.Format(Host.SceneBuilder.StagePrefabPathFormat, 1)).transform.Find("Character");
+            GameObject sceneRoot = SceneRun.Build_Func();
+            Transform charPrefabTrf = Resources.Load<StageSystem_Script>(string.Format(SceneBuilder.StagePrefabPathFormat, 1)).transform.Find("Character");
             var failCount = charPrefabTrf.gameObject.AddComponent<ModuleCompoCountScript>();
-            TestScene.SetField_Func(charPrefabTrf.GetComponent<Character_Script>(), "failModuleComponent", CreateContainer_Func(charPrefabTrf.gameObject, ActionType.CharEnterFailProp, new IConditionComponent[0], failCount));
+            SceneBuilder.SetField_Func(charPrefabTrf.GetComponent<Character_Script>(), "failModuleComponent", CreateContainer_Func(charPrefabTrf.gameObject, ActionType.CharEnterFailProp, new IConditionComponent[0], failCount));
             sceneRoot.SetActive(true);
             EngineLoop.RunSeconds(1f);
             IngameSystem_Manager.Instance.OnStage_Func(0);
@@ -158,8 +142,8 @@ namespace Game.Tests
             rigid.gravityScale = 0f;
             var col = _propObj.AddComponent<BoxCollider2D>();
             var prop = _propObj.AddComponent<Prop_Script>();
-            TestScene.SetField_Func(prop, "rigid", rigid);
-            TestScene.SetField_Func(prop, "collision2D", col);
+            SceneBuilder.SetField_Func(prop, "rigid", rigid);
+            SceneBuilder.SetField_Func(prop, "collision2D", col);
             return prop;
         }
 
@@ -167,8 +151,8 @@ namespace Game.Tests
         {
             var container = _obj.AddComponent<ModuleComponentContainer>();
             container.actionType = _actionType;
-            TestScene.SetField_Func(container, "conditionArr", _conditionArr);
-            TestScene.SetField_Func(container, "moduleArr", _moduleArr);
+            SceneBuilder.SetField_Func(container, "conditionArr", _conditionArr);
+            SceneBuilder.SetField_Func(container, "moduleArr", _moduleArr);
             return container;
         }
     }

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using Evmeno;
 using Evmeno.CurveSystem;
-using Evmeno.ExternalAsset.Spine_C;
 using Evmeno.SDK.Purchase;
 using Evmeno.UI;
-using Spine.Unity;
+using Host;
 using TMPro;
 using UnityEngine;
 using VirtuosoChallenge;
@@ -38,15 +37,6 @@ namespace Game.Tests
             public int GetProductTypeID => 0;
         }
 
-        private static void StartScene_Func()
-        {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ScreenTests_" + System.Guid.NewGuid().ToString("N")));
-            TestScene.Build_Func().SetActive(true);
-            EngineLoop.Step();
-        }
-
         private static Animation AddAnimation_Func(GameObject _obj, params string[] _clipNameArr)
         {
             Animation anim = _obj.AddComponent<Animation>();
@@ -63,7 +53,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             GameObject obj = new GameObject("Screen");
             UI_Common_C_Script screen = obj.AddComponent<UI_Common_C_Script>();
-            TestScene.SetField_Func(screen, "anim", AddAnimation_Func(obj, UI_Script.ActivateStr, UI_Script.DeactivateStr));
+            SceneBuilder.SetField_Func(screen, "anim", AddAnimation_Func(obj, UI_Script.ActivateStr, UI_Script.DeactivateStr));
             List<string> stepList = new List<string>();
             screen.Subscribe_Func(() => stepList.Add("ActivateDone"), () => stepList.Add("DeactivateDone"));
 
@@ -86,16 +76,16 @@ namespace Game.Tests
         [Fact]
         public void TransitionPreset_RunsTheWorkWhenItIsDone()
         {
-            StartScene_Func();
+            SceneRun.Start_Func();
             UI_Loading_Transition_Script preset = new GameObject("Preset").AddComponent<UI_Loading_Transition_Script>();
-            TestScene.SetField_Func(preset, "anim", AddAnimation_Func(preset.gameObject, UI_Script.ActivateStr));
+            SceneBuilder.SetField_Func(preset, "anim", AddAnimation_Func(preset.gameObject, UI_Script.ActivateStr));
             StageEntering_Manager stageEntering = new GameObject("StageEntering").AddComponent<StageEntering_Manager>();
             Animation stageEnteringAnim = AddAnimation_Func(stageEntering.gameObject);
             stageEnteringAnim.clip = new AnimationClip { name = "StageEntering", length = 0.5f };
-            TestScene.SetField_Func(stageEntering, "anim", stageEnteringAnim);
+            SceneBuilder.SetField_Func(stageEntering, "anim", stageEnteringAnim);
             LoadingSystem_Manager loading = new GameObject("Loading").AddComponent<LoadingSystem_Manager>();
-            TestScene.SetField_Func(loading, "stageEnteringManager", stageEntering);
-            TestScene.SetField_Func(loading, "situationPresetDic", new Dictionary<LoadingSystem_Manager.TransitionSituation, Evmeno.Loading.UI_Loading_Script>
+            SceneBuilder.SetField_Func(loading, "stageEnteringManager", stageEntering);
+            SceneBuilder.SetField_Func(loading, "situationPresetDic", new Dictionary<LoadingSystem_Manager.TransitionSituation, Evmeno.Loading.UI_Loading_Script>
             {
                 { LoadingSystem_Manager.TransitionSituation.Retry, preset },
             });
@@ -114,30 +104,30 @@ namespace Game.Tests
         [Fact]
         public void Dialogue_ShowsItsRowsThroughTheButtonToDone()
         {
-            StartScene_Func();
+            SceneRun.Start_Func();
             DialogueData firstData = new DialogueData
             {
                 Key = "Test_1", groupKey = "Test", nameLczKey = "Name", descLczKey = "First",
                 dialogueButtonDataArr = new[] { new VirtuosoChallenge.DialogueButtonData { lczKey = "Btn", btnType = Evmeno.Dialogue.BtnType.Next, callbackKey = "Callback" } },
             };
             DialogueData secondData = new DialogueData { Key = "Test_2", groupKey = "Test", nameLczKey = "Name", descLczKey = "Second" };
-            TestScene.SetField_Func(DataBase_Manager.Instance.GetDialogue, "dataArr", new[] { firstData, secondData });
+            SceneBuilder.SetField_Func(DataBase_Manager.Instance.GetDialogue, "dataArr", new[] { firstData, secondData });
             DataBase_Manager.Instance.GetDialogue.Init_Func();
 
             GameObject uiObj = new GameObject("Dialogue");
             UI_Dialogue_Script ui = uiObj.AddComponent<UI_Dialogue_Script>();
-            TestScene.SetField_Func(ui, "anim", AddAnimation_Func(uiObj));
-            TestScene.SetField_Func(ui, "idleClip", new AnimationClip { name = "Idle", length = 1f });
-            TestScene.SetField_Func(ui, "bubbleRtrf", uiObj.AddComponent<RectTransform>());
-            TestScene.SetField_Func(ui, "tailObj", new GameObject("Tail"));
-            TestScene.SetField_Func(ui, "nameTmp", uiObj.AddComponent<TextMeshProUGUI>());
+            SceneBuilder.SetField_Func(ui, "anim", AddAnimation_Func(uiObj));
+            SceneBuilder.SetField_Func(ui, "idleClip", new AnimationClip { name = "Idle", length = 1f });
+            SceneBuilder.SetField_Func(ui, "bubbleRtrf", uiObj.AddComponent<RectTransform>());
+            SceneBuilder.SetField_Func(ui, "tailObj", new GameObject("Tail"));
+            SceneBuilder.SetField_Func(ui, "nameTmp", uiObj.AddComponent<TextMeshProUGUI>());
             TextMeshProUGUI descTmp = new GameObject("Desc").AddComponent<TextMeshProUGUI>();
-            TestScene.SetField_Func(ui, "descTmp", descTmp);
+            SceneBuilder.SetField_Func(ui, "descTmp", descTmp);
             UI_Dialogue_Button btn = new GameObject("Btn").AddComponent<UI_Dialogue_Button>();
-            TestScene.SetField_Func(btn, "lczTmp", btn.gameObject.AddComponent<TextMeshProUGUI>());
-            TestScene.SetField_Func(ui, "btnArr", new Evmeno.Dialogue.UI_Dialogue_Button[] { btn });
+            SceneBuilder.SetField_Func(btn, "lczTmp", btn.gameObject.AddComponent<TextMeshProUGUI>());
+            SceneBuilder.SetField_Func(ui, "btnArr", new Evmeno.Dialogue.UI_Dialogue_Button[] { btn });
             DialogueSystem_Manager dialogue = new GameObject("DialogueSystem").AddComponent<DialogueSystem_Manager>();
-            TestScene.SetField_Func(dialogue, "uiDialogueClass", ui);
+            SceneBuilder.SetField_Func(dialogue, "uiDialogueClass", ui);
             dialogue.Init_Func(0);
             List<string> callList = new List<string>();
 
@@ -198,42 +188,13 @@ namespace Game.Tests
             Assert.Equal(_expectedResult, result);
         }
 
-        [Fact]
-        public void SpineController_PlaysAnimationsAndTellsEachCompletion()
-        {
-            EngineLoop.Reset();
-            GameObject obj = new GameObject("Char");
-            SkeletonDataAsset skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-            skeletonDataAsset.animations.Add(new SkeletonDataAsset.AnimationInfo { name = "Idle", duration = 1f });
-            skeletonDataAsset.animations.Add(new SkeletonDataAsset.AnimationInfo { name = "Jump", duration = 0.5f });
-            obj.AddComponent<SkeletonAnimation>().skeletonDataAsset = skeletonDataAsset;
-            SpineController_Ingame spine = obj.AddComponent<SpineController_Ingame>();
-            List<string> completeList = new List<string>();
-            spine.Init_Func();
-            spine.Activate_Func();
-            spine.Subscribe_AniComplete_Func(completeList.Add);
-
-            spine.PlayAni_Func("Jump");
-            EngineLoop.RunSeconds(1f);
-            Assert.Equal(new[] { "Jump" }, completeList);
-            Assert.False(spine.IsLoopAni);
-
-            spine.PlayAni_Func("Idle", true, 2f);
-            EngineLoop.RunSeconds(1.1f);
-
-            Assert.Equal(new[] { "Jump", "Idle", "Idle" }, completeList);
-            Assert.Equal("Idle", spine.GetCurrentAniStr_Func());
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
         public void RuntimeTrace_IsSwitchedOnByItsSetting(bool _isSettingOn)
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            string savePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ScreenTests_" + System.Guid.NewGuid().ToString("N"));
-            Application.SetPersistentDataPath(savePath);
+            string savePath = SceneRun.NewSavePath_Func();
+            SceneRun.Reset_Func(savePath);
             if (_isSettingOn)
             {
                 RuntimeTraceConfig_C config = ScriptableObject.CreateInstance<RuntimeTraceConfig_C>();

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using System.Reflection;
 using EventDriven;
 using Evmeno.ExternalAsset.Spine_C;
+using Host;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -24,8 +24,8 @@ namespace Game.Tests
             Transform fillTrf = new GameObject("Fill").transform;
             fillTrf.SetParent(gaugeObj.transform);
             S10_PinataGauge_Script gauge = gaugeObj.AddComponent<S10_PinataGauge_Script>();
-            Set_Func(gauge, "fillTrf", fillTrf);
-            Set_Func(gauge, "fillSrdr", fillTrf.gameObject.AddComponent<SpriteRenderer>());
+            SceneBuilder.SetField_Func(gauge, "fillTrf", fillTrf);
+            SceneBuilder.SetField_Func(gauge, "fillSrdr", fillTrf.gameObject.AddComponent<SpriteRenderer>());
             gauge.Init_Func();
 
             // 0.42 of the max power is step 5 of 10, drawn as 5 of 11; rise 0.15 s, hold 0.3 s, drain 0.75 s.
@@ -50,14 +50,14 @@ namespace Game.Tests
             dataAsset.animations.Add(new SkeletonDataAsset.AnimationInfo { name = "Yes", duration = 0.5f });
             charObj.AddComponent<SkeletonAnimation>().skeletonDataAsset = dataAsset;
             Character_Script character = charObj.AddComponent<Character_Script>();
-            Set_Func(character, "spineClass", charObj.AddComponent<SpineController_Ingame>());
-            Set_Func(character, "idleAniStr", "Idle");
+            SceneBuilder.SetField_Func(character, "spineClass", charObj.AddComponent<SpineController_Ingame>());
+            SceneBuilder.SetField_Func(character, "idleAniStr", "Idle");
             ModuleCompoCountScript aniDoneCount = charObj.AddComponent<ModuleCompoCountScript>();
             ModuleComponentContainer container = charObj.AddComponent<ModuleComponentContainer>();
             container.actionType = ActionType.AniDone;
-            Set_Func(container, "conditionArr", new IConditionComponent[0]);
-            Set_Func(container, "moduleArr", new IModuleComponent[] { aniDoneCount });
-            Set_Func(character, "aniDoneModuleComponetContainer", container);
+            SceneBuilder.SetField_Func(container, "conditionArr", new IConditionComponent[0]);
+            SceneBuilder.SetField_Func(container, "moduleArr", new IModuleComponent[] { aniDoneCount });
+            SceneBuilder.SetField_Func(character, "aniDoneModuleComponetContainer", container);
             character.Init_Func();
             character.Activate_Func(true);
 
@@ -74,15 +74,11 @@ namespace Game.Tests
         [Fact]
         public void DialogueText_IsTypedJamoByJamoUpToTheWholeHangulText()
         {
-            EngineLoop.Reset();
-            Resources.RootPath = TestScene.GetResourcesRootPath_Func();
-            Application.SetPersistentDataPath(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ThirdPartyTests_" + System.Guid.NewGuid().ToString("N")));
-            TestScene.Build_Func().SetActive(true);
-            EngineLoop.Step();
+            SceneRun.Start_Func();
             VirtuosoChallenge.UI_Dialogue_Script ui = new GameObject("Dialogue").AddComponent<VirtuosoChallenge.UI_Dialogue_Script>();
-            Set_Func(ui, "nameTmp", ui.gameObject.AddComponent<TextMeshProUGUI>());
+            SceneBuilder.SetField_Func(ui, "nameTmp", ui.gameObject.AddComponent<TextMeshProUGUI>());
             TextMeshProUGUI descTmp = new GameObject("Desc").AddComponent<TextMeshProUGUI>();
-            Set_Func(ui, "descTmp", descTmp);
+            SceneBuilder.SetField_Func(ui, "descTmp", descTmp);
             List<string> shownList = new List<string>();
 
             ui.OnData_Func(new DialogueData { Key = "Test_1", groupKey = "Test", nameLczKey = "Name", descLczKey = "안녕" });
@@ -94,20 +90,6 @@ namespace Game.Tests
             }
 
             Assert.Equal(new[] { "", "ㅇ", "아", "안", "안ㄴ", "안녀", "안녕" }, shownList);
-        }
-
-        private static void Set_Func(object _target, string _fieldName, object _value)
-        {
-            for (System.Type type = _target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(_fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    field.SetValue(_target, _value);
-                    return;
-                }
-            }
-            throw new System.MissingFieldException(_target.GetType().Name, _fieldName);
         }
     }
 }

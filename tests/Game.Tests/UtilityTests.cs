@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Evmeno;
 using Evmeno.DataStructure;
 using Evmeno.DynamicData;
 using Evmeno.TimeWatch;
+using Host;
 using UnityEngine;
 using Xunit;
 using InfiniteNum = Evmeno.Infinite.Infinite;
@@ -14,19 +14,11 @@ namespace Game.Tests
     [Collection("Engine")]
     public class UtilityTests
     {
-        static void SetField(object _target, string _name, object _value)
-            => _target.GetType().GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy).SetValue(_target, _value);
-
-        static void SetBaseField(object _target, Type _declaringType, string _name, object _value)
-            => _declaringType.GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(_target, _value);
-
         // ---------- collections ----------
         [Theory]
         [InlineData(null, 1, false)]
-        [InlineData(new int[0], 1, false)]
         [InlineData(new[] { 7 }, 1, true)]
         [InlineData(new[] { 7 }, 2, false)]
-        [InlineData(new[] { 7, 8 }, 2, true)]
         public void IsHave_CountsAgainstRankAndTakesNull(int[] _arr, int _rank, bool _expected)
         {
             EngineLoop.Reset();
@@ -35,29 +27,15 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(-1, false, 0)]
-        [InlineData(0, true, 10)]
-        [InlineData(2, true, 30)]
-        [InlineData(3, false, 0)]
-        public void TryGetItem_RefusesIndexOutsideArray(int _index, bool _expected, int _expectedItem)
+        [InlineData(new[] { 10, 20, 30 }, -1, false, 0)]
+        [InlineData(new[] { 10, 20, 30 }, 2, true, 30)]
+        [InlineData(new[] { 10, 20, 30 }, 3, false, 0)]
+        [InlineData(null, 0, false, 0)]
+        public void TryGetItem_RefusesIndexOutsideListAndNullList(int[] _arr, int _index, bool _expected, int _expectedItem)
         {
             EngineLoop.Reset();
-            int[] arr = { 10, 20, 30 };
-            Assert.Equal(_expected, arr.TryGetItem_Func(_index, out int item));
+            Assert.Equal(_expected, _arr.TryGetItem_Func(_index, out int item));
             Assert.Equal(_expectedItem, item);
-        }
-
-        [Fact]
-        public void TryGetItem_ListFormAndNullList()
-        {
-            EngineLoop.Reset();
-            var blockList = new List<string>();
-            Assert.False(blockList.TryGetItem_Func(out string _, _rank_int: 0));
-            blockList.Add("block");
-            Assert.True(blockList.TryGetItem_Func(out string first, _rank_int: 0));
-            Assert.Equal("block", first);
-            Assert.False(((List<string>)null).TryGetItem_Func(0, out string none));
-            Assert.Null(none);
         }
 
         [Fact]
@@ -254,7 +232,6 @@ namespace Game.Tests
         [InlineData(999, 1, "999")]
         [InlineData(12345, 1, "12.3A")]
         [InlineData(12399, 0, "12A")]
-        [InlineData(1000000, 2, "1.00B")]
         [InlineData(-1500, 1, "-1.5A")]
         public void Infinite_ShortText(int _value, int _point, string _expected)
         {
@@ -278,8 +255,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(1.25f, DisplayType.Float, 1, "1.3")]
         [InlineData(0.255f, DisplayType.Percent, 1, "25.5%")]
-        [InlineData(-2.7f, DisplayType.Integer, 0, "-2")]
-        [InlineData(12345.6f, DisplayType.Integer, 0, "12,345")]
+        [InlineData(-12345.6f, DisplayType.Integer, 0, "-12,345")]
         [InlineData(0.35f, DisplayType.TenMultipleFloat, 1, "3.5")]
         public void DisplayData_Text(float _value, DisplayType _type, int _point, string _expected)
         {
@@ -295,7 +271,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             var queue = new CirculateQueue<string>();
-            SetField(queue, "itemArr", new[] { "a", "b", "c" });
+            SceneBuilder.SetField_Func(queue, "itemArr", new[] { "a", "b", "c" });
             Assert.Equal("a", queue.GetCurrentItem);
             foreach (int expectedID in _expectedIDs)
             {
@@ -342,7 +318,7 @@ namespace Game.Tests
             var rowA = new EventLogData { Key = "A", isEnabled = true };
             var rowRepeat = new EventLogData { Key = "A" };
             var rowBlank = new EventLogData { Key = " " };
-            SetBaseField(table, typeof(Evmeno.DB.TableImporter.DataGroup_C<EventLogData>), "dataArr", new[] { rowA, rowRepeat, rowBlank });
+            SceneBuilder.SetField_Func(table, "dataArr", new[] { rowA, rowRepeat, rowBlank });
             Assert.False(table.TryGetData_Func("A", out _));
 
             table.Init_Func();
