@@ -28,6 +28,7 @@ namespace Host
 
             sceneRoot = SceneBuilder.Build_Func();
             sceneRoot.SetActive(true);
+            EngineLoop.RunRuntimeInitializeMethods(typeof(GameSystem_Manager).Assembly);
             EngineLoop.RunFrames(2);
             PrintStartUp_Func();
 

@@ -20,5 +20,4 @@ public struct SfxType
     public override string ToString() => ID.ToString();
 
     public static implicit operator SfxType(int value) => new SfxType() { ID = value };
-    public static implicit operator int(SfxType value) => value.ID;
 }

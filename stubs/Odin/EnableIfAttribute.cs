@@ -7,6 +7,5 @@ namespace Sirenix.OdinInspector
     public class EnableIfAttribute : Attribute
     {
         public EnableIfAttribute(string condition) { }
-        public EnableIfAttribute(string condition, object optionalValue) { }
     }
 }

@@ -7,6 +7,5 @@ namespace Sirenix.OdinInspector
     public class FoldoutGroupAttribute : Attribute
     {
         public FoldoutGroupAttribute(string groupName, float order = 0f) { }
-        public FoldoutGroupAttribute(string groupName, bool expanded, float order = 0f) { }
     }
 }

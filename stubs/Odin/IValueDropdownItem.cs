@@ -3,7 +3,5 @@ namespace Sirenix.OdinInspector
 {
     public interface IValueDropdownItem
     {
-        string GetText();
-        object GetValue();
     }
 }

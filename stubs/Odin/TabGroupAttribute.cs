@@ -7,6 +7,5 @@ namespace Sirenix.OdinInspector
     public class TabGroupAttribute : Attribute
     {
         public TabGroupAttribute(string tab) { }
-        public TabGroupAttribute(string group, string tab) { }
     }
 }

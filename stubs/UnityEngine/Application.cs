@@ -7,8 +7,6 @@ namespace UnityEngine
     public static class Application
     {
         static string s_PersistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin-persistent");
-        internal static bool s_IsFocused = true;
-
 
         public static event Action quitting;
 
@@ -22,13 +20,9 @@ namespace UnityEngine
         public static string persistentDataPath => s_PersistentDataPath;
         public static string dataPath => Directory.GetCurrentDirectory();
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isFocused => s_IsFocused;
+        public static bool isFocused => true;
         public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Company";
-        public static string identifier { get; set; } = "com.company.game";
         public static string version { get; set; } = "1.0.0";
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
@@ -42,6 +36,5 @@ namespace UnityEngine
             EngineLoop.SendApplicationQuit();
             quitting?.Invoke();
         }
-
     }
 }

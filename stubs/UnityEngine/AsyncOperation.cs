@@ -8,8 +8,6 @@ namespace UnityEngine
         internal bool m_IsDone;
 
         public bool isDone => m_IsDone;
-        public float progress => m_IsDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
         // Whether the work behind it has finished; EngineLoop polls it once a frame on the main thread.

@@ -9,8 +9,6 @@ namespace UnityEngine
         internal enum WaitKind { NextFrame, Seconds, FixedUpdate, EndOfFrame, Coroutine, AsyncOperation }
 
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
-        internal readonly string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal WaitKind m_Kind;
@@ -19,11 +17,9 @@ namespace UnityEngine
         internal Coroutine m_WaitCoroutine;
         internal AsyncOperation m_WaitOperation;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
-            m_MethodName = methodName;
             m_Stack.Push(routine);
         }
 

@@ -27,8 +27,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit; the host's loop ends.</summary>
         public static bool QuitRequested { get; set; }
 
-        /// <summary>Live GameObjects in creation order.</summary>
-        public static IEnumerable<GameObject> AllGameObjects => LiveGameObjects();
         /// <summary>Live components (of live GameObjects) in creation order.</summary>
         public static IEnumerable<Component> AllComponents => s_Components.Where(c => !c.m_Destroyed && !c.m_GameObject.IsInPrefabAsset).ToArray();
 
@@ -166,9 +164,9 @@ namespace UnityEngine
         }
 
         // ---------- coroutines ----------
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine(owner, routine, methodName);
+            var co = new Coroutine(owner, routine);
             s_Coroutines.Add(co);
             co.Advance();
             return co;
@@ -214,12 +212,9 @@ namespace UnityEngine
         public static void Step(float deltaTime = 1f / 60f)
         {
             Time.s_FrameCount++;
-            Time.s_UnscaledDeltaTime = deltaTime;
-            Time.s_UnscaledTime += deltaTime;
             Time.s_Realtime += deltaTime;
             Time.s_DeltaTime = deltaTime * Time.timeScale;
             Time.s_Time += Time.s_DeltaTime;
-            Time.s_SmoothDeltaTime = Time.s_FrameCount == 1 ? Time.s_DeltaTime : Time.s_SmoothDeltaTime + (Time.s_DeltaTime - Time.s_SmoothDeltaTime) * 0.2f;
             Input.BeginFrame();
 
             RunStarts();
@@ -290,20 +285,6 @@ namespace UnityEngine
         }
 
         // ---------- application messages ----------
-        /// <summary>Sends OnApplicationPause(paused) to the live behaviours, as the device does when the app goes to the background and back.</summary>
-        public static void SendApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (!mb.m_Destroyed && mb.m_Awoken && mb.m_GameObject.activeInHierarchy) mb.Send(mb.m_Messages.OnApplicationPause, paused);
-        }
-
-        /// <summary>Sends OnApplicationFocus(focused) to the live behaviours and sets Application.isFocused.</summary>
-        public static void SendApplicationFocus(bool focused)
-        {
-            Application.s_IsFocused = focused;
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (!mb.m_Destroyed && mb.m_Awoken && mb.m_GameObject.activeInHierarchy) mb.Send(mb.m_Messages.OnApplicationFocus, focused);
-        }
 
         internal static void SendApplicationQuit()
         {
@@ -360,7 +341,6 @@ namespace UnityEngine
             Time.ResetTime();
             Input.ResetInput();
             Screen.SetResolution(1920, 1080, true);
-            Application.s_IsFocused = true;
             Resources.ResetResources();
             Resetting?.Invoke();
         }

@@ -13,7 +13,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_KeysHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysPrev = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
         /// <summary>Stand-in only: the pointer's screen position.</summary>
         public static void SetMousePosition(Vector3 position) => s_MousePosition = position;
@@ -30,9 +29,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => s_MouseHeld[button];
         public static bool GetMouseButtonDown(int button) => s_MouseDown[button];
         public static bool GetMouseButtonUp(int button) => s_MouseUp[button];
-        public static bool GetKey(KeyCode key) => s_KeysHeld.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => s_KeysUp.Contains(key);
 
         // Down/Up from the change since the last frame
         internal static void BeginFrame()
@@ -44,9 +41,7 @@ namespace UnityEngine
                 s_MousePrev[i] = s_MouseHeld[i];
             }
             s_KeysDown.Clear();
-            s_KeysUp.Clear();
             foreach (KeyCode k in s_KeysHeld) if (!s_KeysPrev.Contains(k)) s_KeysDown.Add(k);
-            foreach (KeyCode k in s_KeysPrev) if (!s_KeysHeld.Contains(k)) s_KeysUp.Add(k);
             s_KeysPrev.Clear();
             s_KeysPrev.UnionWith(s_KeysHeld);
         }
@@ -58,7 +53,6 @@ namespace UnityEngine
             s_KeysHeld.Clear();
             s_KeysPrev.Clear();
             s_KeysDown.Clear();
-            s_KeysUp.Clear();
         }
     }
 }

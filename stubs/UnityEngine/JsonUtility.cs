@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";
@@ -24,13 +22,6 @@ namespace UnityEngine
             object obj = JsonConvert.DeserializeObject(json, type, UnityJson.Settings);
             (obj as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return obj;
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json)) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, UnityJson.Settings);
-            (objectToOverwrite as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
     }
 }

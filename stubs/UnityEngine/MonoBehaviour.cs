@@ -28,30 +28,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return EngineLoop.StartCoroutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = MessageTable.Find(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            IEnumerator routine = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
-            if (routine == null) return null;
-            if (m_Destroyed || m_GameObject == null || !m_GameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-                return null;
-            }
-            return EngineLoop.StartCoroutine(this, routine, methodName);
+            return EngineLoop.StartCoroutine(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(routine);
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutines(this, c => ReferenceEquals(c.m_Root, routine));
-        public void StopCoroutine(string methodName) => EngineLoop.StopCoroutines(this, c => c.m_MethodName == methodName);
-        public void StopAllCoroutines() => EngineLoop.StopCoroutines(this, c => true);
-
-        public static void print(object message) => Debug.Log(message);
 
         // --- life cycle (called by GameObject and EngineLoop) ---
         internal void AwakeIfNeeded()
@@ -105,7 +85,7 @@ namespace UnityEngine
                 object[] callArgs = n == 0 ? null : args ?? new object[n];
                 object result = method.Invoke(this, callArgs);
                 if (result is IEnumerator routine && m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed)
-                    EngineLoop.StartCoroutine(this, routine, method.Name);
+                    EngineLoop.StartCoroutine(this, routine);
             }
             catch (TargetInvocationException e)
             {
@@ -120,7 +100,7 @@ namespace UnityEngine
             static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 
             public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy;
-            public MethodInfo OnApplicationPause, OnApplicationFocus, OnApplicationQuit;
+            public MethodInfo OnApplicationQuit;
 
             public static MessageTable For(Type t)
             {
@@ -137,8 +117,6 @@ namespace UnityEngine
                         LateUpdate = Find(t, "LateUpdate", 0),
                         OnDisable = Find(t, "OnDisable", 0),
                         OnDestroy = Find(t, "OnDestroy", 0),
-                        OnApplicationPause = Find(t, "OnApplicationPause", 1),
-                        OnApplicationFocus = Find(t, "OnApplicationFocus", 1),
                         OnApplicationQuit = Find(t, "OnApplicationQuit", 0),
                     };
                     s_Tables[t] = table;

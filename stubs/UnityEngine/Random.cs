@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         static System.Random s_Rng = new System.Random();
 
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-
         public static float value => (float)s_Rng.NextDouble();
 
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)s_Rng.NextDouble() * (maxInclusive - minInclusive);
@@ -18,18 +16,5 @@ namespace UnityEngine
             if (maxExclusive <= minInclusive) return minInclusive;
             return s_Rng.Next(minInclusive, maxExclusive);
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double angle = s_Rng.NextDouble() * Math.PI * 2;
-                double r = Math.Sqrt(s_Rng.NextDouble());
-                return new Vector2((float)(Math.Cos(angle) * r), (float)(Math.Sin(angle) * r));
-            }
-        }
-
-
-
     }
 }

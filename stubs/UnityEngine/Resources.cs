@@ -18,7 +18,6 @@ namespace UnityEngine
         public static void Register(string path, Object obj) => s_Registered[Normalize(path)] = obj;
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -36,8 +35,6 @@ namespace UnityEngine
             foreach (Object o in LoadAll(path, typeof(T))) list.Add((T)o);
             return list.ToArray();
         }
-
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
 
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
@@ -69,7 +66,6 @@ namespace UnityEngine
             }
             return result.ToArray();
         }
-
 
         internal static string PathOf(Object obj)
         {

@@ -5,28 +5,21 @@ namespace UnityEngine
     {
         internal static float s_Time;
         internal static float s_DeltaTime;
-        internal static float s_UnscaledTime;
-        internal static float s_UnscaledDeltaTime;
         internal static float s_FixedTime;
         internal static float s_Realtime;
-        internal static float s_SmoothDeltaTime;
         internal static int s_FrameCount;
         internal static bool s_InFixedStep;
 
         public static float time => s_InFixedStep ? s_FixedTime : s_Time;
         public static float deltaTime => s_InFixedStep ? fixedDeltaTime : s_DeltaTime;
-        public static float unscaledTime => s_UnscaledTime;
-        public static float unscaledDeltaTime => s_UnscaledDeltaTime;
-        public static float fixedTime => s_FixedTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup => s_Realtime;
-        public static float smoothDeltaTime => s_SmoothDeltaTime;
         public static int frameCount => s_FrameCount;
         public static float timeScale { get; set; } = 1f;
 
         internal static void ResetTime()
         {
-            s_Time = s_DeltaTime = s_UnscaledTime = s_UnscaledDeltaTime = s_FixedTime = s_Realtime = s_SmoothDeltaTime = 0f;
+            s_Time = s_DeltaTime = s_FixedTime = s_Realtime = 0f;
             s_FrameCount = 0;
             s_InFixedStep = false;
             fixedDeltaTime = 0.02f;

@@ -6,7 +6,6 @@ namespace Evmeno.FrameWork
     [System.Serializable]
     public class Define_C : DataGroupTemplate
     {
-        public const string KrStr = "기획";
         public const string Str = "Define_C";
         public override string GetTypeNameStr => Str;
 

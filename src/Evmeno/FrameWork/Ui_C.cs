@@ -6,7 +6,6 @@ namespace Evmeno.FrameWork
     [System.Serializable]
     public class Ui_C : DataGroupTemplate
     {
-        public const string KrStr = "UI";
         public const string Str = "Ui_C";
         public override string GetTypeNameStr => Str;
 

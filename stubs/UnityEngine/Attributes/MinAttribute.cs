@@ -6,8 +6,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed class MinAttribute : PropertyAttribute
     {
-        public readonly float min;
-
-        public MinAttribute(float min) { this.min = min; }
+        public MinAttribute(float min) { }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public RuntimeInitializeLoadType loadType { get; private set; }
 
-        public RuntimeInitializeOnLoadMethodAttribute() { loadType = RuntimeInitializeLoadType.AfterSceneLoad; }
         public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { this.loadType = loadType; }
     }
 }

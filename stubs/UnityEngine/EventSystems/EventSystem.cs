@@ -36,13 +36,6 @@ namespace UnityEngine.EventSystems
             if (current == this) current = null;
         }
 
-        /// <summary>True while the host's pointer is over an object under a Canvas.</summary>
-        public bool IsPointerOverGameObject()
-        {
-            GameObject _enter = pointerData?.pointerEnter;
-            return _enter != null && _enter.GetComponentInParent<Canvas>() != null;
-        }
-
         #region host calls
         public static void PointerDown(GameObject target, Vector2 screenPos)
         {

@@ -1,8 +1,7 @@
-// Stand-in for Unity's RaycastResult (the object a pointer is over).
+// Stand-in for Unity's RaycastResult (only held in a list; carries nothing).
 namespace UnityEngine.EventSystems
 {
     public struct RaycastResult
     {
-        public GameObject gameObject;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's DownloadHandlerBuffer (keeps the response body in memory).
+// Stand-in for Unity's DownloadHandlerBuffer (the handler the code sets; like its base it keeps nothing).
 namespace UnityEngine.Networking
 {
     public sealed class DownloadHandlerBuffer : DownloadHandler

@@ -18,7 +18,6 @@ namespace UnityEngine.Networking
         }
 
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
 
         static readonly HttpClient s_Client = new HttpClient();
 
@@ -31,41 +30,15 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public int timeout { get; set; }
         public Result result { get; private set; } = Result.InProgress;
-        public string error { get; private set; }
         public long responseCode { get; private set; }
-        public bool isDone => result != Result.InProgress;
 
-        public UnityWebRequest() { method = kHttpVerbGET; }
-        public UnityWebRequest(string url) { this.url = url; method = kHttpVerbGET; }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
-        {
-            this.url = url;
-            this.method = method;
-            this.downloadHandler = downloadHandler;
-            this.uploadHandler = uploadHandler;
-        }
-
-
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(postData ?? "")));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
-
-        public static UnityWebRequest Post(string uri, string postData, string contentType)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(postData ?? "")));
-            r.SetRequestHeader("Content-Type", contentType);
-            return r;
-        }
 
         public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation(this);
+            var op = new UnityWebRequestAsyncOperation();
             m_Task = Send();
             op.m_Task = m_Task;
             EngineLoop.AddOperation(op);
@@ -94,24 +67,16 @@ namespace UnityEngine.Networking
                     using (HttpResponseMessage resp = await s_Client.SendAsync(msg, cts.Token).ConfigureAwait(false))
                     {
                         responseCode = (long)resp.StatusCode;
-                        byte[] body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                        downloadHandler?.SetData(body);
                         if (resp.IsSuccessStatusCode) result = Result.Success;
-                        else
-                        {
-                            error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
-                            result = Result.ProtocolError;
-                        }
+                        else result = Result.ProtocolError;
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
                 result = Result.ConnectionError;
             }
         }
-
 
         public void Dispose()
         {

@@ -7,9 +7,7 @@ namespace UnityEngine.Networking
     {
         internal Task m_Task;
 
-        public UnityWebRequest webRequest { get; }
-
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
+        internal UnityWebRequestAsyncOperation() { }
 
         internal override bool PollDone() => m_Task != null && m_Task.IsCompleted;
     }

@@ -35,8 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-
         public ContactPoint2D GetContact(int _index)
         {
             if (_index < 0 || _index >= contactCount) throw new System.ArgumentOutOfRangeException(nameof(_index));

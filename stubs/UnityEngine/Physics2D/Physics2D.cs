@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static Vector2 gravity = new Vector2(0f, -9.81f);
 
-        static readonly int[] ignoreMaskArr = new int[32];
         /// <summary>Pairs touching after the last step; the value says whether it is a trigger pair.</summary>
         static Dictionary<(Collider2D, Collider2D), bool> contactDic = new Dictionary<(Collider2D, Collider2D), bool>();
 
@@ -26,23 +25,7 @@ namespace UnityEngine
         /// <summary>Bodies and colliders call this when made, so the step is hooked before the first one moves.</summary>
         internal static void Hook_Func() { }
 
-        public static void IgnoreLayerCollision(int _layer1, int _layer2, bool _ignore = true)
-        {
-            if (_ignore)
-            {
-                ignoreMaskArr[_layer1] |= 1 << _layer2;
-                ignoreMaskArr[_layer2] |= 1 << _layer1;
-            }
-            else
-            {
-                ignoreMaskArr[_layer1] &= ~(1 << _layer2);
-                ignoreMaskArr[_layer2] &= ~(1 << _layer1);
-            }
-        }
-
-        static bool IsIgnored_Func(int _layer1, int _layer2) => (ignoreMaskArr[_layer1] & (1 << _layer2)) != 0;
-
-        public static int GetLayerCollisionMask(int _layer) => ~ignoreMaskArr[_layer];
+        public static int GetLayerCollisionMask(int _layer) => AllLayers;
 
         #region queries
         internal static List<Collider2D> GetActiveColliders_Func()
@@ -241,7 +224,6 @@ namespace UnityEngine
         {
             int _layerA = _a.gameObject.layer;
             int _layerB = _b.gameObject.layer;
-            if (IsIgnored_Func(_layerA, _layerB)) return false;
             if (((int)_a.excludeLayers & (1 << _layerB)) != 0) return false;
             if (((int)_b.excludeLayers & (1 << _layerA)) != 0) return false;
             return true;

@@ -4,6 +4,5 @@ namespace UnityEngine.Rendering
     public class SortingGroup : Behaviour
     {
         public int sortingOrder;
-        public int sortingLayerID;
     }
 }

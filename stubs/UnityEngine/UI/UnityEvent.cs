@@ -5,7 +5,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction _call) => AddDelegate(_call);
-        public void RemoveListener(UnityAction _call) => RemoveDelegate(_call);
 
         public void Invoke()
         {

@@ -12,7 +12,5 @@ namespace UnityEngine.Events
         protected void AddDelegate(System.Delegate _call) => listenerList.Add(_call);
         protected void RemoveDelegate(System.Delegate _call) => listenerList.Remove(_call);
         protected System.Delegate[] GetDelegates() => listenerList.ToArray();
-
-        public void RemoveAllListeners() => listenerList.Clear();
     }
 }
