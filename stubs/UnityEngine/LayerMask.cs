@@ -14,7 +14,7 @@ namespace UnityEngine
             { 2, "Ignore Raycast" },
             { 4, "Water" },
             { 5, "UI" },
-            { 6, "Ground" },
+            { 11, "Ground" },
         };
 
         [SerializeField] int m_Mask;

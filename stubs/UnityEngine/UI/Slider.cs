@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's Slider (value kept within min and max).
+// Stand-in for Unity UI's Slider (value kept within min and max; a player's drag sets value, which tells the listeners).
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -12,6 +12,12 @@ namespace UnityEngine.UI
         public float maxValue = 1f;
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] private float currentValue;
+
+        public float value
+        {
+            get => currentValue;
+            set { SetValueWithoutNotify(value); onValueChanged.Invoke(currentValue); }
+        }
 
         public void SetValueWithoutNotify(float _input) => currentValue = Mathf.Clamp(_input, minValue, maxValue);
     }

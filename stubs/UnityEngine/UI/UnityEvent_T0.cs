@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEvent<T0> (listeners added and removed in code; nothing invokes it).
+// Stand-in for Unity's UnityEvent<T0> (listeners added and removed in code, called in the order added).
 namespace UnityEngine.Events
 {
     [System.Serializable]
@@ -6,5 +6,10 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> _call) => AddDelegate(_call);
         public void RemoveListener(UnityAction<T0> _call) => RemoveDelegate(_call);
+
+        public void Invoke(T0 _arg)
+        {
+            foreach (System.Delegate _call in GetDelegates()) ((UnityAction<T0>)_call)(_arg);
+        }
     }
 }
