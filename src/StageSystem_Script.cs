@@ -299,6 +299,10 @@ public class StageSystem_Script : MonoBehaviour
 
     public void SetGround_Func(bool _isOn)
     {
+        if (_isOn)
+            groundClass.Activate_Func();
+        else
+            groundClass.Deactivate_Func();
     }
 
     /// <summary>
