@@ -21,13 +21,13 @@ namespace Game.Tests
         public void PointerDragMovesPropThroughDragModule()
         {
             SceneRun.Start_Func();
-            Prop_Script prop = CreateProp_Func(new GameObject("Box"), Vector2.zero);
+            Prop_Script prop = SceneRun.Prop_Func(new GameObject("Box"), Vector2.zero);
             prop.gameObject.layer = 12;
             var drag = prop.gameObject.AddComponent<ModuleCompo_Drag_Script>();
             SceneBuilder.SetField_Func(drag, "rigid", prop.GetRigid);
             SceneBuilder.SetField_Func(drag, "dragControlMode", ModuleCompo_Drag_Script.DragControlMode.Override);
             SceneBuilder.SetField_Func(drag, "dragCollisionClamp", false);
-            SceneBuilder.SetField_Func(prop, "mouseDragComponentContainer", CreateContainer_Func(prop.gameObject, ActionType.Dargging, new IConditionComponent[0], drag));
+            SceneBuilder.SetField_Func(prop, "mouseDragComponentContainer", SceneRun.Container_Func(prop.gameObject, ActionType.Dargging, new IConditionComponent[0], drag));
             var controller = prop.gameObject.AddComponent<InputController_Script>();
             SceneBuilder.SetField_Func(controller, "catchedInputModelArr", new[] { new CatchInterface<InputController_Script.IInputModel>(prop) });
             SceneBuilder.SetField_Func(prop, "inputControllerClass", controller);
@@ -49,7 +49,7 @@ namespace Game.Tests
         public void TriggerKeyRunsColourChangeOnlyWhenAccepted(string _triggerKey, bool _isColoured)
         {
             SceneRun.Reset_Func();
-            Prop_Script bath = CreateProp_Func(new GameObject("Bath"), new Vector2(10f, 0f));
+            Prop_Script bath = SceneRun.Prop_Func(new GameObject("Bath"), new Vector2(10f, 0f));
             var srdr = bath.gameObject.AddComponent<SpriteRenderer>();
             var receive = bath.gameObject.AddComponent<ActionModule_ColorChangeReceive_Script>();
             SceneBuilder.SetField_Func(receive, "targetSrdr", srdr);
@@ -58,7 +58,7 @@ namespace Game.Tests
             SceneBuilder.SetField_Func(colorChange, "colorChangeReceiveClass", receive);
             var checkKey = bath.gameObject.AddComponent<ConditionCompo_CheckTriggerKey_Script>();
             SceneBuilder.SetField_Func(checkKey, "checkTriggerKey", "Water");
-            SceneBuilder.SetField_Func(bath, "triggerEnterCompoContainer", CreateContainer_Func(bath.gameObject, ActionType.TriggerEnter, new IConditionComponent[] { checkKey }, colorChange));
+            SceneBuilder.SetField_Func(bath, "triggerEnterCompoContainer", SceneRun.Container_Func(bath.gameObject, ActionType.TriggerEnter, new IConditionComponent[] { checkKey }, colorChange));
             bath.Init_Func();
             bath.Activate_Func();
 
@@ -68,7 +68,7 @@ namespace Game.Tests
             SceneBuilder.SetField_Func(trigger, "iModuleHost", bath);
             SceneBuilder.SetField_Func(trigger, "triggerKey", _triggerKey);
             SceneBuilder.SetField_Func(trigger, "catchedColList", new List<Collider2D>());
-            Prop_Script ball = CreateProp_Func(new GameObject("Ball"), new Vector2(0f, 3f));
+            Prop_Script ball = SceneRun.Prop_Func(new GameObject("Ball"), new Vector2(0f, 3f));
             SceneBuilder.SetField_Func(ball, "propKey", "Ball");
             ball.Init_Func();
             ball.Activate_Func();
@@ -85,18 +85,18 @@ namespace Game.Tests
         public void CollisionPowerThresholdGatesModules(float _speed, int _expectedCount)
         {
             EngineLoop.Reset();
-            Prop_Script glass = CreateProp_Func(new GameObject("Glass"), new Vector2(0f, 0f));
+            Prop_Script glass = SceneRun.Prop_Func(new GameObject("Glass"), new Vector2(0f, 0f));
             var power = glass.gameObject.AddComponent<ConditionModule_CollisionPower_Script>();
             SceneBuilder.SetField_Func(power, "comparePower", new CompareDataFloat(5f, CompareType.More));
             SceneBuilder.SetField_Func(power, "additionalComparePower", new CompareDataFloat(0f, CompareType.None));
             var count = glass.gameObject.AddComponent<ModuleCompoCountScript>();
-            SceneBuilder.SetField_Func(glass, "collusionEnterCompoContainer", CreateContainer_Func(glass.gameObject, ActionType.CollusionEnter, new IConditionComponent[] { power }, count));
+            SceneBuilder.SetField_Func(glass, "collusionEnterCompoContainer", SceneRun.Container_Func(glass.gameObject, ActionType.CollusionEnter, new IConditionComponent[] { power }, count));
             var collusion = glass.gameObject.AddComponent<PropCollusion_Script>();
             SceneBuilder.SetField_Func(collusion, "iCatchInterface", new CatchInterface<IModuleHost>(glass));
             glass.Init_Func();
             glass.Activate_Func();
 
-            Prop_Script ball = CreateProp_Func(new GameObject("Ball"), new Vector2(-3f, 0f));
+            Prop_Script ball = SceneRun.Prop_Func(new GameObject("Ball"), new Vector2(-3f, 0f));
             ball.Init_Func();
             ball.Activate_Func();
             ball.GetRigid.linearVelocity = new Vector2(_speed, 0f);
@@ -117,7 +117,7 @@ namespace Game.Tests
             GameObject sceneRoot = SceneRun.Build_Func();
             Transform charPrefabTrf = Resources.Load<StageSystem_Script>(string.Format(SceneBuilder.StagePrefabPathFormat, 1)).transform.Find("Character");
             var failCount = charPrefabTrf.gameObject.AddComponent<ModuleCompoCountScript>();
-            SceneBuilder.SetField_Func(charPrefabTrf.GetComponent<Character_Script>(), "failModuleComponent", CreateContainer_Func(charPrefabTrf.gameObject, ActionType.CharEnterFailProp, new IConditionComponent[0], failCount));
+            SceneBuilder.SetField_Func(charPrefabTrf.GetComponent<Character_Script>(), "failModuleComponent", SceneRun.Container_Func(charPrefabTrf.gameObject, ActionType.CharEnterFailProp, new IConditionComponent[0], failCount));
             sceneRoot.SetActive(true);
             EngineLoop.RunSeconds(1f);
             IngameSystem_Manager.Instance.OnStage_Func(0);
@@ -127,33 +127,12 @@ namespace Game.Tests
             Transform charTrf = stage.transform.Find("Character");
             Prop_Script prop = _isTargetProp
                 ? stage.transform.Find("Prop").GetComponent<Prop_Script>()
-                : IngameSystem_Manager.Instance.OnCreateProp_Func(CreateProp_Func(EngineLoop.CreatePrefab("Wrong"), Vector2.zero).gameObject, new Vector3(0f, 2f, 0f));
+                : IngameSystem_Manager.Instance.OnCreateProp_Func(SceneRun.Prop_Func(EngineLoop.CreatePrefab("Wrong"), Vector2.zero).gameObject, new Vector3(0f, 2f, 0f));
             prop.transform.position = charTrf.position;
             EngineLoop.RunFrames(3);
 
             Assert.Equal(_isTargetProp, IngameSystem_Manager.Instance.GetIsCurrentStageEndLogged);
             Assert.Equal(_isTargetProp ? 0 : 1, charTrf.GetComponent<ModuleCompoCountScript>().GetCurrentCount_Func());
-        }
-
-        private static Prop_Script CreateProp_Func(GameObject _propObj, Vector2 _pos)
-        {
-            _propObj.transform.position = _pos;
-            var rigid = _propObj.AddComponent<Rigidbody2D>();
-            rigid.gravityScale = 0f;
-            var col = _propObj.AddComponent<BoxCollider2D>();
-            var prop = _propObj.AddComponent<Prop_Script>();
-            SceneBuilder.SetField_Func(prop, "rigid", rigid);
-            SceneBuilder.SetField_Func(prop, "collision2D", col);
-            return prop;
-        }
-
-        private static ModuleComponentContainer CreateContainer_Func(GameObject _obj, ActionType _actionType, IConditionComponent[] _conditionArr, params IModuleComponent[] _moduleArr)
-        {
-            var container = _obj.AddComponent<ModuleComponentContainer>();
-            container.actionType = _actionType;
-            SceneBuilder.SetField_Func(container, "conditionArr", _conditionArr);
-            SceneBuilder.SetField_Func(container, "moduleArr", _moduleArr);
-            return container;
         }
     }
 }

@@ -28,9 +28,7 @@ namespace Game.Tests
             S1_Stage_Script s1 = PlainStageAs_Func<S1_Stage_Script>(0, out Prop_Script propPrefab, out Character_Script charPrefab);
             SceneBuilder.SetField_Func(s1, "charClass", charPrefab);
             SceneBuilder.SetField_Func(s1, "propClass", propPrefab);
-            Transform pivotTrf = new GameObject("DialPivot").transform;
-            pivotTrf.SetParent(charPrefab.transform, false);
-            SceneBuilder.SetField_Func(charPrefab, "dialPivotTrf", pivotTrf);
+            SceneBuilder.SetField_Func(charPrefab, "dialPivotTrf", SceneRun.Child_Func(charPrefab.transform, "DialPivot", Vector3.zero).transform);
             SceneBuilder.SetField_Func(charPrefab, "dyDataContainer", DyDataRecorder_Func(charPrefab.gameObject, "시작", evtList));
             SceneBuilder.SetField_Func(propPrefab, "dyDataContainer", DyDataRecorder_Func(propPrefab.gameObject, "낙하", evtList));
 
@@ -39,7 +37,7 @@ namespace Game.Tests
             Vector3 charPos = stage.transform.Find("Character").position;
             Assert.Equal(new[] { "시작" }, evtList);
             Vector3 propPos = propObj.transform.position;
-            Drag_Func(propObj, charPos);
+            SceneRun.Drag_Func(propObj, charPos, 1f);
             Assert.Equal(propPos, propObj.transform.position);
 
             stage.OnStep_Func("시작도착");
@@ -49,7 +47,7 @@ namespace Game.Tests
             FinishDialogue_Func(root);
             Assert.Equal(new[] { "시작", "낙하" }, evtList);
 
-            Drag_Func(propObj, charPos);
+            SceneRun.Drag_Func(propObj, charPos, 1f);
             Assert.True(root.Find(DialoguePath).gameObject.activeSelf);
             Assert.False(root.Find(NextBtnPath).GetComponent<UI_CommonBtn_Script>().IsActivate);
             FinishDialogue_Func(root);
@@ -64,9 +62,7 @@ namespace Game.Tests
         {
             Transform root = SceneRun.Start_Func();
             S4_Stage_Script s4 = PlainStageAs_Func<S4_Stage_Script>(3, out _, out Character_Script charPrefab);
-            Transform pivotTrf = new GameObject("DialPivot").transform;
-            pivotTrf.SetParent(charPrefab.transform, false);
-            SceneBuilder.SetField_Func(charPrefab, "dialPivotTrf", pivotTrf);
+            SceneBuilder.SetField_Func(charPrefab, "dialPivotTrf", SceneRun.Child_Func(charPrefab.transform, "DialPivot", Vector3.zero).transform);
             SceneBuilder.SetField_Func(s4, "stageCharacterList", new List<Character_Script> { null, charPrefab });
 
             S4_Stage_Script stage = StartStage_Func<S4_Stage_Script>(3, s4, false);
@@ -74,11 +70,11 @@ namespace Game.Tests
             Vector3 propPos = propObj.transform.position;
             EngineLoop.RunSeconds(1f);
             Assert.True(root.Find(DialoguePath).gameObject.activeSelf);
-            Drag_Func(propObj, Vector3.zero);
+            SceneRun.Drag_Func(propObj, Vector3.zero, 1f);
             Assert.Equal(propPos, propObj.transform.position);
 
             FinishDialogue_Func(root);
-            Drag_Func(propObj, Vector3.zero);
+            SceneRun.Drag_Func(propObj, Vector3.zero, 1f);
             Assert.NotEqual(propPos, propObj.transform.position);
         }
 
@@ -272,9 +268,7 @@ namespace Game.Tests
 
         private static Prop_Script Prop_Func(Transform _parent, string _name, Vector3 _localPos, string _propKey)
         {
-            GameObject propObj = new GameObject(_name);
-            propObj.transform.SetParent(_parent, false);
-            propObj.transform.localPosition = _localPos;
+            GameObject propObj = SceneRun.Child_Func(_parent, _name, _localPos);
             return PropParts_Func(propObj.AddComponent<Prop_Script>(), _propKey);
         }
 
@@ -294,15 +288,6 @@ namespace Game.Tests
             return _prop;
         }
 
-        private static ModuleComponentContainer Container_Func(GameObject _obj, ActionType _actionType, IConditionComponent[] _conditionArr, params IModuleComponent[] _moduleArr)
-        {
-            ModuleComponentContainer container = _obj.AddComponent<ModuleComponentContainer>();
-            container.actionType = _actionType;
-            SceneBuilder.SetField_Func(container, "conditionArr", _conditionArr);
-            SceneBuilder.SetField_Func(container, "moduleArr", _moduleArr);
-            return container;
-        }
-
         /// <summary>
         /// A dynamic-data container that notes the key when the host receives it.
         /// </summary>
@@ -314,7 +299,7 @@ namespace Game.Tests
             UnityEngine.Events.UnityEvent evt = new UnityEngine.Events.UnityEvent();
             evt.AddListener(() => _noteList.Add(_key));
             SceneBuilder.SetField_Func(callEvt, "evtArr", new[] { evt });
-            return Container_Func(_obj, ActionType.DyDataCall, new IConditionComponent[] { checkKey }, callEvt);
+            return SceneRun.Container_Func(_obj, ActionType.DyDataCall, new IConditionComponent[] { checkKey }, callEvt);
         }
 
         private static Sprite[] Sprites_Func(string _name)
@@ -343,14 +328,12 @@ namespace Game.Tests
                 SceneBuilder.SetField_Func(result, "colorChangeReceiveClass", receive);
                 SceneBuilder.SetField_Func(ball, "propResultContainer", result);
 
-                GameObject patternObj = new GameObject("Pattern");
-                patternObj.transform.SetParent(ballObj.transform, false);
-                SpriteRenderer patternSrdr = patternObj.AddComponent<SpriteRenderer>();
+                SpriteRenderer patternSrdr = SceneRun.Child_Func(ballObj.transform, "Pattern", Vector3.zero).AddComponent<SpriteRenderer>();
                 ActionModule_SpriteChange_Script spriteChange = ballObj.AddComponent<ActionModule_SpriteChange_Script>();
                 SceneBuilder.SetField_Func(spriteChange, "targetSpriteRenderer", patternSrdr);
                 SceneBuilder.SetField_Func(spriteChange, "dyDataKey", "Pattern");
                 SceneBuilder.SetField_Func(spriteChange, "changeSpriteDic", patternDic);
-                SceneBuilder.SetField_Func(ball, "dyDataContainer", Container_Func(ballObj, ActionType.DyDataCall, new IConditionComponent[0], spriteChange));
+                SceneBuilder.SetField_Func(ball, "dyDataContainer", SceneRun.Container_Func(ballObj, ActionType.DyDataCall, new IConditionComponent[0], spriteChange));
                 ballArr[i] = ball;
             }
             return ballArr;
@@ -367,22 +350,17 @@ namespace Game.Tests
             string[] gaugeFieldArr = { "firstGaugeRange", "secondGaugeRange", "thirdGaugeRange" };
             for (int i = 0; i < gaugeFieldArr.Length; i++)
             {
-                Transform handleTrf = new GameObject("Gauge" + i).transform;
-                handleTrf.SetParent(machineProp.transform, false);
-                handleTrf.localPosition = new Vector3(_gaugeXArr[i], 0f, 0f);
+                Transform handleTrf = SceneRun.Child_Func(machineProp.transform, "Gauge" + i, new Vector3(_gaugeXArr[i], 0f, 0f)).transform;
                 S11_MachineResult_Script.GaugeRange gaugeRange = new S11_MachineResult_Script.GaugeRange();
                 SceneBuilder.SetField_Func(gaugeRange, "targetTrf", handleTrf);
                 SceneBuilder.SetField_Func(machine, gaugeFieldArr[i], gaugeRange);
             }
-            Transform spawnTrf = new GameObject("SpawnPoint").transform;
-            spawnTrf.SetParent(machineProp.transform, false);
-            spawnTrf.localPosition = new Vector3(1f, 2f, 0f);
-            SceneBuilder.SetField_Func(machine, "spawnPointTrf", spawnTrf);
+            SceneBuilder.SetField_Func(machine, "spawnPointTrf", SceneRun.Child_Func(machineProp.transform, "SpawnPoint", new Vector3(1f, 2f, 0f)).transform);
             SceneBuilder.SetField_Func(machine, "elemAniArr", new Animation[0]);
             GameObject[] shapeArr = new GameObject[_ballArr.Length];
             for (int i = 0; i < _ballArr.Length; i++) shapeArr[i] = _ballArr[i].gameObject;
             SceneBuilder.SetField_Func(machine, "gameObjectArr", shapeArr);
-            SceneBuilder.SetField_Func(machineProp, "mouseDownComponentContainer", Container_Func(machineProp.gameObject, ActionType.MouseDown, new IConditionComponent[0], machine));
+            SceneBuilder.SetField_Func(machineProp, "mouseDownComponentContainer", SceneRun.Container_Func(machineProp.gameObject, ActionType.MouseDown, new IConditionComponent[0], machine));
             SceneBuilder.SetField_Func(_stage, "stagePropList", new List<Prop_Script> { machineProp });
             return machine;
         }
@@ -395,8 +373,7 @@ namespace Game.Tests
         {
             H1_OvenStage_Script stage = PlainStageAs_Func<H1_OvenStage_Script>(0, out _, out _);
             SceneBuilder.SetField_Func(stage, "isHiddenStage", true);
-            GameObject ovensObj = new GameObject("Ovens");
-            ovensObj.transform.SetParent(stage.transform, false);
+            GameObject ovensObj = SceneRun.Child_Func(stage.transform, "Ovens", Vector3.zero);
             List<Prop_Script> propList = new List<Prop_Script>();
             List<OvenSlot> slotList = new List<OvenSlot>();
             OvenScreenPosition[] positionArr = (OvenScreenPosition[])System.Enum.GetValues(typeof(OvenScreenPosition));
@@ -414,10 +391,10 @@ namespace Game.Tests
             Prop_Script breadProp = Prop_Func(stage.transform, "Bread", new Vector3(3f, 0f, 0f), "Bread");
             H1_OvenInsideProp_Script bread = breadProp.gameObject.AddComponent<H1_OvenInsideProp_Script>();
             SceneBuilder.SetField_Func(bread, "ovenPosition", OvenScreenPosition.TopLeft);
-            SceneBuilder.SetField_Func(breadProp, "mouseDownComponentContainer", Container_Func(breadProp.gameObject, ActionType.MouseDown, new IConditionComponent[0], bread));
+            SceneBuilder.SetField_Func(breadProp, "mouseDownComponentContainer", SceneRun.Container_Func(breadProp.gameObject, ActionType.MouseDown, new IConditionComponent[0], bread));
             Prop_Script redBallProp = Prop_Func(stage.transform, "RedBall", new Vector3(9f, 0f, 0f), "RedBall");
             H1_OvenRewardProp_Script reward = redBallProp.gameObject.AddComponent<H1_OvenRewardProp_Script>();
-            SceneBuilder.SetField_Func(redBallProp, "mouseDownComponentContainer", Container_Func(redBallProp.gameObject, ActionType.MouseDown, new IConditionComponent[0], reward));
+            SceneBuilder.SetField_Func(redBallProp, "mouseDownComponentContainer", SceneRun.Container_Func(redBallProp.gameObject, ActionType.MouseDown, new IConditionComponent[0], reward));
             propList.Add(breadProp);
             propList.Add(redBallProp);
 
@@ -443,26 +420,20 @@ namespace Game.Tests
             drawerObj.SetActive(false);
             drawerObj.transform.position = new Vector3(2f, 0f, 0f);
             Stage008DrawerController drawer = drawerObj.AddComponent<Stage008DrawerController>();
-            GameObject closeObj = new GameObject("Close");
-            closeObj.transform.SetParent(drawerObj.transform, false);
-            _openObj = new GameObject("Open");
-            _openObj.transform.SetParent(drawerObj.transform, false);
+            GameObject closeObj = SceneRun.Child_Func(drawerObj.transform, "Close", Vector3.zero);
+            _openObj = SceneRun.Child_Func(drawerObj.transform, "Open", Vector3.zero);
             SceneBuilder.SetField_Func(drawer, "drawerCloseObj", closeObj);
             SceneBuilder.SetField_Func(drawer, "drawerOpenObj", _openObj);
 
-            _inputObj = new GameObject("DrawerInput");
-            _inputObj.transform.SetParent(drawerObj.transform, false);
+            _inputObj = SceneRun.Child_Func(drawerObj.transform, "DrawerInput", Vector3.zero);
             SceneBuilder.SetField_Func(drawer, "drawerInputCollider", _inputObj.AddComponent<BoxCollider2D>());
             Stage008DrawerInputProxy proxy = _inputObj.AddComponent<Stage008DrawerInputProxy>();
             SceneBuilder.SetField_Func(proxy, "drawerController", drawer);
             InputController_Script controller = _inputObj.AddComponent<InputController_Script>();
             SceneBuilder.SetField_Func(controller, "catchedInputModelArr", new[] { new CatchInterface<InputController_Script.IInputModel>(proxy) });
 
-            GameObject triggerObj = new GameObject("Occupancy");
-            triggerObj.transform.SetParent(drawerObj.transform, false);
-            BoxCollider2D triggerCol = triggerObj.AddComponent<BoxCollider2D>();
-            triggerCol.isTrigger = true;
-            triggerCol.size = new Vector2(1.6f, 0.6f);
+            GameObject triggerObj = SceneRun.Child_Func(drawerObj.transform, "Occupancy", Vector3.zero);
+            BoxCollider2D triggerCol = SceneRun.Trigger_Func(triggerObj, new Vector2(1.6f, 0.6f));
             SceneBuilder.SetField_Func(triggerObj.AddComponent<Stage008DrawerOccupancyTrigger>(), "drawerController", drawer);
             SceneBuilder.SetField_Func(drawer, "occupancyTrigger", triggerCol);
 
@@ -479,19 +450,6 @@ namespace Game.Tests
         #endregion
 
         #region Player
-
-        /// <summary>
-        /// The scene builder's dialogue bubble has no Animation and idle clip, which the bubble plays
-        /// once shown; the stage dialogues need them.
-        /// </summary>
-        private static void Drag_Func(GameObject _obj, Vector3 _targetPos)
-        {
-            EventSystem.PointerDown(_obj, Camera.main.WorldToScreenPoint(_obj.transform.position));
-            EventSystem.PointerMove(_obj, Camera.main.WorldToScreenPoint(_targetPos));
-            EngineLoop.RunSeconds(2f);
-            EventSystem.PointerUp(_obj, Camera.main.WorldToScreenPoint(_targetPos));
-            EngineLoop.RunSeconds(1f);
-        }
 
         /// <summary>
         /// Taps the dialogue on through its rows until it closes.

@@ -31,8 +31,8 @@ namespace Game.Tests
             S12_Painter_Script painter = stageTrf.Find("Painter").GetComponent<S12_Painter_Script>();
             S12_Sculptor_Script sculptor = stageTrf.Find("Sculptor/SculptorLogic").GetComponent<S12_Sculptor_Script>();
 
-            Drag_Func(stageTrf.Find("Brush_Red").gameObject, stageTrf.Find("Painter/Palette").position);
-            Drag_Func(stageTrf.Find("Prop_Square").gameObject, stageTrf.Find("Sculptor/SculptorLogic/Table").position);
+            SceneRun.Drag_Func(stageTrf.Find("Brush_Red").gameObject, stageTrf.Find("Painter/Palette").position, 0.5f);
+            SceneRun.Drag_Func(stageTrf.Find("Prop_Square").gameObject, stageTrf.Find("Sculptor/SculptorLogic/Table").position, 0.5f);
             Assert.Equal("Craft", stageTrf.Find("Sculptor").GetComponent<SpineController_Ingame>().GetCurrentAniStr_Func());
 
             // The craft animation's keyframes: the new prop is made, then the craft ends.
@@ -42,14 +42,14 @@ namespace Game.Tests
             Assert.True(circle.gameObject.activeSelf);
             Assert.Equal(PropColorType.White, (int)circle.GetPropColor_Func());
 
-            Drag_Func(circle.gameObject, stageTrf.Find("Painter/Stand").position);
+            SceneRun.Drag_Func(circle.gameObject, stageTrf.Find("Painter/Stand").position, 0.5f);
             Assert.True(painter.IsLogicallyTrue_Func());
             // The paint animation's keyframes: the colour goes on, then the prop is let go.
             painter.CallAni_PaintDone_Func();
             painter.CallAni_PaintUnlock_Func();
             Assert.True(circle.IsStage012FinalAnswerRedBall_Func());
 
-            Drag_Func(circle.gameObject, stageTrf.Find("Character_Final").position);
+            SceneRun.Drag_Func(circle.gameObject, stageTrf.Find("Character_Final").position, 0.5f);
             Assert.Equal(12, UserSystem_Manager.Instance.stage.GetCurrentStageID);
             Assert.Equal("FinalDeliverResult=1;PaintState=1;PaletteState=1;SculptState=1", LastStageDetailSummary_Func());
         }
@@ -68,11 +68,11 @@ namespace Game.Tests
             Vector3 standPos = stageTrf.Find("Painter/Stand").position;
             if (_isBrushDippedAndOnStand)
             {
-                Drag_Func(stageTrf.Find("Brush_Red").gameObject, stageTrf.Find("Painter/Palette").position);
-                Drag_Func(stageTrf.Find("Brush_Red").gameObject, standPos);
+                SceneRun.Drag_Func(stageTrf.Find("Brush_Red").gameObject, stageTrf.Find("Painter/Palette").position, 0.5f);
+                SceneRun.Drag_Func(stageTrf.Find("Brush_Red").gameObject, standPos, 0.5f);
             }
 
-            Drag_Func(stageTrf.Find("Prop_Square").gameObject, standPos);
+            SceneRun.Drag_Func(stageTrf.Find("Prop_Square").gameObject, standPos, 0.5f);
             Assert.False(stageTrf.Find("Painter").GetComponent<S12_Painter_Script>().IsLogicallyTrue_Func());
             Assert.Equal("Idle", stageTrf.Find("Painter").GetComponent<SpineController_Ingame>().GetCurrentAniStr_Func());
         }
@@ -89,12 +89,12 @@ namespace Game.Tests
             SpineController_Ingame catSpine = stageTrf.Find("Animal_Cat").GetComponent<SpineController_Ingame>();
             Assert.Equal("Idle", catSpine.GetCurrentAniStr_Func());
 
-            Drag_Func(stageTrf.Find("Prop_Carrot").gameObject, stageTrf.Find("Animal_Rabbit").position);
+            SceneRun.Drag_Func(stageTrf.Find("Prop_Carrot").gameObject, stageTrf.Find("Animal_Rabbit").position, 0.5f);
             Assert.Equal("Walk_Sad", catSpine.GetCurrentAniStr_Func());
             EngineLoop.RunSeconds(3f);
             Assert.Equal("Idle", catSpine.GetCurrentAniStr_Func());
 
-            Drag_Func(stageTrf.Find("Prop_Fish").gameObject, stageTrf.Find("Animal_Cat").position);
+            SceneRun.Drag_Func(stageTrf.Find("Prop_Fish").gameObject, stageTrf.Find("Animal_Cat").position, 0.5f);
             Assert.Equal(13, UserSystem_Manager.Instance.stage.GetCurrentStageID);
             Assert.Equal("AnimalDeliveryState=2;AnimalResponse=2;ItemAccepted=2", LastStageDetailSummary_Func());
         }
@@ -109,7 +109,7 @@ namespace Game.Tests
             GameObject playerObj = new GameObject("Player");
             S13_Char_Player_Script player = playerObj.AddComponent<S13_Char_Player_Script>();
             ModuleCompoCountScript pressCount = playerObj.AddComponent<ModuleCompoCountScript>();
-            SceneBuilder.SetField_Func(player, "mouseDownComponentContainer", Container_Func(playerObj, ActionType.MouseDown, pressCount));
+            SceneBuilder.SetField_Func(player, "mouseDownComponentContainer", SceneRun.Container_Func(playerObj, ActionType.MouseDown, new IConditionComponent[0], pressCount));
             player.Init_Func();
             player.Activate_Func(true);
 
@@ -141,7 +141,7 @@ namespace Game.Tests
             Assert.Equal(stageTrf.position.x, Camera.main.transform.position.x, 2);
 
             GameObject cheeseObj = stageTrf.Find("Prop_Cheese").gameObject;
-            Drag_Func(cheeseObj, doorTrf.Find("DoorFront").position);
+            SceneRun.Drag_Func(cheeseObj, doorTrf.Find("DoorFront").position, 0.5f);
             EventSystem.Click(stageTrf.Find("DoorBell").gameObject);
             Assert.True(doorAnim.IsPlaying("14_Mouse_In"));
             EngineLoop.RunSeconds(1.5f);
@@ -163,7 +163,7 @@ namespace Game.Tests
             Transform stageTrf = IngameSystem_Manager.Instance.GetCurrentStageClass.transform;
             S14_DoorChar_Script door = stageTrf.Find("Door_Mouse").GetComponent<S14_DoorChar_Script>();
             if (_propName != null)
-                Drag_Func(stageTrf.Find(_propName).gameObject, door.transform.Find("DoorFront").position);
+                SceneRun.Drag_Func(stageTrf.Find(_propName).gameObject, door.transform.Find("DoorFront").position, 0.5f);
 
             Assert.True(door.CallBell_Func());
             Assert.False(door.CallBell_Func());
@@ -181,14 +181,14 @@ namespace Game.Tests
 
             // The painter, his palette (a trigger that hands the touching prop to him under the key
             // "Palette") and his stand.
-            GameObject painterObj = Child_Func(_stageObj.transform, "Painter", new Vector3(-4f, 0f, 0f));
+            GameObject painterObj = SceneRun.Child_Func(_stageObj.transform, "Painter", new Vector3(-4f, 0f, 0f));
             S12_Painter_Script painter = painterObj.AddComponent<S12_Painter_Script>();
             SetCharacterSpine_Func(painter, "Idle", "Paint", "Paint_Idle");
-            SceneBuilder.SetField_Func(painter, "paletteColorSrdr", Child_Func(painterObj.transform, "PaletteColor", Vector3.zero).AddComponent<SpriteRenderer>());
-            SceneBuilder.SetField_Func(painter, "paletteLineSrdr", Child_Func(painterObj.transform, "PaletteLine", Vector3.zero).AddComponent<SpriteRenderer>());
+            SceneBuilder.SetField_Func(painter, "paletteColorSrdr", SceneRun.Child_Func(painterObj.transform, "PaletteColor", Vector3.zero).AddComponent<SpriteRenderer>());
+            SceneBuilder.SetField_Func(painter, "paletteLineSrdr", SceneRun.Child_Func(painterObj.transform, "PaletteLine", Vector3.zero).AddComponent<SpriteRenderer>());
             SceneBuilder.SetField_Func(painter, "propTriggerClass", Platform_Func(painterObj.transform, "Stand", new Vector3(0f, -2f, 0f)));
-            GameObject paletteObj = Child_Func(painterObj.transform, "Palette", new Vector3(-3f, 0f, 0f));
-            Trigger_Func(paletteObj);
+            GameObject paletteObj = SceneRun.Child_Func(painterObj.transform, "Palette", new Vector3(-3f, 0f, 0f));
+            SceneRun.Trigger_Func(paletteObj, new Vector2(2f, 2f));
             PropTrigger_Script palette = paletteObj.AddComponent<PropTrigger_Script>();
             SceneBuilder.SetField_Func(palette, "sendType", PropTrigger_Script.SendType.SendingOther);
             SceneBuilder.SetField_Func(palette, "iModuleHost", painter);
@@ -199,13 +199,13 @@ namespace Game.Tests
             SceneBuilder.SetField_Func(brush, "propColorType", (PropColorType)PropColorType.Red);
             SceneBuilder.SetField_Func(brush, "colorSrdrArr", new SpriteRenderer[0]);
             SceneBuilder.SetField_Func(brush, "colorChangeClass", brush.gameObject.AddComponent<ActionModule_ColorChange_Script>());
-            SceneBuilder.SetField_Func(brush, "aniDoneContainer", Container_Func(brush.gameObject, ActionType.AniDone));
+            SceneBuilder.SetField_Func(brush, "aniDoneContainer", SceneRun.Container_Func(brush.gameObject, ActionType.AniDone, new IConditionComponent[0]));
 
             // The sculptor: his table takes the square, and his clay comes out a circle.
-            GameObject sculptorObj = Child_Func(_stageObj.transform, "Sculptor", new Vector3(4f, 0f, 0f));
+            GameObject sculptorObj = SceneRun.Child_Func(_stageObj.transform, "Sculptor", new Vector3(4f, 0f, 0f));
             Character_Script sculptorChar = sculptorObj.AddComponent<Character_Script>();
             SetCharacterSpine_Func(sculptorChar, "Idle", "Transition", "Craft", "Craft_Idle");
-            GameObject sculptorLogicObj = Child_Func(sculptorObj.transform, "SculptorLogic", Vector3.zero);
+            GameObject sculptorLogicObj = SceneRun.Child_Func(sculptorObj.transform, "SculptorLogic", Vector3.zero);
             S12_Prop_Script square = S12Prop_Func(_stageObj.transform, "Prop_Square", new Vector3(6f, 3f, 0f));
             S12_Prop_Script circleBase = S12Prop_Func(_stageObj.transform, "Prop_Circle", new Vector3(0f, 0f, 0f));
             circleBase.gameObject.SetActive(false);
@@ -215,11 +215,11 @@ namespace Game.Tests
             S12_Sculptor_Script sculptor = sculptorLogicObj.AddComponent<S12_Sculptor_Script>();
             SceneBuilder.SetField_Func(sculptor, "propTriggerClass", Platform_Func(sculptorLogicObj.transform, "Table", new Vector3(2f, 0f, 0f)));
             SceneBuilder.SetField_Func(sculptor, "propDataArr", new[] { propData });
-            SceneBuilder.SetField_Func(sculptor, "spawnTrf", Child_Func(sculptorObj.transform, "Spawn", new Vector3(-2f, -2f, 0f)).transform);
+            SceneBuilder.SetField_Func(sculptor, "spawnTrf", SceneRun.Child_Func(sculptorObj.transform, "Spawn", new Vector3(-2f, -2f, 0f)).transform);
 
-            GameObject finalObj = Child_Func(_stageObj.transform, "Character_Final", new Vector3(0f, 3f, 0f));
+            GameObject finalObj = SceneRun.Child_Func(_stageObj.transform, "Character_Final", new Vector3(0f, 3f, 0f));
             S12_FinalCharacter_Script finalChar = finalObj.AddComponent<S12_FinalCharacter_Script>();
-            SceneBuilder.SetField_Func(finalChar, "trigger2D", Trigger_Func(finalObj));
+            SceneBuilder.SetField_Func(finalChar, "trigger2D", SceneRun.Trigger_Func(finalObj, new Vector2(2f, 2f)));
 
             SetStageLists_Func(stage, new List<Prop_Script> { brush, square }, new List<Character_Script> { painter, sculptorChar, finalChar });
             return stage;
@@ -251,7 +251,7 @@ namespace Game.Tests
             UnityEngine.Events.UnityEvent callNextEvt = new UnityEngine.Events.UnityEvent();
             callNextEvt.AddListener(() => IngameSystem_Manager.Instance.GetCurrentStageClass.transform.Find(cat.name).GetComponent<S13_Char_Other_Script>().Activate_Func(false));
             SceneBuilder.SetField_Func(callNext, "evtArr", new[] { callNextEvt });
-            SceneBuilder.SetField_Func(rabbit, "successModuleEnterComponent", Container_Func(rabbit.gameObject, ActionType.CharEnterTargetProp, callNext));
+            SceneBuilder.SetField_Func(rabbit, "successModuleEnterComponent", SceneRun.Container_Func(rabbit.gameObject, ActionType.CharEnterTargetProp, new IConditionComponent[0], callNext));
 
             SetStageLists_Func(stage, new List<Prop_Script> { carrot, fish }, new List<Character_Script> { rabbit, cat });
             return stage;
@@ -263,20 +263,15 @@ namespace Game.Tests
         /// </summary>
         private static S13_Char_Other_Script Animal_Func(Transform _stageTrf, string _name, Vector3 _localPos, Prop_Script _targetProp)
         {
-            GameObject animalObj = Child_Func(_stageTrf, _name, _localPos);
+            GameObject animalObj = SceneRun.Child_Func(_stageTrf, _name, _localPos);
             S13_Char_Other_Script animal = animalObj.AddComponent<S13_Char_Other_Script>();
             SetCharacterSpine_Func(animal, "Idle", "Walk_Sad", "Yes", "Nope", "Click");
-            SceneBuilder.SetField_Func(animal, "trigger2D", Trigger_Func(animalObj));
+            SceneBuilder.SetField_Func(animal, "trigger2D", SceneRun.Trigger_Func(animalObj, new Vector2(2f, 2f)));
             SceneBuilder.SetField_Func(animal, "targetProp", _targetProp);
 
             AnimationClip walkClip = new AnimationClip { name = "WalkIn", length = 3f };
             walkClip.events = new[] { new AnimationEvent { time = 3f, functionName = "CallEvt_S13_Func", stringParameter = "EnterDone" } };
-            Animation anim = animalObj.AddComponent<Animation>();
-            anim.AddClip(walkClip, walkClip.name);
-            ActionModule_AnimationPlay_Script walkIn = animalObj.AddComponent<ActionModule_AnimationPlay_Script>();
-            SceneBuilder.SetField_Func(walkIn, "anim", anim);
-            SceneBuilder.SetField_Func(walkIn, "clip", walkClip);
-            SceneBuilder.SetField_Func(animal, "dyDataContainer", Container_Func(animalObj, ActionType.DyDataCall, walkIn));
+            SceneBuilder.SetField_Func(animal, "dyDataContainer", SceneRun.Container_Func(animalObj, ActionType.DyDataCall, new IConditionComponent[0], SceneRun.AnimationPlay_Func(animalObj, walkClip)));
             return animal;
         }
 
@@ -292,10 +287,10 @@ namespace Game.Tests
 
             // The door mouse: what lies before its door, and its looking and answering clips, each
             // telling it at its last frame that it is done.
-            GameObject doorObj = Child_Func(_stageObj.transform, "Door_Mouse", new Vector3(4f, -1f, 0f));
+            GameObject doorObj = SceneRun.Child_Func(_stageObj.transform, "Door_Mouse", new Vector3(4f, -1f, 0f));
             S14_DoorChar_Script door = doorObj.AddComponent<S14_DoorChar_Script>();
             SceneBuilder.SetField_Func(door, "targetProp", cheese);
-            SceneBuilder.SetField_Func(door, "dialPivotTrf", Child_Func(doorObj.transform, "DialPivot", new Vector3(0f, 2f, 0f)).transform);
+            SceneBuilder.SetField_Func(door, "dialPivotTrf", SceneRun.Child_Func(doorObj.transform, "DialPivot", new Vector3(0f, 2f, 0f)).transform);
             ConditionCompo_OnTrigger_Script doorFront = Platform_Func(doorObj.transform, "DoorFront", new Vector3(-2f, 0f, 0f));
             S14_TakePropCallbackInDoor_Script takeProp = doorFront.gameObject.AddComponent<S14_TakePropCallbackInDoor_Script>();
             SceneBuilder.SetField_Func(takeProp, "conditionCompoOnTriggerScript", doorFront);
@@ -308,9 +303,9 @@ namespace Game.Tests
             ActionModule_AnimationPlay_Script yesPlay = doorObj.AddComponent<ActionModule_AnimationPlay_Script>();
             SceneBuilder.SetField_Func(yesPlay, "anim", doorAnim);
             SceneBuilder.SetField_Func(yesPlay, "clip", DoorClip_Func(doorAnim, "14_Mouse_Yes", "Yes"));
-            SceneBuilder.SetField_Func(door, "dyDataContainer", Container_Func(doorObj, ActionType.DyDataCall, yesPlay));
+            SceneBuilder.SetField_Func(door, "dyDataContainer", SceneRun.Container_Func(doorObj, ActionType.DyDataCall, new IConditionComponent[0], yesPlay));
 
-            GameObject bellObj = Child_Func(_stageObj.transform, "DoorBell", new Vector3(6f, 1f, 0f));
+            GameObject bellObj = SceneRun.Child_Func(_stageObj.transform, "DoorBell", new Vector3(6f, 1f, 0f));
             bellObj.AddComponent<BoxCollider2D>();
             S14_DoorBell_Script bell = bellObj.AddComponent<S14_DoorBell_Script>();
             SceneBuilder.SetField_Func(bell, "doorCharScript", door);
@@ -356,7 +351,7 @@ namespace Game.Tests
             GameObject root = SceneRun.Build_Func();
             GameObject stageObj = EngineLoop.CreatePrefab("Stage_" + _stageNum);
             StageSystem_Script stage = _buildStage(stageObj);
-            GameObject groundObj = Child_Func(stageObj.transform, "Ground", new Vector3(0f, -4f, 0f));
+            GameObject groundObj = SceneRun.Child_Func(stageObj.transform, "Ground", new Vector3(0f, -4f, 0f));
             BoxCollider2D groundCol = groundObj.AddComponent<BoxCollider2D>();
             groundCol.size = new Vector2(18f, 1f);
             Ground_Script ground = groundObj.AddComponent<Ground_Script>();
@@ -392,24 +387,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Drags the prop by the pointer onto the world position and lets it go there.
-        /// </summary>
-        private static void Drag_Func(GameObject _propObj, Vector3 _worldPos)
-        {
-            EventSystem.PointerDown(_propObj, Camera.main.WorldToScreenPoint(_propObj.transform.position));
-            EventSystem.PointerMove(_propObj, Camera.main.WorldToScreenPoint(_worldPos));
-            EngineLoop.RunSeconds(2f);
-            EventSystem.PointerUp(_propObj, Camera.main.WorldToScreenPoint(_worldPos));
-            EngineLoop.RunSeconds(0.5f);
-        }
-
-        /// <summary>
         /// A prop the player drags: on the drag layer, moved by ModuleCompo_Drag, its input taken by
         /// an InputController; kinematic, as it rests where it is put.
         /// </summary>
         private static T DragProp_Func<T>(Transform _parent, string _name, Vector3 _localPos) where T : Prop_Script
         {
-            GameObject propObj = Child_Func(_parent, _name, _localPos);
+            GameObject propObj = SceneRun.Child_Func(_parent, _name, _localPos);
             propObj.layer = 12;
             Rigidbody2D rigid = propObj.AddComponent<Rigidbody2D>();
             rigid.bodyType = RigidbodyType2D.Kinematic;
@@ -423,7 +406,7 @@ namespace Game.Tests
 
             ModuleCompo_Drag_Script drag = propObj.AddComponent<ModuleCompo_Drag_Script>();
             SceneBuilder.SetField_Func(drag, "rigid", rigid);
-            SceneBuilder.SetField_Func(prop, "mouseDragComponentContainer", Container_Func(propObj, ActionType.Dargging, drag));
+            SceneBuilder.SetField_Func(prop, "mouseDragComponentContainer", SceneRun.Container_Func(propObj, ActionType.Dargging, new IConditionComponent[0], drag));
 
             InputController_Script controller = propObj.AddComponent<InputController_Script>();
             SceneBuilder.SetField_Func(controller, "catchedInputModelArr", new[] { new CatchInterface<InputController_Script.IInputModel>(prop) });
@@ -448,34 +431,9 @@ namespace Game.Tests
         /// </summary>
         private static ConditionCompo_OnTrigger_Script Platform_Func(Transform _parent, string _name, Vector3 _localPos)
         {
-            GameObject platformObj = Child_Func(_parent, _name, _localPos);
-            Trigger_Func(platformObj);
+            GameObject platformObj = SceneRun.Child_Func(_parent, _name, _localPos);
+            SceneRun.Trigger_Func(platformObj, new Vector2(2f, 2f));
             return platformObj.AddComponent<ConditionCompo_OnTrigger_Script>();
-        }
-
-        private static BoxCollider2D Trigger_Func(GameObject _obj)
-        {
-            BoxCollider2D trigger2D = _obj.AddComponent<BoxCollider2D>();
-            trigger2D.isTrigger = true;
-            trigger2D.size = new Vector2(2f, 2f);
-            return trigger2D;
-        }
-
-        private static ModuleComponentContainer Container_Func(GameObject _obj, ActionType _actionType, params IModuleComponent[] _moduleArr)
-        {
-            ModuleComponentContainer container = _obj.AddComponent<ModuleComponentContainer>();
-            container.actionType = _actionType;
-            SceneBuilder.SetField_Func(container, "conditionArr", new IConditionComponent[0]);
-            SceneBuilder.SetField_Func(container, "moduleArr", _moduleArr);
-            return container;
-        }
-
-        private static GameObject Child_Func(Transform _parent, string _name, Vector3 _localPos)
-        {
-            GameObject obj = new GameObject(_name);
-            obj.transform.SetParent(_parent, false);
-            obj.transform.localPosition = _localPos;
-            return obj;
         }
 
         #endregion

@@ -119,8 +119,8 @@ namespace Game.Tests
                 SceneBuilder.SetField_Func(basePropClass, "propKey", "Cookie");
                 var instantiate = _prefabTrf.gameObject.AddComponent<ActionModule_Instantiate_Script>();
                 SceneBuilder.SetField_Func(instantiate, "instantiatePropClass", basePropClass);
-                SceneBuilder.SetField_Func(instantiate, "parentTrf", Child_Func(_prefabTrf, "CookieSpawn", new Vector2(3f, 2f)).transform);
-                SceneBuilder.SetField_Func(_prefabTrf.GetComponent<S15_Stage_Script>(), "dyDataModuleCompoContainer", Container_Func(_prefabTrf.gameObject, ActionType.DyDataCall, instantiate));
+                SceneBuilder.SetField_Func(instantiate, "parentTrf", SceneRun.Child_Func(_prefabTrf, "CookieSpawn", new Vector2(3f, 2f)).transform);
+                SceneBuilder.SetField_Func(_prefabTrf.GetComponent<S15_Stage_Script>(), "dyDataModuleCompoContainer", SceneRun.Container_Func(_prefabTrf.gameObject, ActionType.DyDataCall, new IConditionComponent[0], instantiate));
             });
             Transform parentTrf = stage.transform.Find("CookieSpawn");
 
@@ -144,9 +144,9 @@ namespace Game.Tests
             SpriteRenderer srdr = null;
             StartStageOne_Func(_prefab =>
             {
-                GameObject bgObj = Child_Func(_prefab.transform, "Bg", Vector2.zero);
+                GameObject bgObj = SceneRun.Child_Func(_prefab.transform, "Bg", Vector2.zero);
                 sortingGroup = bgObj.AddComponent<SortingGroup>();
-                srdr = Child_Func(bgObj.transform, "Cloud", Vector2.zero).AddComponent<SpriteRenderer>();
+                srdr = SceneRun.Child_Func(bgObj.transform, "Cloud", Vector2.zero).AddComponent<SpriteRenderer>();
                 var layerOrder = bgObj.AddComponent<StageObjectLayerOrder_Script>();
                 SceneBuilder.SetField_Func(layerOrder, "layerAreaType", StageLayerOrderAreaType.Drag);
                 SceneBuilder.SetField_Func(layerOrder, "addOrder", 3);
@@ -172,14 +172,14 @@ namespace Game.Tests
             StartStageOne_Func(_prefab =>
             {
                 Transform propTrf = _prefab.transform.Find("Prop");
-                GameObject shadowObj = Child_Func(propTrf, "Shadow", Vector2.zero);
+                GameObject shadowObj = SceneRun.Child_Func(propTrf, "Shadow", Vector2.zero);
                 shadowObj.transform.localScale = new Vector3(2f, 1f, 1f);
                 var caster = propTrf.gameObject.AddComponent<ShadowCaster2D_Script>();
                 SceneBuilder.SetField_Func(caster, "shadowObj", shadowObj);
                 SceneBuilder.SetField_Func(caster, "shadowTransform", shadowObj.transform);
                 SceneBuilder.SetField_Func(caster, "shadowRenderer", shadowObj.AddComponent<SpriteRenderer>());
 
-                GameObject groundObj = Child_Func(_prefab.transform, "ShadowGround", new Vector2(0f, -4f));
+                GameObject groundObj = SceneRun.Child_Func(_prefab.transform, "ShadowGround", new Vector2(0f, -4f));
                 var groundCol = groundObj.AddComponent<BoxCollider2D>();
                 groundCol.size = new Vector2(16f, 1f);
                 var shadowGround = groundObj.AddComponent<ShadowGround2D_Script>();
@@ -189,7 +189,7 @@ namespace Game.Tests
 
                 if (_isBlocked)
                 {
-                    GameObject blockerObj = Child_Func(_prefab.transform, "Table", new Vector2(-4f, -3f));
+                    GameObject blockerObj = SceneRun.Child_Func(_prefab.transform, "Table", new Vector2(-4f, -3f));
                     blockerObj.layer = LayerMask.NameToLayer("Ground");
                     SceneBuilder.SetField_Func(blockerObj.AddComponent<ShadowBlocker2D_Script>(), "col", blockerObj.AddComponent<BoxCollider2D>());
                 }
@@ -235,14 +235,12 @@ namespace Game.Tests
             SceneRun.Reset_Func();
             Prop_Script ball = Prop_Func(new GameObject("Ball"), new Vector2(0f, 5f), "Ball");
             var count = ball.gameObject.AddComponent<ModuleCompoCountScript>();
-            SceneBuilder.SetField_Func(ball, "triggerEnterCompoContainer", Container_Func(ball.gameObject, ActionType.TriggerEnter, count));
+            SceneBuilder.SetField_Func(ball, "triggerEnterCompoContainer", SceneRun.Container_Func(ball.gameObject, ActionType.TriggerEnter, new IConditionComponent[0], count));
             ball.Init_Func();
             ball.Activate_Func();
 
             var areaObj = new GameObject("RubArea");
-            var areaCol = areaObj.AddComponent<BoxCollider2D>();
-            areaCol.isTrigger = true;
-            areaCol.size = new Vector2(4f, 1f);
+            SceneRun.Trigger_Func(areaObj, new Vector2(4f, 1f));
             var pulse = areaObj.AddComponent<PropAreaMovePulseTrigger_Script>();
             SceneBuilder.SetField_Func(pulse, "iModuleHost", ball);
             SceneBuilder.SetField_Func(pulse, "triggerKey", "Rub");
@@ -271,7 +269,7 @@ namespace Game.Tests
         {
             SceneRun.Reset_Func();
             Prop_Script door = Prop_Func(new GameObject("Door"), Vector2.zero, "Door");
-            Transform panelTrf = Child_Func(door.transform, "Panel", new Vector2(1f, 0f)).transform;
+            Transform panelTrf = SceneRun.Child_Func(door.transform, "Panel", new Vector2(1f, 0f)).transform;
             var move = door.gameObject.AddComponent<PropCompo_MoveTwn_Script>();
             SceneBuilder.SetField_Func(move, "moveTrf", panelTrf);
             SceneBuilder.SetField_Func(move, "moveType", PropCompo_MoveTwn_Script.MoveType.ByOffset);
@@ -280,7 +278,7 @@ namespace Game.Tests
             var onComplete = new UnityEvent();
             onComplete.AddListener(() => completeCount++);
             SceneBuilder.SetField_Func(move, "onComplete", onComplete);
-            SceneBuilder.SetField_Func(door, "triggerEnterCompoContainer", Container_Func(door.gameObject, ActionType.TriggerEnter, move));
+            SceneBuilder.SetField_Func(door, "triggerEnterCompoContainer", SceneRun.Container_Func(door.gameObject, ActionType.TriggerEnter, new IConditionComponent[0], move));
             door.Init_Func();
             door.Activate_Func();
 
@@ -307,7 +305,7 @@ namespace Game.Tests
             SceneRun.Start_Func();
             var bgObj = new GameObject("BG");
             bgObj.SetActive(false);
-            GameObject tileObj = Child_Func(bgObj.transform, "Tile", Vector2.zero);
+            GameObject tileObj = SceneRun.Child_Func(bgObj.transform, "Tile", Vector2.zero);
             tileObj.transform.localScale = new Vector3(2f, 2f, 1f);
             tileObj.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Wall" };
             var repeater = bgObj.AddComponent<BG_WorldTileRepeater_Script>();
@@ -336,24 +334,22 @@ namespace Game.Tests
             GameObject root = SceneRun.Build_Func();
             GameObject stageObj = EngineLoop.CreatePrefab("Stage_15");
             var stage = stageObj.AddComponent<S15_Stage_Script>();
-            SceneBuilder.SetField_Func(stage, "dyDataModuleCompoContainer", Container_Func(stageObj, ActionType.DyDataCall));
+            SceneBuilder.SetField_Func(stage, "dyDataModuleCompoContainer", SceneRun.Container_Func(stageObj, ActionType.DyDataCall, new IConditionComponent[0]));
             SceneBuilder.SetField_Func(stage, "moveSpeed", 2f);
             var railAnim = stageObj.AddComponent<Animation>();
             railAnim.clip = new AnimationClip { name = "Rail" };
             SceneBuilder.SetField_Func(stage, "railAnim", railAnim);
             SceneBuilder.SetField_Func(stage, "memoryGemFormKey", "Star");
 
-            GameObject groundObj = Child_Func(stageObj.transform, "Belt", new Vector2(0f, -0.5f));
+            GameObject groundObj = SceneRun.Child_Func(stageObj.transform, "Belt", new Vector2(0f, -0.5f));
             var beltCol = groundObj.AddComponent<BoxCollider2D>();
             beltCol.size = new Vector2(12f, 1f);
             var ground = groundObj.AddComponent<Ground_Script>();
             SceneBuilder.SetField_Func(ground, "colArr", new Collider2D[] { beltCol });
             SceneBuilder.SetField_Func(stage, "groundClass", ground);
 
-            GameObject railObj = Child_Func(stageObj.transform, "Rail", new Vector2(0f, 0.5f));
-            var railCol = railObj.AddComponent<BoxCollider2D>();
-            railCol.isTrigger = true;
-            railCol.size = new Vector2(12f, 1f);
+            GameObject railObj = SceneRun.Child_Func(stageObj.transform, "Rail", new Vector2(0f, 0.5f));
+            SceneRun.Trigger_Func(railObj, new Vector2(12f, 1f));
             SceneBuilder.SetField_Func(railObj.AddComponent<PropCollusion_Script>(), "iCatchInterface", new CatchInterface<IModuleHost>(stage));
 
             GameObject gemObj = EngineLoop.CreatePrefab("MemoryGem");
@@ -379,7 +375,7 @@ namespace Game.Tests
         /// </summary>
         private static S15_Prop_Script Piece_Func(Transform _stageTrf, string _name, float _x, Dictionary<Sprite, string> _formStateDic)
         {
-            GameObject obj = Child_Func(_stageTrf, _name, new Vector2(_x, 0.25f));
+            GameObject obj = SceneRun.Child_Func(_stageTrf, _name, new Vector2(_x, 0.25f));
             var rigid = obj.AddComponent<Rigidbody2D>();
             var col = obj.AddComponent<BoxCollider2D>();
             col.size = new Vector2(0.5f, 0.5f);
@@ -400,10 +396,10 @@ namespace Game.Tests
         /// </summary>
         private static void FormMachine_Func(Transform _stageTrf, float _x)
         {
-            GameObject obj = Child_Func(_stageTrf, "FormMachine", new Vector2(_x, 0.5f));
+            GameObject obj = SceneRun.Child_Func(_stageTrf, "FormMachine", new Vector2(_x, 0.5f));
             var machine = obj.AddComponent<S15_FormMachineProp_Script>();
-            SpriteRenderer circleSrdr = Child_Func(obj.transform, "Circle", Vector2.zero).AddComponent<SpriteRenderer>();
-            SpriteRenderer starSrdr = Child_Func(obj.transform, "Star", Vector2.zero).AddComponent<SpriteRenderer>();
+            SpriteRenderer circleSrdr = SceneRun.Child_Func(obj.transform, "Circle", Vector2.zero).AddComponent<SpriteRenderer>();
+            SpriteRenderer starSrdr = SceneRun.Child_Func(obj.transform, "Star", Vector2.zero).AddComponent<SpriteRenderer>();
             SceneBuilder.SetField_Func(machine, "onColor", Color.red);
             SceneBuilder.SetField_Func(machine, "currentSrdr", circleSrdr);
             var queue = new CirculateQueue<S15_MachineProp_Script<SpriteRenderer>.Data<SpriteRenderer>>();
@@ -421,7 +417,7 @@ namespace Game.Tests
         /// </summary>
         private static void PaintMachine_Func(Transform _stageTrf, float _x)
         {
-            GameObject obj = Child_Func(_stageTrf, "PaintMachine", new Vector2(_x, 0.5f));
+            GameObject obj = SceneRun.Child_Func(_stageTrf, "PaintMachine", new Vector2(_x, 0.5f));
             var machine = obj.AddComponent<S15_PaintingMachineProp_Script>();
             var anim = obj.AddComponent<Animation>();
             anim.clip = new AnimationClip { name = "Paint" };
@@ -444,10 +440,8 @@ namespace Game.Tests
         /// </summary>
         private static ConditionCompo_OnTrigger_Script MachineTrigger_Func(GameObject _machineObj, IModuleHost _machine)
         {
-            GameObject obj = Child_Func(_machineObj.transform, "Mouth", Vector2.zero);
-            var col = obj.AddComponent<BoxCollider2D>();
-            col.isTrigger = true;
-            col.size = new Vector2(0.5f, 1f);
+            GameObject obj = SceneRun.Child_Func(_machineObj.transform, "Mouth", Vector2.zero);
+            SceneRun.Trigger_Func(obj, new Vector2(0.5f, 1f));
             var trigger = obj.AddComponent<PropTrigger_Script>();
             SceneBuilder.SetField_Func(trigger, "iModuleHost", _machine);
             SceneBuilder.SetField_Func(trigger, "catchedColList", new List<Collider2D>());
@@ -460,18 +454,16 @@ namespace Game.Tests
         /// </summary>
         private static void BakeMachine_Func(Transform _stageTrf)
         {
-            GameObject groupObj = Child_Func(_stageTrf, "Machine_Group", Vector2.zero);
-            GameObject machineObj = Child_Func(groupObj.transform, "BakeMachine", new Vector2(-1f, 0.5f));
+            GameObject groupObj = SceneRun.Child_Func(_stageTrf, "Machine_Group", Vector2.zero);
+            GameObject machineObj = SceneRun.Child_Func(groupObj.transform, "BakeMachine", new Vector2(-1f, 0.5f));
             var machine = machineObj.AddComponent<Prop_Script>();
             SceneBuilder.SetField_Func(machine, "propKey", "BakeMachine");
 
-            GameObject ovenObj = Child_Func(machineObj.transform, "Oven", Vector2.zero);
-            var ovenCol = ovenObj.AddComponent<BoxCollider2D>();
-            ovenCol.isTrigger = true;
-            ovenCol.size = new Vector2(3f, 1f);
+            GameObject ovenObj = SceneRun.Child_Func(machineObj.transform, "Oven", Vector2.zero);
+            SceneRun.Trigger_Func(ovenObj, new Vector2(3f, 1f));
             ovenObj.AddComponent<ConditionCompo_OnTrigger_Script>();
 
-            GameObject fireObj = Child_Func(machineObj.transform, "Fire", new Vector2(-0.5f, 0f));
+            GameObject fireObj = SceneRun.Child_Func(machineObj.transform, "Fire", new Vector2(-0.5f, 0f));
             var fireCol = fireObj.AddComponent<BoxCollider2D>();
             fireCol.isTrigger = true;
             var fire = fireObj.AddComponent<PropTrigger_Script>();
@@ -497,32 +489,10 @@ namespace Game.Tests
 
         private static Prop_Script Prop_Func(GameObject _propObj, Vector2 _pos, string _propKey)
         {
-            _propObj.transform.position = _pos;
-            var rigid = _propObj.AddComponent<Rigidbody2D>();
-            rigid.gravityScale = 0f;
-            var prop = _propObj.AddComponent<Prop_Script>();
-            SceneBuilder.SetField_Func(prop, "rigid", rigid);
-            SceneBuilder.SetField_Func(prop, "collision2D", _propObj.AddComponent<BoxCollider2D>());
+            Prop_Script prop = SceneRun.Prop_Func(_propObj, _pos);
             SceneBuilder.SetField_Func(prop, "propKey", _propKey);
             SceneBuilder.SetField_Func(prop, "defaultPhysicsControlMode", Prop_Script.PropDefaultPhysicsControlMode.Off);
             return prop;
-        }
-
-        private static ModuleComponentContainer Container_Func(GameObject _obj, ActionType _actionType, params IModuleComponent[] _moduleArr)
-        {
-            var container = _obj.AddComponent<ModuleComponentContainer>();
-            container.actionType = _actionType;
-            SceneBuilder.SetField_Func(container, "conditionArr", new IConditionComponent[0]);
-            SceneBuilder.SetField_Func(container, "moduleArr", _moduleArr);
-            return container;
-        }
-
-        private static GameObject Child_Func(Transform _parent, string _name, Vector2 _localPos)
-        {
-            var obj = new GameObject(_name);
-            obj.transform.SetParent(_parent, false);
-            obj.transform.localPosition = _localPos;
-            return obj;
         }
 
         #endregion

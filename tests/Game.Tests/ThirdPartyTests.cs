@@ -53,11 +53,7 @@ namespace Game.Tests
             SceneBuilder.SetField_Func(character, "spineClass", charObj.AddComponent<SpineController_Ingame>());
             SceneBuilder.SetField_Func(character, "idleAniStr", "Idle");
             ModuleCompoCountScript aniDoneCount = charObj.AddComponent<ModuleCompoCountScript>();
-            ModuleComponentContainer container = charObj.AddComponent<ModuleComponentContainer>();
-            container.actionType = ActionType.AniDone;
-            SceneBuilder.SetField_Func(container, "conditionArr", new IConditionComponent[0]);
-            SceneBuilder.SetField_Func(container, "moduleArr", new IModuleComponent[] { aniDoneCount });
-            SceneBuilder.SetField_Func(character, "aniDoneModuleComponetContainer", container);
+            SceneBuilder.SetField_Func(character, "aniDoneModuleComponetContainer", SceneRun.Container_Func(charObj, ActionType.AniDone, new IConditionComponent[0], aniDoneCount));
             character.Init_Func();
             character.Activate_Func(true);
 
