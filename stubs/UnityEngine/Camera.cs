@@ -39,6 +39,5 @@ namespace UnityEngine
             float y = ((position.y - c.y) / HalfHeight + 1f) * 0.5f * Screen.height;
             return new Vector3(x, y, position.z - c.z);
         }
-
     }
 }

@@ -45,8 +45,6 @@ namespace UnityEngine
             s_Components.Remove(c);
             if (c is MonoBehaviour mb) s_Behaviours.Remove(mb);
         }
-        internal static GameObject[] LiveGameObjects() => s_GameObjects.Where(g => !g.m_Destroyed && !g.IsInPrefabAsset).ToArray();
-
         internal static int RootIndex(Transform t)
         {
             int i = 0;
@@ -57,22 +55,6 @@ namespace UnityEngine
                 i++;
             }
             return 0;
-        }
-
-        internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
-        {
-            if (type == typeof(GameObject) || type == typeof(Object))
-            {
-                foreach (GameObject go in LiveGameObjects())
-                    if (includeInactive || go.activeInHierarchy) yield return go;
-                if (type == typeof(GameObject)) yield break;
-            }
-            foreach (Component c in s_Components.ToArray())
-            {
-                if (c.m_Destroyed || !type.IsInstanceOfType(c) || c.m_GameObject.IsInPrefabAsset) continue;
-                if (!includeInactive && !c.m_GameObject.activeInHierarchy) continue;
-                yield return c;
-            }
         }
 
         // ---------- destruction ----------

@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: active state, layer, tag, components (GetComponent* including interfaces), Find.
+// Stand-in for Unity's GameObject: active state, layer, tag, components (GetComponent* including interfaces).
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -194,22 +194,8 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            GetComponents(list);
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
             foreach (Component c in m_Components)
-                if (c is T t && !c.m_Destroyed) results.Add(t);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (Component c in m_Components)
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed) list.Add(c);
+                if (c is T t && !c.m_Destroyed) list.Add(t);
             return list.ToArray();
         }
 
@@ -232,13 +218,8 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
-            GetComponentsInChildren(includeInactive, list);
+            CollectInChildren(m_Transform, includeInactive, c => { if (c is T t) list.Add(t); });
             return list.ToArray();
-        }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            CollectInChildren(m_Transform, includeInactive, c => { if (c is T t) results.Add(t); });
         }
 
         static void CollectInChildren(Transform t, bool includeInactive, Action<Component> add)
@@ -263,21 +244,11 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive)
+        public T[] GetComponentsInParent<T>()
         {
             var list = new List<T>();
-            foreach (Component c in GetComponentsInParent(typeof(T), includeInactive)) list.Add((T)(object)c);
-            return list.ToArray();
-        }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
-                list.AddRange(t.m_GameObject.GetComponents(type));
-            }
+                if (t.m_GameObject.activeInHierarchy) list.AddRange(t.m_GameObject.GetComponents<T>());
             return list.ToArray();
         }
     }

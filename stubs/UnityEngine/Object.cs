@@ -1,7 +1,4 @@
 // Stand-in for Unity's Object: name, instance id, destroyed-equals-null, Destroy/Instantiate/Find*.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Object
@@ -71,18 +68,18 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { }
 
         // --- instantiation ---
-        public static Object Instantiate(Object original) => ObjectCloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => ObjectCloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => ObjectCloner.Clone(original, parent, instantiateInWorldSpace, null, null);
+        public static Object Instantiate(Object original) => ObjectCloner.Clone(original, null, false);
+        public static Object Instantiate(Object original, Transform parent) => ObjectCloner.Clone(original, parent, false);
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => ObjectCloner.Clone(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
 
         // --- finding ---
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
-        public static Object FindObjectOfType(Type type, bool includeInactive)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object o in EngineLoop.FindObjects(type, includeInactive)) return o;
+            foreach (Component c in EngineLoop.AllComponents)
+                if (c is T t && c.m_GameObject.activeInHierarchy) return t;
             return null;
         }
     }

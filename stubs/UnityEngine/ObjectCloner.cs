@@ -1,4 +1,4 @@
-// Stand-in only (not Unity API): Instantiate's copy of a GameObject tree or a ScriptableObject, by Unity's serialization rules.
+// Stand-in only (not Unity API): Instantiate's copy of a GameObject tree, by Unity's serialization rules.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,14 +10,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(original, null) || original.m_Destroyed)
                 throw new ArgumentException("The Object you want to instantiate is null.");
-
-            if (original is ScriptableObject so) return CloneScriptableObject(so);
-            if (!(original is GameObject) && !(original is Component))
-                return CloneOther(original);
 
             GameObject srcRoot = original as GameObject ?? ((Component)original).m_GameObject;
             var map = new Dictionary<Object, Object>();
@@ -39,17 +35,11 @@ namespace UnityEngine
             {
                 rt.m_Parent = parent;
                 parent.m_Children.Add(rt);
-                if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
-                else if (worldPositionStays)
+                if (worldPositionStays)
                 {
                     rt.position = srcT.position;
                     rt.rotation = srcT.rotation;
                 }
-            }
-            else if (position.HasValue)
-            {
-                rt.m_LocalPosition = position.Value;
-                rt.m_LocalRotation = rotation.Value;
             }
             else
             {
@@ -103,25 +93,6 @@ namespace UnityEngine
                 t.m_Children.Add(ct);
             }
             return go;
-        }
-
-        static ScriptableObject CloneScriptableObject(ScriptableObject src)
-        {
-            var copy = (ScriptableObject)Activator.CreateInstance(src.GetType(), true);
-            (src as ISerializationCallbackReceiver)?.OnBeforeSerialize();
-            CopyFields(src, copy, src.GetType(), new Dictionary<Object, Object>());
-            copy.m_Name = src.m_Name + "(Clone)";
-            (copy as ISerializationCallbackReceiver)?.OnAfterDeserialize();
-            copy.SendCreated();
-            return copy;
-        }
-
-        static Object CloneOther(Object src)
-        {
-            var copy = (Object)Activator.CreateInstance(src.GetType(), true);
-            CopyFields(src, copy, src.GetType(), new Dictionary<Object, Object>());
-            copy.m_Name = src.m_Name + "(Clone)";
-            return copy;
         }
 
         // a field value Unity would not copy: the copy keeps what its constructor gave it

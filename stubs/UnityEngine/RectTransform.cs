@@ -1,6 +1,4 @@
 // Stand-in for Unity's RectTransform: holds anchors, pivot, size; anchoredPosition is the local position's x/y.
-using System;
-
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -9,7 +7,6 @@ namespace UnityEngine
         [SerializeField] Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         [SerializeField] Vector2 m_SizeDelta = new Vector2(100f, 100f);
         [SerializeField] Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
-
 
         public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
         public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
@@ -56,9 +53,5 @@ namespace UnityEngine
                 anchoredPosition += Vector2.Scale(offset, m_Pivot);
             }
         }
-
-
-
-
     }
 }

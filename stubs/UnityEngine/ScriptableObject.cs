@@ -1,4 +1,4 @@
-// Stand-in for Unity's ScriptableObject: a data object; CreateInstance, Instantiate and Resources.Load send Awake and OnEnable.
+// Stand-in for Unity's ScriptableObject: a data object; CreateInstance and Resources.Load send Awake and OnEnable.
 using System;
 using System.Reflection;
 
@@ -21,17 +21,11 @@ namespace UnityEngine
             SendMessageByName("OnEnable");
         }
 
-        // A parameterless message method of that name (any visibility, any base class below ScriptableObject).
+        // A parameterless message method of that name, looked up as MonoBehaviour's messages are.
         internal void SendMessageByName(string methodName)
         {
-            for (Type c = GetType(); c != null && c != typeof(ScriptableObject); c = c.BaseType)
-            {
-                MethodInfo m = c.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m == null) continue;
-                try { m.Invoke(this, null); }
-                catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-                return;
-            }
+            try { MonoBehaviour.MessageTable.Find(GetType(), methodName, 0)?.Invoke(this, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity Services Analytics. The analytics server is not rebuilt: events recorded while data
-// collection is on are kept in memory (RecordedEvents); Flush moves them to SentEvents as if uploaded;
-// RequestDataDeletion drops them all and stops collection.
+// collection is on are kept in memory (RecordedEvents); Flush drops them as if uploaded;
+// RequestDataDeletion drops them and stops collection.
 using System;
 using System.Collections.Generic;
 using Unity.Services.Core;
@@ -12,8 +12,6 @@ namespace Unity.Services.Analytics
         public static AnalyticsService Instance { get; } = new AnalyticsService();
 
         public List<Event> RecordedEvents { get; } = new List<Event>();
-
-        public List<Event> SentEvents { get; } = new List<Event>();
 
         public bool IsCollecting { get; private set; }
 
@@ -32,7 +30,6 @@ namespace Unity.Services.Analytics
 
         public void Flush()
         {
-            SentEvents.AddRange(RecordedEvents);
             RecordedEvents.Clear();
         }
 
@@ -50,7 +47,6 @@ namespace Unity.Services.Analytics
         {
             IsCollecting = false;
             RecordedEvents.Clear();
-            SentEvents.Clear();
         }
     }
 }

@@ -74,6 +74,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Screen_ReopenedWhileClosingWithoutActivateClip_StaysOpen()
+        {
+            EngineLoop.Reset();
+            GameObject obj = new GameObject("Screen");
+            UI_Common_C_Script screen = obj.AddComponent<UI_Common_C_Script>();
+            SceneBuilder.SetField_Func(screen, "anim", AddAnimation_Func(obj, UI_Script.DeactivateStr));
+            screen.Init_Func(0);
+            screen.Activate_Func();
+
+            screen.Deactivate_Func();
+            screen.Activate_Func();
+            EngineLoop.RunSeconds(1f);
+
+            Assert.True(obj.activeSelf && screen.IsActivate);
+        }
+
+        [Fact]
         public void TransitionPreset_RunsTheWorkWhenItIsDone()
         {
             SceneRun.Start_Func();

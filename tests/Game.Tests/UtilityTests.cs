@@ -253,6 +253,15 @@ namespace Game.Tests
         }
 
         [Theory]
+        [InlineData("12,345", 5012345)]
+        [InlineData("1,234,567", 7001234)]
+        public void Vast_EventLogValuePacksDigitsLeadingAndNextGroup(string _str, int _expected)
+        {
+            EngineLoop.Reset();
+            Assert.Equal(_expected, _str.ToVast(true).GetEventLogValue());
+        }
+
+        [Theory]
         [InlineData(1.25f, DisplayType.Float, 1, "1.3")]
         [InlineData(0.255f, DisplayType.Percent, 1, "25.5%")]
         [InlineData(-12345.6f, DisplayType.Integer, 0, "-12,345")]

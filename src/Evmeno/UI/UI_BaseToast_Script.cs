@@ -15,6 +15,7 @@ namespace Evmeno.UI
         [SerializeField] private float showTime = 2f;
 
         private Action doneDel;
+        private Coroutine showCor;
 
         public void Activate_WithContent_Func(string _contentStr, Action _doneDel)
         {
@@ -28,7 +29,9 @@ namespace Evmeno.UI
         {
             base.ActivateDone_Func();
 
-            StartCoroutine(OnShow_Cor());
+            // A toast shown again while it is up stays its full time for the new text.
+            if (showCor != null) StopCoroutine(showCor);
+            showCor = StartCoroutine(OnShow_Cor());
         }
 
         private IEnumerator OnShow_Cor()

@@ -95,16 +95,17 @@ namespace Evmeno.UI
         }
 
         // Plays the clip and calls _doneDel when it has finished, or at once when there is no clip to
-        // play or the object is hidden.
+        // play or the object is hidden. Either way a wait still running for the other clip is dropped.
         private void OnAni_Func(string _aniStr, System.Action _doneDel)
         {
+            if (aniCor != null) StopCoroutine(aniCor);
+
             if (anim == null || anim.GetClip(_aniStr) == null || gameObject.activeInHierarchy == false)
             {
                 _doneDel();
                 return;
             }
 
-            if (aniCor != null) StopCoroutine(aniCor);
             anim.Stop();
             anim.Play(_aniStr);
             aniCor = StartCoroutine(OnAniDone_Cor(_aniStr, _doneDel));

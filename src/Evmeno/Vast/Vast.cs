@@ -17,10 +17,10 @@ namespace Evmeno.Vast
         public int CurrentDigit => groupList.Count;
 
         /// <summary>
-        /// Group _index counted from the lowest (0); a negative index counts from the leading group
-        /// (-1).
+        /// Group _index counted from the lowest (1), so CurrentDigit is the leading group; a negative
+        /// index counts from the leading group (-1).
         /// </summary>
-        public int GetValue(int _index) => _index < 0 ? groupList[groupList.Count + _index] : groupList[_index];
+        public int GetValue(int _index) => _index < 0 ? groupList[groupList.Count + _index] : groupList[_index - 1];
 
         /// <summary>
         /// Takes the whole part of the value. Quick goes through a long, so only values inside

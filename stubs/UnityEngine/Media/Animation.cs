@@ -1,6 +1,6 @@
 // Stand-in for Unity's legacy Animation (plays clips by name; a clip plays until its length has passed (back to 0
-// at a negative speed), a looping one until stopped; time advances on the frame loop and the clip's events are
-// sent to the object as their time passes; nothing is animated).
+// at a negative speed); time advances on the frame loop and the clip's events are sent to the object as their time
+// passes; nothing is animated).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
-        public WrapMode wrapMode;
         /// <summary>The clips besides the default one, as the inspector's list holds them (kept by Instantiate).</summary>
         [SerializeField] private List<AnimationClip> clipList = new List<AnimationClip>();
         private readonly List<AnimationState> stateList = new List<AnimationState>();
@@ -125,20 +124,11 @@ namespace UnityEngine
         {
             float _from = _state.time;
             float _to = _from + _deltaTime * _state.speed;
-            float _length = _state.length;
-            WrapMode _mode = _state.clip != null && _state.clip.wrapMode != WrapMode.Default ? _state.clip.wrapMode : wrapMode;
-            if (_mode == WrapMode.Loop || _mode == WrapMode.PingPong)
-            {
-                SendEvents_Func(_state.clip, _from, _to);
-                _state.time = _length > 0f ? (_to % _length + _length) % _length : 0f;
-                return;
-            }
-            float _end = _state.speed >= 0f ? _length : 0f;
-            bool _isDone = _state.speed >= 0f ? _to >= _length : _to <= 0f;
+            float _end = _state.speed >= 0f ? _state.length : 0f;
+            bool _isDone = _state.speed >= 0f ? _to >= _end : _to <= 0f;
             SendEvents_Func(_state.clip, _from, _isDone ? _end : _to);
-            if (!_isDone) _state.time = _to;
-            else if (_mode == WrapMode.ClampForever) _state.time = _end;
-            else Stop_Func(_state);
+            if (_isDone) Stop_Func(_state);
+            else _state.time = _to;
         }
 
         /// <summary>Events whose time lies in (from, to] going forward (an event at 0 on the first step) or [to, from) going back.</summary>

@@ -17,20 +17,15 @@ namespace UnityEngine.Networking
             DataProcessingError = 4,
         }
 
-        public const string kHttpVerbGET = "GET";
-
         static readonly HttpClient s_Client = new HttpClient();
 
         readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
-        Task m_Task;
 
         public string url { get; set; }
         public string method { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public int timeout { get; set; }
         public Result result { get; private set; } = Result.InProgress;
-        public long responseCode { get; private set; }
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
@@ -39,8 +34,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var op = new UnityWebRequestAsyncOperation();
-            m_Task = Send();
-            op.m_Task = m_Task;
+            op.m_Task = Send();
             EngineLoop.AddOperation(op);
             return op;
         }
@@ -49,7 +43,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                using (var msg = new HttpRequestMessage(new HttpMethod(method ?? kHttpVerbGET), url))
+                using (var msg = new HttpRequestMessage(new HttpMethod(method), url))
                 {
                     string contentType = null;
                     foreach (var h in m_Headers)
@@ -60,16 +54,10 @@ namespace UnityEngine.Networking
                     if (uploadHandler != null)
                     {
                         msg.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
-                        string ct = contentType ?? uploadHandler.contentType;
-                        if (ct != null) msg.Content.Headers.TryAddWithoutValidation("Content-Type", ct);
+                        if (contentType != null) msg.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
                     }
-                    using (var cts = new System.Threading.CancellationTokenSource(timeout > 0 ? TimeSpan.FromSeconds(timeout) : TimeSpan.FromSeconds(100)))
-                    using (HttpResponseMessage resp = await s_Client.SendAsync(msg, cts.Token).ConfigureAwait(false))
-                    {
-                        responseCode = (long)resp.StatusCode;
-                        if (resp.IsSuccessStatusCode) result = Result.Success;
-                        else result = Result.ProtocolError;
-                    }
+                    using (HttpResponseMessage resp = await s_Client.SendAsync(msg).ConfigureAwait(false))
+                        result = resp.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
                 }
             }
             catch (Exception)
@@ -78,10 +66,7 @@ namespace UnityEngine.Networking
             }
         }
 
-        public void Dispose()
-        {
-            uploadHandler?.Dispose();
-            downloadHandler?.Dispose();
-        }
+        // The handlers hold nothing to free.
+        public void Dispose() { }
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Physics2D (plain: bodies move by velocity and gravity each fixed step, collider bounds
-// answer the queries, trigger and collision messages go out when bounds begin, stay and stop touching).
+// Stand-in for Unity's Physics2D (plain: bodies move by velocity and gravity each fixed step, a falling body rests on
+// the solid below it, collider bounds answer the queries, trigger and collision messages go out when bounds begin,
+// stay and stop touching).
 using System.Collections.Generic;
 
 namespace UnityEngine

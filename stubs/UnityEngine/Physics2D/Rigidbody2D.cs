@@ -1,4 +1,5 @@
-// Stand-in for Unity's Rigidbody2D (plain: moves by velocity and gravity each fixed step; no collision response).
+// Stand-in for Unity's Rigidbody2D (plain: moves by velocity and gravity each fixed step; the only collision response is
+// Physics2D setting a falling body on the solid below it).
 namespace UnityEngine
 {
     public class Rigidbody2D : Component

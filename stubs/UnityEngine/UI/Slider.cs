@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's Slider (value kept within min and max; a player's drag sets value, which tells the listeners).
+// Stand-in for Unity UI's Slider (value kept within min and max; a player's drag sets value, which tells the listeners when it changed).
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -16,7 +16,7 @@ namespace UnityEngine.UI
         public float value
         {
             get => currentValue;
-            set { SetValueWithoutNotify(value); onValueChanged.Invoke(currentValue); }
+            set { float _old = currentValue; SetValueWithoutNotify(value); if (currentValue != _old) onValueChanged.Invoke(currentValue); }
         }
 
         public void SetValueWithoutNotify(float _input) => currentValue = Mathf.Clamp(_input, minValue, maxValue);
