@@ -324,6 +324,11 @@ public class IngameSystem_Manager : Evmeno.FrameWork.Manager_C, Evmeno.InputSyst
                 UserSystem_Manager.Instance.stage.UnlockUpToStageIdIfNeeded_Func(nextStageID);
                 UserSystem_Manager.Instance.stage.SetCurrentStageID_Func(nextStageID);
             }
+            // The stage's diary, still unowned, arrives at the clear; input stays blocked until its popup opens.
+            if (UI_Ingame_Manager.Instance.GetIsCurrentStageDiaryOpenable_Func() && DataBase_Manager.Instance.GetDiary.TryGetDiaryDataByStageKey_Func(DataBase_Manager.Instance.GetStage.GetDataArr[currentStageID].Key, out DiaryData diaryData) && UI_Ingame_Manager.Instance.TryReserveDiaryAcquire_Func(diaryData, out bool isFirstDiary)) {
+                UI_Ingame_Manager.Instance.SetDiaryPieceInputBlock_Func(true);
+                UI_Ingame_Manager.Instance.OnDiaryPieceArrived_Func(diaryData, isFirstDiary, false);
+            }
         }
 
         BackKey_Manager.Instance.Subscribe_Halt_Func(this);
