@@ -677,8 +677,9 @@ namespace Evmeno
             {
                 _processStartInfo.FileName = "/bin/bash";
                 // -l starts a login shell, so PATH set in the user's profile applies. The whole
-                // command is passed as one single-quoted argument.
-                _processStartInfo.Arguments = "-lc " + GetBashEscapedStr_Func(_cmdArg);
+                // command is passed to bash as one argument.
+                _processStartInfo.ArgumentList.Add("-lc");
+                _processStartInfo.ArgumentList.Add(_cmdArg);
             }
             #endregion
 
