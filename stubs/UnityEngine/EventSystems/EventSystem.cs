@@ -1,9 +1,11 @@
 // Stand-in for Unity's EventSystem. No raycasting: the host names the object under the pointer through the static
 // calls PointerDown / PointerMove / PointerUp / Click, which deliver to the handler interfaces as Unity's input
 // module does (press, click and drag handlers found on the target or its nearest parent that has one; enter and
-// exit along the hierarchy). They also set Input's pointer position and left button.
+// exit along the hierarchy). They also set Input's pointer position and left button. An object under a canvas whose
+// GraphicRaycaster is switched off is not hit: the pointer is over nothing.
 using System;
 using System.Collections.Generic;
+using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
@@ -40,6 +42,7 @@ namespace UnityEngine.EventSystems
         public static void PointerDown(GameObject target, Vector2 screenPos)
         {
             PointerEventData _data = GetPointerData_Func();
+            target = Raycast_Func(target);
             SetPosition_Func(_data, screenPos);
             Input.SetMouseButton(0, true);
             Hover_Func(_data, target);
@@ -60,6 +63,7 @@ namespace UnityEngine.EventSystems
         public static void PointerMove(GameObject target, Vector2 screenPos)
         {
             PointerEventData _data = GetPointerData_Func();
+            target = Raycast_Func(target);
             SetPosition_Func(_data, screenPos);
             Hover_Func(_data, target);
             foreach (GameObject _go in GetChain_Func(target)) Execute_Func<IPointerMoveHandler>(_go, _h => _h.OnPointerMove(_data));
@@ -82,6 +86,7 @@ namespace UnityEngine.EventSystems
         public static void PointerUp(GameObject target, Vector2 screenPos)
         {
             PointerEventData _data = GetPointerData_Func();
+            target = Raycast_Func(target);
             SetPosition_Func(_data, screenPos);
             Input.SetMouseButton(0, false);
 
@@ -110,6 +115,13 @@ namespace UnityEngine.EventSystems
             PointerUp(target, _screenPos);
         }
         #endregion host calls
+
+        /// <summary>The target, or null when the nearest GraphicRaycaster above it is switched off.</summary>
+        static GameObject Raycast_Func(GameObject _target)
+        {
+            GraphicRaycaster _raycaster = _target != null ? _target.GetComponentInParent<GraphicRaycaster>() : null;
+            return _raycaster != null && !_raycaster.enabled ? null : _target;
+        }
 
         /// <summary>Objects under a Canvas sit at screen coordinates; others go through the main camera.</summary>
         static Vector2 GetScreenPos_Func(GameObject _target)
