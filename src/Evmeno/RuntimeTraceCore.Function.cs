@@ -374,7 +374,7 @@ namespace Evmeno
             if (ShouldSkipTraceStoreByGroupFilter_Func(effectiveSink, groupArr))
                 return true;
 
-            if (TryEnsureSession_Func() == false)
+            if ((effectiveSink & RuntimeTraceSink.TraceStore) == 0 || TryEnsureSession_Func() == false)
             {
                 MirrorConsole_Func(_logKind, _eventId, _message, _fieldArr, effectiveSink, groupArr);
                 return false;

@@ -38,6 +38,21 @@ namespace Game.Tests
                 analysisData.eventIdCountArr.Single(_item => _item.name == "RedBall.PropPhysics.PropAction").count);
         }
 
+        [Fact]
+        public void ConsoleOnlyEntryIsNotStored()
+        {
+            string savePath = SceneRun.NewSavePath_Func();
+            StartTraced_Func(savePath);
+
+            RuntimeTraceCore.Record_Func(RuntimeTraceLogKind.State, "Test.Stored");
+            RuntimeTraceCore.Record_Func(RuntimeTraceLogKind.State, "Test.ConsoleOnly", null, RuntimeTraceSink.Console);
+            Application.Quit();
+
+            string eventsText = File.ReadAllText(Directory.GetFiles(savePath, "events.jsonl", SearchOption.AllDirectories).Single());
+            Assert.Contains("Test.Stored", eventsText);
+            Assert.DoesNotContain("Test.ConsoleOnly", eventsText);
+        }
+
         /// <summary>
         /// The scene started with the trace config on and the trace bootstrapped, as the host starts it; the
         /// trace's config cache is cleared as entering play mode clears the statics.
