@@ -34,10 +34,13 @@ public class UI_CallAni_Script : MonoBehaviour
     }
 
     /// <summary>
-    /// The key is the name of an SfxType constant, e.g. "dialogue_1"; an empty key plays sfxType.
+    /// The key is the name of an SfxType constant, e.g. "dialogue_1"; an empty key plays sfxType, and a
+    /// key that names no constant plays nothing.
     /// </summary>
     public void CallEvt_PlaySfx_Func(string _sfxKey)
     {
+        if (string.IsNullOrEmpty(_sfxKey) == false && typeof(SfxType).GetField(_sfxKey)?.IsLiteral != true)
+            return;
         SfxType playSfxType = string.IsNullOrEmpty(_sfxKey) ? sfxType : (int)typeof(SfxType).GetField(_sfxKey).GetRawConstantValue();
         SoundSystem_Manager.Instance.PlaySfx_Func(playSfxType);
     }

@@ -1,4 +1,6 @@
-// Stand-in for Spine's animation: a name and a duration; no timelines are kept.
+// Stand-in for Spine's animation: a name, a duration and its keyed events; no other timelines are kept.
+using System.Collections.Generic;
+
 namespace Spine
 {
     public class Animation
@@ -6,6 +8,8 @@ namespace Spine
         public string Name { get; }
 
         public float Duration { get; }
+
+        internal List<Event> Events { get; } = new List<Event>();
 
         public Animation(string _name, float _duration)
         {

@@ -1,6 +1,7 @@
 // Stand-in for Spine's animation state: named animations play on tracks for their duration, moved on by Update.
 // Complete fires at the end of every pass of a looping animation (which keeps playing) and once for a
-// non-looping one (which stays on its last frame).
+// non-looping one (which stays on its last frame). An animation's events fire, before Complete, as play passes
+// their time (each pass of a looping animation).
 using System;
 using System.Collections.Generic;
 
@@ -9,6 +10,8 @@ namespace Spine
     public class AnimationState
     {
         public delegate void TrackEntryDelegate(TrackEntry _trackEntry);
+
+        public delegate void TrackEntryEventDelegate(TrackEntry _trackEntry, Event _event);
 
         private readonly SkeletonData data;
         private readonly List<TrackEntry> trackList = new List<TrackEntry>();
@@ -48,6 +51,15 @@ namespace Spine
                 float lastTime = entry.TrackTime;
                 entry.TrackTime += _deltaTime * entry.TimeScale;
 
+                // A listener may set another animation on the track; the replaced entry sends no more events and
+                // completes no more.
+                foreach (Event evt in entry.Animation.Events)
+                {
+                    int passCount = PassCount_Func(entry, evt.Time, entry.TrackTime) - PassCount_Func(entry, evt.Time, lastTime);
+                    for (int i = 0; i < passCount && trackList[entry.TrackIndex] == entry; i++)
+                        entry.OnEvent(evt);
+                }
+
                 int completeCount;
                 if (entry.Loop)
                     completeCount = duration > 0f ? (int)(entry.TrackTime / duration) - (int)(lastTime / duration) : 1;
@@ -56,10 +68,17 @@ namespace Spine
                 if (completeCount > 0)
                     entry.isCompleteSent = true;
 
-                // A listener may set another animation on the track; the replaced entry completes no more.
                 for (int i = 0; i < completeCount && trackList[entry.TrackIndex] == entry; i++)
                     entry.OnComplete();
             }
+        }
+
+        // How often play has reached _time by _trackTime: once, or once per pass of a looping animation.
+        private static int PassCount_Func(TrackEntry _entry, float _time, float _trackTime)
+        {
+            if (_trackTime < _time)
+                return 0;
+            return _entry.Loop && _entry.Animation.Duration > 0f ? (int)((_trackTime - _time) / _entry.Animation.Duration) + 1 : 1;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Spine's track entry: one animation playing on a track, its time, speed, loop flag and Complete event.
+// Stand-in for Spine's track entry: one animation playing on a track, its time, speed, loop flag and its Complete and Event events.
 namespace Spine
 {
     public class TrackEntry
@@ -15,6 +15,8 @@ namespace Spine
 
         public event AnimationState.TrackEntryDelegate Complete;
 
+        public event AnimationState.TrackEntryEventDelegate Event;
+
         internal bool isCompleteSent;
 
         internal TrackEntry(int _trackIndex, Animation _animation, bool _loop)
@@ -25,5 +27,7 @@ namespace Spine
         }
 
         internal void OnComplete() => Complete?.Invoke(this);
+
+        internal void OnEvent(Event _event) => Event?.Invoke(this, _event);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Component: belongs to a GameObject; GetComponent* forward to it.
+// Stand-in for Unity's Component: belongs to a GameObject; GetComponent* forward to it; BroadcastMessage calls a method by name.
 using System;
 using System.Collections.Generic;
 
@@ -22,5 +22,15 @@ namespace UnityEngine
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
         public T GetComponentInParent<T>(bool includeInactive) => m_GameObject.GetComponentInParent<T>(includeInactive);
         public T[] GetComponentsInParent<T>() => m_GameObject.GetComponentsInParent<T>();
+
+        /// <summary>
+        /// Calls the method of that name, with the value or without parameters, on every MonoBehaviour of this object
+        /// and its active children; a method that no one has is no error here, whatever the options.
+        /// </summary>
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            foreach (Transform child in GetComponentsInChildren<Transform>())
+                MessageSender.Send_Func(child.gameObject, methodName, parameter);
+        }
     }
 }

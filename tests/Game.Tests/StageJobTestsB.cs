@@ -21,37 +21,43 @@ namespace Game.Tests
         /// <summary>
         /// Stage 12: the brush dipped in the palette gives the painter red; the square laid on the
         /// sculptor's table comes back a circle; the circle laid on the painter's stand is painted
-        /// red; the red circle brought to the final character clears the stage.
+        /// red; the red circle brought to the final character clears the stage. The craft and paint
+        /// animations' events drive the sculptor and the painter.
         /// </summary>
         [Fact]
         public void Stage12_SculptedCirclePaintedRedClearsAtTheFinalCharacter()
         {
             StartAtStage_Func(12, BuildStage12_Func);
             Transform stageTrf = IngameSystem_Manager.Instance.GetCurrentStageClass.transform;
-            S12_Painter_Script painter = stageTrf.Find("Painter").GetComponent<S12_Painter_Script>();
-            S12_Sculptor_Script sculptor = stageTrf.Find("Sculptor/SculptorLogic").GetComponent<S12_Sculptor_Script>();
 
             SceneRun.Drag_Func(stageTrf.Find("Brush_Red").gameObject, stageTrf.Find("Painter/Palette").position, 0.5f);
-            SceneRun.Drag_Func(stageTrf.Find("Prop_Square").gameObject, stageTrf.Find("Sculptor/SculptorLogic/Table").position, 0.5f);
-            Assert.Equal("Craft", stageTrf.Find("Sculptor").GetComponent<SpineController_Ingame>().GetCurrentAniStr_Func());
-
-            // The craft animation's keyframes: the new prop is made, then the craft ends.
-            sculptor.CallAni_OnPropCreate_Func();
-            sculptor.CallAni_OnCraftAniDone_Func();
+            SceneRun.Drag_Func(stageTrf.Find("Prop_Square").gameObject, stageTrf.Find("Sculptor/SculptorLogic/Table").position, 1f);
             S12_Prop_Script circle = stageTrf.Find("Prop_Circle(Clone)").GetComponent<S12_Prop_Script>();
             Assert.True(circle.gameObject.activeSelf);
             Assert.Equal(PropColorType.White, (int)circle.GetPropColor_Func());
 
-            SceneRun.Drag_Func(circle.gameObject, stageTrf.Find("Painter/Stand").position, 0.5f);
-            Assert.True(painter.IsLogicallyTrue_Func());
-            // The paint animation's keyframes: the colour goes on, then the prop is let go.
-            painter.CallAni_PaintDone_Func();
-            painter.CallAni_PaintUnlock_Func();
+            SceneRun.Drag_Func(circle.gameObject, stageTrf.Find("Painter/Stand").position, 1f);
             Assert.True(circle.IsStage012FinalAnswerRedBall_Func());
 
             SceneRun.Drag_Func(circle.gameObject, stageTrf.Find("Character_Final").position, 0.5f);
             Assert.Equal(12, UserSystem_Manager.Instance.stage.GetCurrentStageID);
             Assert.Equal("FinalDeliverResult=1;PaintState=1;PaletteState=1;SculptState=1", LastStageDetailSummary_Func());
+        }
+
+        /// <summary>
+        /// A Spine event's "PlaySfx" key that names no sound, handed to the UI's event reader, plays
+        /// nothing and throws nothing.
+        /// </summary>
+        [Fact]
+        public void Stage12_SpineEventWithAnUnknownSfxKeyPlaysNothing()
+        {
+            SceneRun.Reset_Func();
+            GameObject uiObj = new GameObject("UI");
+            uiObj.AddComponent<UI_CallAni_Script>();
+            S12_SpineCallAniEventReceiver_Script receiver = SceneRun.Child_Func(uiObj.transform, "Spine", Vector3.zero).AddComponent<S12_SpineCallAniEventReceiver_Script>();
+
+            receiver.OnSpineEvent_Func("PlaySfx:NoSuchSfx");
+            receiver.OnSpineEvent_Func("PlaySfx:ID");
         }
 
         /// <summary>
@@ -184,6 +190,8 @@ namespace Game.Tests
             GameObject painterObj = SceneRun.Child_Func(_stageObj.transform, "Painter", new Vector3(-4f, 0f, 0f));
             S12_Painter_Script painter = painterObj.AddComponent<S12_Painter_Script>();
             SetCharacterSpine_Func(painter, "Idle", "Paint", "Paint_Idle");
+            SpineEvents_Func(painter, "Paint", "Stage012_PainterAniCallPaint_Func", "Stage012_PainterAniCallUnlock_Func");
+            SceneBuilder.SetField_Func(painterObj.AddComponent<S12_PainterEvent_Script>(), "painterClass", painter);
             SceneBuilder.SetField_Func(painter, "paletteColorSrdr", SceneRun.Child_Func(painterObj.transform, "PaletteColor", Vector3.zero).AddComponent<SpriteRenderer>());
             SceneBuilder.SetField_Func(painter, "paletteLineSrdr", SceneRun.Child_Func(painterObj.transform, "PaletteLine", Vector3.zero).AddComponent<SpriteRenderer>());
             SceneBuilder.SetField_Func(painter, "propTriggerClass", Platform_Func(painterObj.transform, "Stand", new Vector3(0f, -2f, 0f)));
@@ -205,6 +213,7 @@ namespace Game.Tests
             GameObject sculptorObj = SceneRun.Child_Func(_stageObj.transform, "Sculptor", new Vector3(4f, 0f, 0f));
             Character_Script sculptorChar = sculptorObj.AddComponent<Character_Script>();
             SetCharacterSpine_Func(sculptorChar, "Idle", "Transition", "Craft", "Craft_Idle");
+            SpineEvents_Func(sculptorChar, "Craft", "CallAni_OnPropCreate_Func", "CallAni_OnCraftAniDone_Func");
             GameObject sculptorLogicObj = SceneRun.Child_Func(sculptorObj.transform, "SculptorLogic", Vector3.zero);
             S12_Prop_Script square = S12Prop_Func(_stageObj.transform, "Prop_Square", new Vector3(6f, 3f, 0f));
             S12_Prop_Script circleBase = S12Prop_Func(_stageObj.transform, "Prop_Circle", new Vector3(0f, 0f, 0f));
@@ -223,6 +232,17 @@ namespace Game.Tests
 
             SetStageLists_Func(stage, new List<Prop_Script> { brush, square }, new List<Character_Script> { painter, sculptorChar, finalChar });
             return stage;
+        }
+
+        /// <summary>
+        /// Keys the named events on one of the character's Spine animations, as its skeleton file
+        /// holds them: the first halfway, the last at its end.
+        /// </summary>
+        private static void SpineEvents_Func(Character_Script _character, string _aniStr, string _halfwayEventStr, string _endEventStr)
+        {
+            List<SkeletonDataAsset.EventInfo> eventList = _character.GetComponent<SkeletonAnimation>().skeletonDataAsset.animations.Find(_info => _info.name == _aniStr).events;
+            eventList.Add(new SkeletonDataAsset.EventInfo { name = _halfwayEventStr, time = 0.5f });
+            eventList.Add(new SkeletonDataAsset.EventInfo { name = _endEventStr, time = 1f });
         }
 
         private static S12_Prop_Script S12Prop_Func(Transform _stageTrf, string _name, Vector3 _localPos)

@@ -1,5 +1,5 @@
 // Stand-in for Spine-Unity's skeleton data asset. No Spine export is read: the host or a test fills `animations`
-// (name and duration in seconds), `slots` (slot names) and `bones` (name and x, y in the skeleton); GetSkeletonData builds the SkeletonData from them.
+// (name, duration in seconds and the events keyed on it: name, time and string), `slots` (slot names) and `bones` (name and x, y in the skeleton); GetSkeletonData builds the SkeletonData from them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,6 +13,15 @@ namespace Spine.Unity
         {
             public string name;
             public float duration;
+            public List<EventInfo> events = new List<EventInfo>();
+        }
+
+        [Serializable]
+        public class EventInfo
+        {
+            public string name;
+            public float time;
+            public string stringValue = string.Empty;
         }
 
         [Serializable]
@@ -35,7 +44,12 @@ namespace Spine.Unity
             {
                 skeletonData = new SkeletonData();
                 foreach (AnimationInfo info in animations)
-                    skeletonData.Animations.Add(new Animation(info.name, info.duration));
+                {
+                    Animation animation = new Animation(info.name, info.duration);
+                    foreach (EventInfo eventInfo in info.events)
+                        animation.Events.Add(new Event(eventInfo.time, new EventData(eventInfo.name), eventInfo.stringValue));
+                    skeletonData.Animations.Add(animation);
+                }
                 foreach (string slotName in slots)
                     skeletonData.Slots.Add(new SlotData(slotName));
                 foreach (BoneInfo info in bones)

@@ -7,7 +7,9 @@ namespace Evmeno.ExternalAsset.Spine_C
 {
     /// <summary>
     /// Plays the animations of the Spine component T on track 0 and tells subscribers the name of each
-    /// animation that completes.
+    /// animation that completes. Each Spine event calls the method of its name with its string, as an
+    /// animation event does, on this object and its children, and hands its string to the
+    /// ISpineEventReceivers among them.
     /// </summary>
     public abstract class SpineController<T> : MonoBehaviour where T : Component, ISkeletonComponent, IAnimationStateComponent
     {
@@ -71,6 +73,7 @@ namespace Evmeno.ExternalAsset.Spine_C
             TrackEntry trackEntry = spineClass.AnimationState.SetAnimation(0, _aniStr, _isLoop);
             trackEntry.TimeScale = _speed;
             trackEntry.Complete += CallDel_Complete_Func;
+            trackEntry.Event += CallDel_Event_Func;
         }
 
         public string GetCurrentAniStr_Func() => currentAniStr;
@@ -99,6 +102,13 @@ namespace Evmeno.ExternalAsset.Spine_C
         private void CallDel_Complete_Func(TrackEntry _trackEntry)
         {
             aniCompleteDel?.Invoke(_trackEntry.Animation.Name);
+        }
+
+        private void CallDel_Event_Func(TrackEntry _trackEntry, Spine.Event _event)
+        {
+            foreach (ISpineEventReceiver receiver in GetComponentsInChildren<ISpineEventReceiver>())
+                receiver.OnSpineEvent_Func(_event.String);
+            BroadcastMessage(_event.Data.Name, _event.String, SendMessageOptions.DontRequireReceiver);
         }
 
         public enum BonePosType
