@@ -1,7 +1,7 @@
 // Stand-in for Unity's PointerEventData (filled by the event system's host calls).
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
+    public class PointerEventData : BaseEventData
     {
         public Vector2 position;
         public GameObject pointerEnter;

@@ -8,6 +8,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistentCalls();
             foreach (System.Delegate _call in GetDelegates()) ((UnityAction)_call)();
         }
     }

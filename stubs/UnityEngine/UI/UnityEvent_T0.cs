@@ -9,6 +9,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 _arg)
         {
+            InvokePersistentCalls();
             foreach (System.Delegate _call in GetDelegates()) ((UnityAction<T0>)_call)(_arg);
         }
     }
