@@ -369,7 +369,7 @@ namespace Game.Tests
         private static Transform StartAtStage_Func(int _stageNum, System.Func<GameObject, StageSystem_Script> _buildStage)
         {
             GameObject root = SceneRun.Build_Func();
-            GameObject stageObj = EngineLoop.CreatePrefab("Stage_" + _stageNum);
+            GameObject stageObj = EngineLoop.CreatePrefab("Stage_" + _stageNum.ToString("000"));
             StageSystem_Script stage = _buildStage(stageObj);
             GameObject groundObj = SceneRun.Child_Func(stageObj.transform, "Ground", new Vector3(0f, -4f, 0f));
             BoxCollider2D groundCol = groundObj.AddComponent<BoxCollider2D>();

@@ -332,7 +332,7 @@ namespace Game.Tests
         private static S15_Stage_Script StartStage15_Func(System.Action<Transform> _buildDel)
         {
             GameObject root = SceneRun.Build_Func();
-            GameObject stageObj = EngineLoop.CreatePrefab("Stage_15");
+            GameObject stageObj = EngineLoop.CreatePrefab("Stage_015");
             var stage = stageObj.AddComponent<S15_Stage_Script>();
             SceneBuilder.SetField_Func(stage, "dyDataModuleCompoContainer", SceneRun.Container_Func(stageObj, ActionType.DyDataCall, new IConditionComponent[0]));
             SceneBuilder.SetField_Func(stage, "moveSpeed", 2f);
