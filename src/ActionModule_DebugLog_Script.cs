@@ -12,10 +12,8 @@ public class ActionModule_DebugLog_Script : ActionModule_Script
 
     public override PropComponentType GetComponentType => PropComponentType.DebugLog;
 
-    /// <summary>
-    /// Intentionally does nothing; the log text is not read.
-    /// </summary>
     protected override void OnActionOverride_Func(EventDriven.ActionType _actionType, Evmeno.DynamicData.DynamicData _dyData = null)
     {
+        Debug.Log(logStr);
     }
 }

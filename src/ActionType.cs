@@ -29,5 +29,7 @@ public struct ActionType : IEventKey, ISobjDropdownAbstract
     {
         return new ActionType { ID = value };
     }
+
+    public override string ToString() => ID.ToString();
 }
 }

@@ -28,4 +28,6 @@ public struct BeginType : IEventKey, ISobjDropdownAbstract
     {
         return new BeginType { ID = value };
     }
+
+    public override string ToString() => ID.ToString();
 }

@@ -28,4 +28,6 @@ public struct ConditionType : IEventKey, ISobjDropdownAbstract
     {
         return new ConditionType { ID = value };
     }
+
+    public override string ToString() => ID.ToString();
 }

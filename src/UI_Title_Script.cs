@@ -139,6 +139,7 @@ public class UI_Title_Script : UI_Script
             _userStageItemData.isUnlockAnimationWatched = true;
             _userStageData.userStageItemDataList.Add(_userStageItemData);
         }
+        SaveSystem_Manager.Instance.Save_Func(false);
     }
 
     /// <summary>초기화 버튼 클릭</summary>

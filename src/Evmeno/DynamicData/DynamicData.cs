@@ -361,13 +361,6 @@ public abstract class DynamicValue {
         DynamicDataPoolManager.Instance.DespawnValue_Func( this );
     }
 
-    /// <summary>
-    /// A collected holder that was never despawned still goes back to the pool.
-    /// </summary>
-    ~DynamicValue() {
-        this.Despawn_Func();
-    }
-
     protected static T Spawn_Func<T>( string _key = null ) where T : DynamicValue, new() {
         return DynamicDataPoolManager.Instance.SpawnValue_Func<T>( _key );
     }

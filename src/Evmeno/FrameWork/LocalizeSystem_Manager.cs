@@ -58,7 +58,7 @@ namespace Evmeno.FrameWork
 
         public string GetLcz_Format_Func(string _lczKey, params object[] _paramArr) => string.Format(GetLcz_Func(_lczKey), _paramArr);
 
-        public void Subscribe_LangTypeChanged_Func(Action<SystemLanguage> _del, bool _isCallNow = false) =>
+        public void Subscribe_LangTypeChanged_Func(Action<SystemLanguage> _del, bool _isCallNow = true) =>
             UserSystem_Manager.Instance.GetCommon.Subscribe_LangTypeChanged_Func(_del, _isCallNow);
 
         public void Unsubscribe_LangTypeChanged_Func(Action<SystemLanguage> _del) =>

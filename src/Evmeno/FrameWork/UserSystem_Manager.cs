@@ -89,7 +89,7 @@ namespace Evmeno.FrameWork
             /// <summary>
             /// With _isCallNow the subscriber is called at once with the current language.
             /// </summary>
-            public void Subscribe_LangTypeChanged_Func(Action<SystemLanguage> _del, bool _isCallNow = false)
+            public void Subscribe_LangTypeChanged_Func(Action<SystemLanguage> _del, bool _isCallNow = true)
             {
                 langTypeChangedDel += _del;
 

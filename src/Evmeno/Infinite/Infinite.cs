@@ -9,7 +9,7 @@ namespace Evmeno.Infinite
     /// A whole number without an upper bound, for amounts that outgrow int.
     /// </summary>
     [Serializable]
-    public struct Infinite
+    public struct Infinite : IComparable<Infinite>
     {
         [SerializeField] private BigInteger value;
 
@@ -21,8 +21,10 @@ namespace Evmeno.Infinite
         public static implicit operator Infinite(int _value) => new Infinite(_value);
 
         public static Infinite operator +(Infinite _left, Infinite _right) => new Infinite(_left.value + _right.value);
+        public static Infinite operator -(Infinite _left, Infinite _right) => new Infinite(_left.value - _right.value);
         public static bool operator <=(Infinite _left, Infinite _right) => _left.value <= _right.value;
         public static bool operator >=(Infinite _left, Infinite _right) => _left.value >= _right.value;
+        public int CompareTo(Infinite _other) => value.CompareTo(_other.value);
 
         /// <summary>
         /// The ratio of the two amounts, e.g. 1 / 4 gives 0.25. Both are cut down by the same power

@@ -233,6 +233,8 @@ namespace Evmeno.InputSystem
         {
             if(this.iBlockList.TryGetItem_Func(out IInputBlock _iBlock, _rank_int: 0)) return;
             if(this.currentInputControllerClass == null) return;
+            // A drag still running ends before the release, as EventSystems sends OnEndDrag after it.
+            if(this.IsDragging) this.OnDragEnd_Func();
 
             // Cleared before the models run, so any model that calls back into the manager during
             // OnMouseUp sees no current controller.

@@ -57,6 +57,8 @@ namespace Evmeno.Option
 					item.DeactivateDone_Func();
 				}
 			}
+
+			base.DeactivateDone_Func(_isInit);
 		}
 
 		// Event Method

@@ -169,6 +169,7 @@ namespace Evmeno.UI
             foregroundGauge.SetColorPreviewImg_Func(foregroundColor);
 
             backgroundGauge.OnFillAmount_Func(1.0f,false, 0.0f, BaseGaugeControl.TwnType.Immediately);
+            backgroundGaugeRectTrf.gameObject.SetActive(1 < remainSegmentID);
             
             var nextSegmentColor = GetSegmentColor_Func(remainingRenderSegmentCount + 1);
             backgroundGauge.SetColorPreviewImg_Func(nextSegmentColor);
@@ -322,6 +323,7 @@ namespace Evmeno.UI
                     swapCorData.StartCoroutine_Func(SwapAfterZeroTween_Cor(oldRemainSegmentID, newRemainSegmentID, prevSegmentRatio, newRootSegmentRatio, _twnType),
                         CoroutineStartType.StopAndStart);
 
+                    if (valueTmp != null) valueTmp.text = GetFormatNumStr_Func(CeilToInt_Func(currentValue)) + " / " + GetFormatNumStr_Func(CeilToInt_Func(maxValueT));
                     OnUpdateStageText_Func();
 
                     break;

@@ -22,7 +22,7 @@ namespace Evmeno.UI
             // checks the same condition so subscribe and unsubscribe stay paired.
             if (lczFormat != null && lczFormat.IsValidKey_Func())
             {
-                UserSystem_Manager.Instance.GetCommon.Subscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func);
+                UserSystem_Manager.Instance.GetCommon.Subscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func, false);
             }
 
             // Only an int-valued wealth container keyed by WealthType is supported; with any other
