@@ -143,9 +143,6 @@ namespace Game.Tests
         public void HiddenStage_UnlockedAndEnteredFromItsTileAndLeftAfterItsClearByTheMemoryGemButton()
         {
             Transform root = SceneRun.Start_Func();
-            StageSystem_Script hiddenPrefab = Resources.Load<StageSystem_Script>(string.Format(SceneBuilder.StagePrefabPathFormat, 2));
-            SceneBuilder.SetField_Func(hiddenPrefab, "isHiddenStage", true);
-            DataBase_Manager.Instance.GetStage.GetDataArr[0].hiddonStageClass = hiddenPrefab;
             UserSystem_Manager.Instance.GetWealth.SetQuantity_Func(WealthType.Piece, 1);
             Click_Func(root, "UI_Title/Btn_StageSelect");
             EngineLoop.RunSeconds(3f);
