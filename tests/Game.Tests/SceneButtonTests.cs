@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The jobs reached by the scene's own buttons: the title's cheat, reset and Steam page, the stage
+    /// The jobs reached by the scene's own buttons: the title's reset and Steam page (its cheat in SlipTests), the stage
     /// select's option, close and back to title, the ingame retry, the dialogue window, and the hidden
     /// stage from its tile through its clear back to the stage select.
     /// </summary>
@@ -19,17 +19,6 @@ namespace Game.Tests
         private static void Click_Func(Transform _root, string _path)
         {
             EventSystem.Click(_root.Find(CanvasPath + _path).gameObject);
-        }
-
-        [Fact]
-        public void Title_CheatGivesPiecesAndOpensEveryStage()
-        {
-            Transform root = SceneRun.Start_Func();
-
-            Click_Func(root, "UI_Title/Btn_Cheat");
-
-            Assert.Equal(999, UserSystem_Manager.Instance.GetWealth.GetQuantity_Func(WealthType.Piece));
-            Assert.Equal(SceneBuilder.MainStageNum, UserSystem_Manager.Instance.stage.GetLastUnlockStageID);
         }
 
         [Fact]

@@ -49,7 +49,7 @@ namespace Game.Tests
         public void TitleCheatUnlocksEveryStageForTheNextStart()
         {
             string savePath = SceneRun.NewSavePath_Func();
-            SceneRun.Start_Func(savePath).GetComponentInChildren<UI_Title_Script>(true).CallBtn_Cheat_Func();
+            EventSystem.Click(SceneRun.Start_Func(savePath).Find("UI_MainCanvs_Manager/UI_Title/Btn_Cheat").gameObject);
 
             SceneRun.Start_Func(savePath);
 
