@@ -39,9 +39,9 @@ public class UI_CallAni_Script : MonoBehaviour
     /// </summary>
     public void CallEvt_PlaySfx_Func(string _sfxKey)
     {
-        if (string.IsNullOrEmpty(_sfxKey) == false && typeof(SfxType).GetField(_sfxKey)?.IsLiteral != true)
+        System.Reflection.FieldInfo sfxField = string.IsNullOrEmpty(_sfxKey) ? null : typeof(SfxType).GetField(_sfxKey);
+        if (string.IsNullOrEmpty(_sfxKey) == false && sfxField?.IsLiteral != true)
             return;
-        SfxType playSfxType = string.IsNullOrEmpty(_sfxKey) ? sfxType : (int)typeof(SfxType).GetField(_sfxKey).GetRawConstantValue();
-        SoundSystem_Manager.Instance.PlaySfx_Func(playSfxType);
+        SoundSystem_Manager.Instance.PlaySfx_Func(sfxField == null ? sfxType : (int)sfxField.GetRawConstantValue());
     }
 }

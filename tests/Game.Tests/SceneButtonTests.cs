@@ -38,19 +38,9 @@ namespace Game.Tests
         public void Title_SteamPageButtonOpensTheStorePage()
         {
             Transform root = SceneRun.Start_Func();
-            System.IO.TextWriter stdout = System.Console.Out;
-            System.IO.StringWriter output = new System.IO.StringWriter();
-            System.Console.SetOut(output);
-            try
-            {
-                Click_Func(root, "UI_Title/Btn_SteamPage");
-            }
-            finally
-            {
-                System.Console.SetOut(stdout);
-            }
+            string output = SceneRun.ConsoleOutput_Func(() => Click_Func(root, "UI_Title/Btn_SteamPage"));
 
-            Assert.Contains("[OpenURL] " + DataBase_Manager.Instance.GetDefine.steamPageUrlStr, output.ToString());
+            Assert.Contains("[OpenURL] " + DataBase_Manager.Instance.GetDefine.steamPageUrlStr, output);
         }
 
         [Fact]

@@ -127,6 +127,25 @@ namespace Game.Tests
             return aniPlay;
         }
 
+        /// <summary>
+        /// What the action prints to the console.
+        /// </summary>
+        internal static string ConsoleOutput_Func(System.Action _action)
+        {
+            TextWriter consoleOut = System.Console.Out;
+            StringWriter output = new StringWriter();
+            System.Console.SetOut(output);
+            try
+            {
+                _action();
+            }
+            finally
+            {
+                System.Console.SetOut(consoleOut);
+            }
+            return output.ToString();
+        }
+
         private static string GetThisFilePath_Func([CallerFilePath] string _thisFilePath = "") => _thisFilePath;
     }
 }

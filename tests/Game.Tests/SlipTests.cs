@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Evmeno.DynamicData;
 using Evmeno.EventSystem;
@@ -108,19 +107,9 @@ namespace Game.Tests
             SceneRun.Reset_Func();
             ActionModule_DebugLog_Script debugLog = new GameObject("DebugLog").AddComponent<ActionModule_DebugLog_Script>();
             SceneBuilder.SetField_Func(debugLog, "logStr", "Oven opened");
-            TextWriter consoleOut = System.Console.Out;
-            StringWriter logWriter = new StringWriter();
-            System.Console.SetOut(logWriter);
-            try
-            {
-                debugLog.OnAction_Func(ActionType.DyDataCall);
-            }
-            finally
-            {
-                System.Console.SetOut(consoleOut);
-            }
+            string output = SceneRun.ConsoleOutput_Func(() => debugLog.OnAction_Func(ActionType.DyDataCall));
 
-            Assert.Contains("Oven opened", logWriter.ToString());
+            Assert.Contains("Oven opened", output);
         }
 
         [Fact]
