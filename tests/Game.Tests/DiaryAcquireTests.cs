@@ -29,7 +29,7 @@ namespace Game.Tests
             Assert.True(raycaster.enabled);
             Assert.Equal(new[] { "Diary_Stage_9_1" }, UserSystem_Manager.Instance.GetHaveDiaryKeyList);
             Assert.True(root.Find("UI_MainCanvs_Manager/UI_Ingame/Btn_Diary").GetComponent<UI_CommonBtn_Script>().IsActivate);
-            popup.CallBtn_Close_Func();
+            EventSystem.Click(popup.transform.Find("Btn_Close").gameObject);
 
             // Stage 9 again, then stage 1, which has no row, each entered from its tile and cleared.
             foreach (int stageID in new[] { 8, 0 })

@@ -8,8 +8,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The jobs reached by the scene's own buttons: the title's reset and Steam page (its cheat in SlipTests), the stage
-    /// select's option, close and back to title, the ingame retry, the dialogue window, and the hidden
-    /// stage from its tile through its clear back to the stage select.
+    /// select's option, close and back to title, the pause's option and the option's close, the ingame retry, the
+    /// dialogue window, and the hidden stage from its tile through its clear back to the stage select.
     /// </summary>
     [Collection("Engine")]
     public class SceneButtonTests
@@ -81,6 +81,27 @@ namespace Game.Tests
             Assert.Equal(1f, anim["Hover"].speed);
             EventSystem.PointerMove(null, Vector2.zero);
             Assert.Equal(-1f, anim["Hover"].speed);
+        }
+
+        [Fact]
+        public void Pause_OptionButtonOpensTheOptionsAndTheirCloseButtonGoesBackToThePause()
+        {
+            Transform root = SceneRun.Start_Func();
+            Click_Func(root, "UI_Title/Btn_Continue");
+            EngineLoop.RunSeconds(5f);
+            Input.SetKey(KeyCode.Escape, true);
+            EngineLoop.Step();
+            Input.SetKey(KeyCode.Escape, false);
+            EngineLoop.RunSeconds(1f);
+
+            Click_Func(root, "UI_IngamePausePopup/Btn_Option");
+            EngineLoop.RunSeconds(1f);
+            Assert.True(UI_Option_Manager.Instance.IsActivate);
+            Click_Func(root, "UI_Option/Btn_Close");
+            EngineLoop.RunSeconds(1f);
+
+            Assert.False(UI_Option_Manager.Instance.IsActivate);
+            Assert.True(UI_IngamePausePopup_Manager.Instance.IsActivate);
         }
 
         [Fact]
