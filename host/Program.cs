@@ -117,7 +117,7 @@ namespace Host
             EngineLoop.Step();
         }
 
-        private static void PressBackKey_Func()
+        public static void PressBackKey_Func()
         {
             Input.SetKey(KeyCode.Escape, true);
             EngineLoop.Step();

@@ -38,14 +38,6 @@ namespace Game.Tests
             public void OnBackByBackSystem_Func(string _key) => callList.Add(_key);
         }
 
-        private static void PressBackKey_Func()
-        {
-            Input.SetKey(KeyCode.Escape, true);
-            EngineLoop.Step();
-            Input.SetKey(KeyCode.Escape, false);
-            EngineLoop.Step();
-        }
-
         [Fact]
         public void StartUpRunsEveryManagerThroughTheLayersInOrderThenBringsUpTheTitle()
         {
@@ -118,14 +110,14 @@ namespace Game.Tests
             BackKey_Manager.Instance.Subscribe_Back_Func(lower, "Lower");
             BackKey_Manager.Instance.Subscribe_Back_Func(upper, "Upper");
 
-            PressBackKey_Func();
+            Program.PressBackKey_Func();
             BackKey_Manager.Instance.Subscribe_Halt_Func(upper);
-            PressBackKey_Func();
+            Program.PressBackKey_Func();
             Assert.True(BackKey_Manager.Instance.IsHalted_Func(null));
             Assert.False(BackKey_Manager.Instance.IsHalted_Func(new BackKeyProbe { GetKey = "Other" }));
             BackKey_Manager.Instance.Unsubscribe_Halt_Func(upper);
             BackKey_Manager.Instance.Unsubscribe_Back_Func(upper, "Upper");
-            PressBackKey_Func();
+            Program.PressBackKey_Func();
 
             Assert.Equal(new[] { "Upper" }, upper.callList);
             Assert.Equal(new[] { "Activate", "Lower" }, lower.callList);

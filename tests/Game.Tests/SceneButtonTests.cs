@@ -89,9 +89,7 @@ namespace Game.Tests
             Transform root = SceneRun.Start_Func();
             Click_Func(root, "UI_Title/Btn_Continue");
             EngineLoop.RunSeconds(5f);
-            Input.SetKey(KeyCode.Escape, true);
-            EngineLoop.Step();
-            Input.SetKey(KeyCode.Escape, false);
+            Program.PressBackKey_Func();
             EngineLoop.RunSeconds(1f);
 
             Click_Func(root, "UI_IngamePausePopup/Btn_Option");
