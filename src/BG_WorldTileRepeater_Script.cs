@@ -32,8 +32,15 @@ public class BG_WorldTileRepeater_Script : MonoBehaviour
 
     private float baseZ;
 
+    private static bool isCloningTile;
+
     private void Awake()
     {
+        if (isCloningTile)
+        {
+            enabled = false;
+            return;
+        }
         Init_Func();
     }
     private void OnEnable()
@@ -108,7 +115,9 @@ public class BG_WorldTileRepeater_Script : MonoBehaviour
                 }
                 else
                 {
+                    isCloningTile = true;
                     var clone = Instantiate(tileRenderer.gameObject, transform);
+                    isCloningTile = false;
                     tr = clone.transform;
                 }
 
@@ -207,13 +216,14 @@ public class BG_WorldTileRepeater_Script : MonoBehaviour
         float camX = camPos.x * parallax;
         float camY = camPos.y * parallax;
 
-        // Snaps the grid centre to the nearest step multiple. Camera x 10 with parallax 0.5 and
-        // step 1.99 gives 5 / 1.99 = 2.51, rounded to 3, so originX is 5.97.
+        // Snaps the grid centre to the nearest step multiple, shifted by the parallax lag. Camera x
+        // 10 with parallax 0.5 and step 1.99 gives 5 / 1.99 = 2.51, rounded to 3, so originX is
+        // 5.97 + 5 = 10.97.
         int originTileX = Mathf.RoundToInt(camX / stepW);
         int originTileY = Mathf.RoundToInt(camY / stepH);
 
-        float originX = originTileX * stepW;
-        float originY = originTileY * stepH;
+        float originX = originTileX * stepW + (camPos.x - camX);
+        float originY = originTileY * stepH + (camPos.y - camY);
 
         for (int i = 0; i < tileTransforms.Count; i++)
         {

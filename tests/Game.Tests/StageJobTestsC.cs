@@ -316,9 +316,22 @@ namespace Game.Tests
             EngineLoop.Step();
 
             Assert.Equal(9, bgObj.transform.childCount);
-            Assert.Equal(5.97f, bgObj.transform.Find("Tile(0,0)").position.x, 3);
-            Assert.Equal(7.96f, bgObj.transform.Find("Tile(1,-1)").position.x, 3);
+            Assert.Equal(10.97f, bgObj.transform.Find("Tile(0,0)").position.x, 3);
+            Assert.Equal(12.96f, bgObj.transform.Find("Tile(1,-1)").position.x, 3);
             Assert.Equal(-1.99f, bgObj.transform.Find("Tile(1,-1)").position.y, 3);
+        }
+
+        [Fact]
+        public void BackgroundTileOnTheRepeatersOwnObjectIsClonedWithoutItsRepeaterBuildingAgain()
+        {
+            SceneRun.Start_Func();
+            var bgObj = new GameObject("BG");
+            bgObj.SetActive(false);
+            bgObj.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Wall" };
+            bgObj.AddComponent<BG_WorldTileRepeater_Script>();
+            bgObj.SetActive(true);
+
+            Assert.Equal(8, bgObj.transform.childCount);
         }
 
         #endregion
