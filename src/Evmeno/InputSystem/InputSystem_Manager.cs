@@ -214,6 +214,9 @@ namespace Evmeno.InputSystem
         #region " # OnDragEnd "
         public void OnDragEnd_Func()
         {
+            if(this.IsDraggingControllByManager)
+                this.dragCorData.StopCoroutine_Func();
+
             if(this.iBlockList.TryGetItem_Func(out IInputBlock _iBlock, _rank_int: 0)) return;
             if(this.currentInputControllerClass is null) return;
             if(!this.currentInputControllerClass.TryGetModelArr_Func(out var _modelArr)) return;
@@ -222,9 +225,6 @@ namespace Evmeno.InputSystem
             {
                 _item.Get.OnDragEnd_Func();
             }
-
-            if(this.IsDraggingControllByManager)
-                this.dragCorData.StopCoroutine_Func();
         }
         #endregion " # OnDragEnd "
 
@@ -373,7 +373,7 @@ namespace Evmeno.InputSystem
         {
             _closestController = null;
 
-            if (!this.isUsePointerCorrection)
+            if (!this.IsUsePointerCorrection)
             {
                 return false;
             }
