@@ -41,7 +41,9 @@ namespace Evmeno {
         }
 
         public bool TryTake_Func(K _key, out V _Value, bool _isLog = true) {
-            return dic.TryTake_Func(_key, out _Value);
+            bool _isTaken = dic.TryTake_Func(_key, out _Value);
+            if (_isTaken) list.RemoveAll(_data => dic.Comparer.Equals(_data.key, _key));
+            return _isTaken;
         }
     }
 }
