@@ -6,7 +6,7 @@ namespace Evmeno {
 
 
             int nextY = _interval * 2;
-            for (int x = 0; x < _xMax; x+= _interval) {
+            for (int x = _xBegin; x < _xMax; x+= _interval) {
                 int yIdx = isFirst ? _interval : 0;
 
                 while (_yMax > yIdx) {
