@@ -49,7 +49,7 @@ namespace Evmeno.Option
 		{
 			bool isSelected = _language == this.langType;
 			SetToggle_Func(isSelected, false);
-			languageTmp.text = GetLanguageText_Func(_language);
+			languageTmp.text = GetLanguageText_Func(this.langType);
 		}
 		protected abstract void SetToggle_Func(bool _isSelected, bool _isInit = false);
 		protected abstract string GetLanguageText_Func(SystemLanguage _language);
