@@ -93,7 +93,7 @@ namespace Evmeno.TimeWatch
             //도달하였는지.
             if(remainTime <= 0)
             {
-                timeDoneDel();
+                timeDoneDel?.Invoke();
                 Deactivate_Func();
             }
                 
