@@ -68,7 +68,7 @@ public class H1_OvenRewardProp_Script : MonoBehaviour, IModuleComponent, ICatch_
                 // Unlike the inside prop, there is no pointer-release wait: Unlock_Func opens
                 // input at once.
                 isExtracted = true;
-                MarkExtractedSibling_Func();
+                MarkExtractedSibling_Func(true);
                 SetColliderEnabled_Func(true);
                 SetLayer_Func(12);
                 SetSorting_Func(unlockedSortingOrder);
@@ -116,7 +116,7 @@ public class H1_OvenRewardProp_Script : MonoBehaviour, IModuleComponent, ICatch_
         return false;
     }
 
-    private void MarkExtractedSibling_Func()
+    private void MarkExtractedSibling_Func(bool _isExtracted)
     {
         if (propTrf == null)
             return;
@@ -125,7 +125,7 @@ public class H1_OvenRewardProp_Script : MonoBehaviour, IModuleComponent, ICatch_
         foreach (var sibling in siblingArr)
         {
             if (sibling != null)
-                sibling.isExtracted = true;
+                sibling.isExtracted = _isExtracted;
         }
     }
 
@@ -173,6 +173,7 @@ public class H1_OvenRewardProp_Script : MonoBehaviour, IModuleComponent, ICatch_
         CacheRuntime_Func();
         isUnlocked = false;
         isExtracted = false;
+        MarkExtractedSibling_Func(false);
         // Clears the unlocked flag on every reward under the root so HasUnlockedSibling_Func turns
         // false for all of them.
         MarkUnlockedSibling_Func(false);
