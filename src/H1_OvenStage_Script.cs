@@ -278,6 +278,7 @@ public class H1_OvenStage_Script : StageSystem_Script, IGetBool, ICatch_C, IRece
         // A zero delay skips the wait, but the close still runs after the first coroutine step and
         // not inside the done call.
         if (_openDelaySec > 0.0f) yield return new WaitForSeconds(_openDelaySec);
+        else yield return null;
 
         SendCloseToOpenedOvens_Func();
         // Cleared before the progress reset so a later wrong pick can start a new coroutine.

@@ -232,6 +232,23 @@ namespace Game.Tests
                 Assert.True(ovenCollider.enabled);
         }
 
+        [Fact]
+        public void HiddenOven_WithNoResetDelayInTheDataEachWrongOvenStillResets()
+        {
+            SceneRun.Start_Func();
+            SceneBuilder.SetField_Func(DataBase_Manager.Instance.GetStage.GetH1OvenHiddenStageData, "wrongOpenResetDelaySec", 0f);
+            H1_OvenStage_Script stage = StartStage_Func<H1_OvenStage_Script>(0, BuildOvenStage_Func(new List<string>()), true);
+
+            for (int i = 0; i < 2; i++)
+            {
+                stage.OnSendDyData_Func(DynamicData.Get("H1_Oven.CorrectOpen.Center"));
+                stage.OnSendDyData_Func(DynamicData.Get("H1_Oven.WrongOpen.BottomRight"));
+                stage.OnSendDyData_Func(DynamicData.Get("H1_Oven.WrongOpenDone.BottomRight"));
+                EngineLoop.Step();
+                Assert.True(OvenCollider_Func(stage, OvenScreenPosition.BottomRight).enabled);
+            }
+        }
+
         #region Stage building
 
         /// <summary>
