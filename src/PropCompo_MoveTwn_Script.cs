@@ -106,17 +106,21 @@ public class PropCompo_MoveTwn_Script : ActionModule_Script, ActionModule_Stop_S
             }
         }
 
-        // This re-applies the exact target on completion, in case easing leaves the transform
-        // short. It then clears currentTween so the next trigger can start a new move.
+        // For a move that ends at the target, this re-applies the exact target on completion, in
+        // case easing leaves the transform short. It then clears currentTween so the next trigger
+        // can start a new move.
         currentTween?.OnComplete(() =>
         {
-            if (space == Space.World)
+            if (isLoop == false || loopType == LoopType.Restart)
             {
-                _moveTrf.position = _targetPos;
-            }
-            else
-            {
-                _moveTrf.localPosition = _targetPos;
+                if (space == Space.World)
+                {
+                    _moveTrf.position = _targetPos;
+                }
+                else
+                {
+                    _moveTrf.localPosition = _targetPos;
+                }
             }
 
             currentTween.Kill();
