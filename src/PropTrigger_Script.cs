@@ -89,20 +89,21 @@ public class PropTrigger_Script : Sirenix.OdinInspector.SerializedMonoBehaviour,
             return;
         }
 
-        // Exit always sends this trigger's own key, even for ColliderKey triggers.
+        // Exit sends the same key as enter: this trigger's own key for SelfKey, otherwise the resolved key.
         if (TryResolveTriggerTarget_Func(_other, out IModuleHost _iModuleHost, out string _resolvedKey))
         {
+            string sentKey = triggerType == TriggerType.SelfKey ? GetTriggerKey : _resolvedKey;
             if (collided == _other)
             {
                 collided = null;
             }
             if (sendType == SendType.SendingSelf)
             {
-                iModuleHost.OnTriggerExit_Func(_iModuleHost, GetTriggerKey);
+                iModuleHost.OnTriggerExit_Func(_iModuleHost, sentKey);
             }
             else if(sendType == SendType.SendingOther)
             {
-                _iModuleHost.OnTriggerExit_Func(iModuleHost, GetTriggerKey);
+                _iModuleHost.OnTriggerExit_Func(iModuleHost, sentKey);
             }
         }
     }
