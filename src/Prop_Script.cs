@@ -1821,7 +1821,7 @@ public class Prop_Script : SerializedMonoBehaviour, IEventDriven, InputControlle
     {
         var previousColorType = this.currentColorType;
         var dyData = PropDynamicDataContract.CreatePropColorForResult_Func(_propColorType, _duration);
-        this.propResultContainer.OnAction_Func(ActionType.PropColorChange, dyData);
+        this.propResultContainer?.OnAction_Func(ActionType.PropColorChange, dyData);
         TryAppendStage005ColorEventLog_Func(_propColorType, previousColorType, _triggerKey);
     }
 
