@@ -52,6 +52,9 @@ public class S12_PainterProp_Script : Prop_Script, IPropColorProvider, ICatch_C
         // Cleared before base activation so a reused prop can play contact feedback again.
         isPaletteContactFeedbackPlayed = false;
 
+        if (_colorType != PropColorType.basic)
+            propColorType = _colorType;
+
         base.Activate_Func(_dyData, _colorType);
 
         //색상 변경
