@@ -55,6 +55,7 @@ public class StageJump_Loading_Script : Evmeno.Loading.UI_Loading_Transition_Scr
                 CameraSystem_Manager.Instance.OnMove_Func(_p2, _defineData.cameraMoveDuration, () => {
                     // 초기화 완료
                     targetStageId = -1;
+                    isHidden = false;
                     base.ActivateDone_Func();
 
                     // 스테이지 강제 활성화
