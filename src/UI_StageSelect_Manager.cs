@@ -361,6 +361,7 @@ public class UI_StageSelect_Manager : UI_Script, UI_MainCanvas_Manager.ICanvasRa
 			// Same-stage case: nothing loads, so the BGM volume change made on open is undone
 			// here.
 			SoundSystem_Manager.Instance.OnBgmVolumeControl_Func(false);
+			openSource = OpenSource.None;
 			return;
 		}
 
@@ -379,6 +380,7 @@ public class UI_StageSelect_Manager : UI_Script, UI_MainCanvas_Manager.ICanvasRa
 		// Entry source is recorded before loading starts, so the next stage can read it.
 		IngameSystem_Manager.Instance?.SetNextStageEntrySource_Func(this.openSource == OpenSource.Hidden ? "HiddenClear" : "StageSelect");
 		LoadingSystem_Manager.Instance.OnLoading_Func(LoadingSystem_Manager.TransitionSituation.StageJump, () => { });
+		openSource = OpenSource.None;
 	}
 
 	private void HandleExit_Func()
@@ -393,6 +395,7 @@ public class UI_StageSelect_Manager : UI_Script, UI_MainCanvas_Manager.ICanvasRa
 			IngameSystem_Manager.Instance?.Deactivate_Func(false);
 			TitleSystem_Manager.Instance.Activate_Func(null, true);
 		}
+		openSource = OpenSource.None;
 	}
 
 	/// <summary>
