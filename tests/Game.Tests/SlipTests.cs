@@ -15,7 +15,7 @@ using InfiniteNum = Evmeno.Infinite.Infinite;
 namespace Game.Tests
 {
     /// <summary>
-    /// The slips of issue 16: wrong results on the jobs' paths, in the game and framework code and in the added code.
+    /// Slips that gave wrong results on the jobs' paths, in the game and framework code and in the added code.
     /// </summary>
     [Collection("Engine")]
     public class SlipTests
