@@ -61,9 +61,9 @@ public class ConditionCompo_CheckSpineAniDone_Script : MonoBehaviour, ICondition
 
     public bool IsLogicallyTrue_Func()
     {
-        // When a controller exists, its current animation overrides any value received through an
-        // event.
-        if (spineControllerClass) currentReceivedAniString = spineControllerClass.GetCurrentAniStr_Func();
+        // When a controller exists, its current animation, once complete, overrides any value
+        // received through an event.
+        if (spineControllerClass && spineControllerClass.GetSpineClass.AnimationState?.GetCurrent(0) is { IsComplete: true }) currentReceivedAniString = spineControllerClass.GetCurrentAniStr_Func();
 
         // An empty or whitespace animation name never matches.
         if (Evmeno_Library.IsNullOrWhiteSpace_Func(currentReceivedAniString)) return false;

@@ -34,6 +34,11 @@ namespace Spine
             return entry;
         }
 
+        public TrackEntry GetCurrent(int _trackIndex)
+        {
+            return _trackIndex < trackList.Count ? trackList[_trackIndex] : null;
+        }
+
         public void ClearTrack(int _trackIndex)
         {
             if (_trackIndex < trackList.Count)

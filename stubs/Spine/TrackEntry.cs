@@ -1,4 +1,4 @@
-// Stand-in for Spine's track entry: one animation playing on a track, its time, speed, loop flag and its Complete and Event events.
+// Stand-in for Spine's track entry: one animation playing on a track, its time, speed, loop flag, whether one pass is complete, and its Complete and Event events.
 namespace Spine
 {
     public class TrackEntry
@@ -12,6 +12,8 @@ namespace Spine
         public float TimeScale { get; set; } = 1f;
 
         public float TrackTime { get; set; }
+
+        public bool IsComplete => TrackTime >= Animation.Duration;
 
         public event AnimationState.TrackEntryDelegate Complete;
 

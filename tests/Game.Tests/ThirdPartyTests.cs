@@ -50,10 +50,17 @@ namespace Game.Tests
             dataAsset.animations.Add(new SkeletonDataAsset.AnimationInfo { name = "Yes", duration = 0.5f });
             charObj.AddComponent<SkeletonAnimation>().skeletonDataAsset = dataAsset;
             Character_Script character = charObj.AddComponent<Character_Script>();
-            SceneBuilder.SetField_Func(character, "spineClass", charObj.AddComponent<SpineController_Ingame>());
+            SpineController_Ingame spineController = charObj.AddComponent<SpineController_Ingame>();
+            SceneBuilder.SetField_Func(character, "spineClass", spineController);
             SceneBuilder.SetField_Func(character, "idleAniStr", "Idle");
             ModuleCompoCountScript aniDoneCount = charObj.AddComponent<ModuleCompoCountScript>();
-            SceneBuilder.SetField_Func(character, "aniDoneModuleComponetContainer", SceneRun.Container_Func(charObj, ActionType.AniDone, new IConditionComponent[0], aniDoneCount));
+            // The AniDone modules run only once "Yes" is done.
+            ConditionCompo_CheckSpineAniDone_Script yesDone = charObj.AddComponent<ConditionCompo_CheckSpineAniDone_Script>();
+            SpineAniData yesAniData = new SpineAniData();
+            SceneBuilder.SetField_Func(yesAniData, "aniNameStr", "Yes");
+            SceneBuilder.SetField_Func(yesDone, "checkSpineAniData", yesAniData);
+            SceneBuilder.SetField_Func(yesDone, "spineControllerClass", spineController);
+            SceneBuilder.SetField_Func(character, "aniDoneModuleComponetContainer", SceneRun.Container_Func(charObj, ActionType.AniDone, new IConditionComponent[] { yesDone }, aniDoneCount));
             character.Init_Func();
             character.Activate_Func(true);
 
@@ -62,6 +69,8 @@ namespace Game.Tests
 
             character.OnPlayAni_Func("Yes");
             EngineLoop.RunSeconds(0.4f);
+            // A Spine event's AniDone while "Yes" still plays.
+            character.CallAni_Func("Hit");
             Assert.Equal(0, aniDoneCount.GetCurrentCount_Func());
             EngineLoop.RunSeconds(1f);
             Assert.Equal(1, aniDoneCount.GetCurrentCount_Func());
