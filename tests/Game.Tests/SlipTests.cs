@@ -25,6 +25,12 @@ namespace Game.Tests
         /// </summary>
         private class LanguagePopup : UI_LanguagePopup_Script { }
 
+        private class LanguageSelectBtn : UI_LanguageSelectBtn_Script
+        {
+            protected override void SetToggle_Func(bool _isSelected, bool _isInit = false) { }
+            protected override string GetLanguageText_Func(SystemLanguage _language) => _language.ToString();
+        }
+
         // ---------- game and framework code ----------
         [Fact]
         public void ReleasingADraggedPropRunsItsDragEndAndStopsTheDrag()
@@ -57,11 +63,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LanguagePopupCloseTakesItDown()
+        public void LanguagePopupCloseTakesItAndItsButtonsDown()
         {
-            SceneRun.Reset_Func();
+            SceneRun.Start_Func();
             LanguagePopup popup = new GameObject("LanguagePopup").AddComponent<LanguagePopup>();
-            SceneBuilder.SetField_Func(popup, "languageButtonArr", new UI_LanguageSelectBtn_Script[0]);
+            LanguageSelectBtn button = SceneRun.Child_Func(popup.transform, "Btn_English", Vector3.zero).AddComponent<LanguageSelectBtn>();
+            SceneBuilder.SetField_Func(popup, "languageButtonArr", new UI_LanguageSelectBtn_Script[] { button });
             popup.Init_Func(0);
             popup.Activate_Func();
 
@@ -69,6 +76,7 @@ namespace Game.Tests
 
             Assert.False(popup.IsActivate);
             Assert.False(popup.gameObject.activeSelf);
+            Assert.False(button.IsActivate);
         }
 
         [Fact]
@@ -99,6 +107,7 @@ namespace Game.Tests
 
             Assert.Equal("10 / 100", valueTmp.text);
             Assert.Single(barObjList.FindAll(_barObj => _barObj.activeSelf));
+
         }
 
         [Fact]

@@ -62,6 +62,8 @@ namespace Evmeno.Option
 			{
 				UserSystem_Manager.Instance.GetCommon.Unsubscribe_LangTypeChanged_Func(CallDel_LangTypeChanged_Func);
 			}
+
+			base.DeactivateDone_Func(_isInit);
 		}
 
 		// Event Method
