@@ -108,6 +108,17 @@ namespace Game.Tests
             Assert.Equal("10 / 100", valueTmp.text);
             Assert.Single(barObjList.FindAll(_barObj => _barObj.activeSelf));
 
+            // Healing out of the last segment shows both bars again.
+            gauge.SetValue_Func(50f, 0f);
+            EngineLoop.RunSeconds(1f);
+            Assert.All(barObjList, _barObj => Assert.True(_barObj.activeSelf));
+
+            // 90 crosses into the first segment at half fill; 85, given while the old bar still drains, is a quarter.
+            gauge.SetValue_Func(90f, 0f);
+            EngineLoop.RunSeconds(0.1f);
+            gauge.SetValue_Func(85f, 0f);
+            EngineLoop.RunSeconds(1f);
+            Assert.Contains(barObjList, _barObj => _barObj.GetComponent<SlicedFilledImage>().fillAmount == 0.25f);
         }
 
         [Fact]

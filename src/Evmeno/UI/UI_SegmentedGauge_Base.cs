@@ -42,6 +42,11 @@ namespace Evmeno.UI
         private T maxValueT;
 
         private CoroutineData swapCorData;
+        /// <summary>
+        /// The fill the swap gives the new foreground; a change within the new stage while the swap
+        /// runs updates it.
+        /// </summary>
+        private float swapNewSegmentRatio;
 
         protected abstract T Add_Func(T _a, T _b);
         protected abstract T Subtract_Func(T _a, T _b);
@@ -159,8 +164,10 @@ namespace Evmeno.UI
             (foregroundGauge, backgroundGauge) = (backgroundGauge, foregroundGauge);
             (foregroundGaugeRectTrf, backgroundGaugeRectTrf) = (backgroundGaugeRectTrf, foregroundGaugeRectTrf);
             // After the swap, the full background becomes the foreground and is raised to draw on
-            // top. The old bar is refilled below it and shows the stage after it.
+            // top, shown even when it was hidden on the last stage. The old bar is refilled below it
+            // and shows the stage after it.
             foregroundGaugeRectTrf.SetAsLastSibling();
+            foregroundGaugeRectTrf.gameObject.SetActive(true);
 
             // remainSegmentID was set to the new stage before this coroutine started, so colors
             // follow the new stage even when several stages were crossed at once.
@@ -174,7 +181,7 @@ namespace Evmeno.UI
             var nextSegmentColor = GetSegmentColor_Func(remainingRenderSegmentCount + 1);
             backgroundGauge.SetColorPreviewImg_Func(nextSegmentColor);
 
-            foregroundGauge.OnFillAmount_Func(_newSegmentRatio, false, secondTwnTime, _twnType);
+            foregroundGauge.OnFillAmount_Func(swapNewSegmentRatio, false, secondTwnTime, _twnType);
             if (_twnType == BaseGaugeControl.TwnType.Twn)
             {
                 yield return Coroutine_C.GetWaitForSeconds_Cor(secondTwnTime, false);
@@ -320,6 +327,7 @@ namespace Evmeno.UI
                     var newRootSegmentRatio = Mathf.Approximately(segmentValueFloat, 0.0f)
                         ? 0.0f
                         : Mathf.Clamp01(newTotalConsumed / segmentValueFloat);
+                    swapNewSegmentRatio = newRootSegmentRatio;
                     swapCorData.StartCoroutine_Func(SwapAfterZeroTween_Cor(oldRemainSegmentID, newRemainSegmentID, prevSegmentRatio, newRootSegmentRatio, _twnType),
                         CoroutineStartType.StopAndStart);
 
@@ -343,6 +351,7 @@ namespace Evmeno.UI
                         var tt = _twnType;
                         // A fill change within a stage is given 0.25 s.
                         foregroundGauge.OnFillAmount_Func(segmentRatio,false, 0.25f, tt);
+                        swapNewSegmentRatio = segmentRatio;
                         
                         if (valueTmp != null)
                         {
